@@ -1,0 +1,89 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Tapping toggles the magazine. Inserting loads rounds into the counter and removing empties it.
+/// The state lives in the static as_clip, which other scripts read.
+/// </summary>
+public class as_clip_button : MonoBehaviour
+{
+    public static bool as_clip = false;
+    public AudioClip clip_in;
+    public AudioClip clip_out;
+
+    void Start()
+    {
+        as_clip = false;
+    }
+    private void OnMouseUp()
+    {
+        GameObject as_go2 = GameObject.Find("as_006_clip_full");
+        Animation as2 = as_go2.GetComponent<Animation>();
+
+        GameObject sa_go5 = GameObject.Find("as_006_clip_full");
+        AudioSource sa5 = sa_go5.GetComponent<AudioSource>();
+
+        if (!as_clip)
+        {
+            as_clip = true;
+
+            as2.Play("as_clip_up");
+            sa5.PlayOneShot(clip_in);
+
+            StartCoroutine(Shake());
+
+            GameObject go2 = GameObject.Find("assault_gui_bullets");
+            assault_bullets Script2;
+            Script2 = (assault_bullets)go2.GetComponent(typeof(assault_bullets));
+            // An empty counter gets 30. A count of 1 (a round already chambered) gets 31. Any
+            // other count is left as it is.
+            if (assault_bullets.Bullets_AR == 0)
+            {
+                Script2.set_bulets_ar(30);
+            }
+            if (assault_bullets.Bullets_AR == 1)
+            {
+                Script2.set_bulets_ar(31);
+            }
+        }
+        else if (as_clip)
+        {
+            as_clip = false;
+
+            as2.Play("as_clip_down");
+            sa5.PlayOneShot(clip_out);
+            shakeRotate.rotateFloat = 0.12f;
+            shakeRotate.rotate = 0.5f;
+
+            // Once P reaches four times max_bullets, "SarzerReklama" is sent to "_init" and P
+            // starts again from 0.
+            if (as_trigger.P >= assault_bullets.max_bullets * 4)
+            {
+                GameObject.Find("_init").SendMessage("SarzerReklama");
+                as_trigger.P = 0;
+            }
+
+            GameObject go2 = GameObject.Find("assault_gui_bullets");
+            assault_bullets Script2;
+            Script2 = (assault_bullets)go2.GetComponent(typeof(assault_bullets));
+            Script2.set_bulets_ar(0);
+            // After removal the counter is 0, or 1 once the handle has been worked, so the
+            // chambered round stays counted.
+            if (as_reload_script.as_OnceReloaded)
+            {
+                Script2.set_bulets_ar(1);
+            }
+        }
+    }
+
+    IEnumerator Shake()
+    {
+        // The tilt starts 0.09 s after insertion and settles back to 0 after another 0.13 s.
+        yield return new WaitForSeconds(0.09f);
+        shakeRotate.rotateFloat = 0.09f;
+        shakeRotate.rotate = -1.5f;
+        yield return new WaitForSeconds(0.13f);
+        shakeRotate.rotateFloat = 0.2f;
+        shakeRotate.rotate = 0f;
+    }
+}
