@@ -1,0 +1,110 @@
+// Stand-in for Unity: the engine's components as blank placeholders that print what a player would see or hear.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class AudioClip : Object { }
+    public class Sprite : Object { }
+
+    public sealed class AnimationState
+    {
+        public float speed = 1f, normalizedTime, time;
+    }
+
+    public sealed class Animation : Behaviour
+    {
+        readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+        public bool isPlaying { get; private set; }
+        public AnimationState this[string clip]
+        {
+            get { if (!states.TryGetValue(clip, out var s)) states[clip] = s = new AnimationState(); return s; }
+        }
+        public bool Play(string clip) { isPlaying = true; Engine.Trace($"Animation {name}: Play {clip} (speed {this[clip].speed})"); return true; }
+        public void CrossFade(string clip) { isPlaying = true; Engine.Trace($"Animation {name}: CrossFade {clip} (speed {this[clip].speed})"); }
+        public void Stop() { isPlaying = false; Engine.Trace($"Animation {name}: Stop"); }
+    }
+
+    public sealed class Animator : Behaviour
+    {
+        public void Play(string stateName) => Engine.Trace($"Animator {name}: Play {stateName}");
+    }
+
+    public sealed class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float pitch = 1f, volume = 1f;
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; Engine.Trace($"Sound {name}: Play {clip?.name}"); }
+        public void Stop() { isPlaying = false; Engine.Trace($"Sound {name}: Stop"); }
+        public void PlayOneShot(AudioClip shot) => Engine.Trace($"Sound {name}: PlayOneShot {shot?.name}");
+        public void PlayOneShot(AudioClip shot, float volumeScale) => Engine.Trace($"Sound {name}: PlayOneShot {shot?.name} ({volumeScale:0.00})");
+    }
+
+    public class Renderer : Component
+    {
+        bool on = true;
+        public bool enabled { get => on; set { if (on != value) Engine.Trace($"{GetType().Name} {name}: {(value ? "shown" : "hidden")}"); on = value; } }
+    }
+    public sealed class MeshRenderer : Renderer { }
+    public sealed class SpriteRenderer : Renderer
+    {
+        Color tint = Color.white;
+        Sprite image;
+        public Color color { get => tint; set { tint = value; Engine.Trace($"SpriteRenderer {name}: color {value}"); } }
+        public Sprite sprite { get => image; set { image = value; Engine.Trace($"SpriteRenderer {name}: sprite {value?.name}"); } }
+    }
+
+    public sealed class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; Engine.Trace($"Particles {name}: Play"); }
+        public void Stop() { isPlaying = false; Engine.Trace($"Particles {name}: Stop"); }
+        public void Emit(int count) => Engine.Trace($"Particles {name}: Emit {count}");
+    }
+
+    public class ParticleEmitter : Component
+    {
+        bool on;
+        public bool emit { get => on; set { if (on != value) Engine.Trace($"Particles {name}: emit {value}"); on = value; } }
+    }
+    public sealed class EllipsoidParticleEmitter : ParticleEmitter { }
+
+    public sealed class Rigidbody : Component { public bool isKinematic; }
+    public enum ForceMode2D { Force, Impulse }
+    public sealed class Rigidbody2D : Component
+    {
+        public float gravityScale = 1f;
+        public Vector2 velocity;
+        public void AddForce(Vector2 force, ForceMode2D mode) { velocity += force; Engine.Trace($"Rigidbody2D {name}: AddForce {force}"); }
+    }
+
+    public class Collider : Component { public bool enabled = true; }
+    public sealed class BoxCollider : Collider { }
+    public sealed class Collision { public GameObject gameObject; }
+
+    public sealed class Camera : Behaviour
+    {
+        internal static Camera mainCamera;
+        public float orthographicSize = 5f;
+        public float aspect { get => Engine.CameraAspect; set => Engine.CameraAspect = value; }
+        public static Camera main
+        {
+            get
+            {
+                if (mainCamera == null) mainCamera = new GameObject("Main Camera", false).AddComponent<Camera>();
+                return mainCamera;
+            }
+        }
+        // A plain linear map: the screen is 720 pixels high, the view 2 × orthographicSize world units high.
+        float Scale => 720f / (2 * orthographicSize);
+        float Width => 720f * aspect;
+        public Vector3 ScreenToWorldPoint(Vector3 p) => new Vector3((p.x - Width / 2) / Scale, (p.y - 360f) / Scale, p.z);
+        public Vector3 WorldToScreenPoint(Vector3 p) => new Vector3(p.x * Scale + Width / 2, p.y * Scale + 360f, p.z);
+    }
+
+    public sealed class TextAsset : Object
+    {
+        public string text { get; internal set; }
+    }
+}
