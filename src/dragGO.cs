@@ -12,7 +12,7 @@ public class dragGO : MonoBehaviour {
 	public AudioClip  Locked;     
 	
 	private bool entered;				//AKO JE OBJEKAT NA POZICIJU 
-	public static bool silencer_on;
+	public static bool silencer_on { get { return as_silencer.silencer_on; } set { as_silencer.silencer_on = value; } }
 	
 	private GameObject silenc_go;	//as_006_silencer_1
 	private Animation silenc_an;

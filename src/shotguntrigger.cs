@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class shotguntrigger : MonoBehaviour {
+    public static bool Shooted;
+}
