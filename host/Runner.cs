@@ -28,7 +28,8 @@ public sealed class Runner
         var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         try
         {
-            if (w[0] != "obj" && w[0] != "set" && building) { building = false; Engine.EndBuild(); }
+            // the scene stands: Awake and OnEnable, then its first frame (Start) before anything else happens
+            if (w[0] != "obj" && w[0] != "set" && building) { building = false; Engine.EndBuild(); Engine.Frame(); }
             switch (w[0])
             {
                 case "obj": MakeObject(w); break;
@@ -38,6 +39,7 @@ public sealed class Runner
                 case "swipe": Move(w[1], p => p + new Vector3(F(w[2]), F(w[3]), 0)); break;
                 case "drag": Move(w[1], p => Camera.main.WorldToScreenPoint(new Vector3(F(w[2]), F(w[3]), 0))); break;
                 case "enter": Engine.Touch(Need(w[1]), Need(w[2]), true); break;
+                case "collide": Engine.Collide(Need(w[1]), Need(w[2])); break;
                 case "exit": Engine.Touch(Need(w[1]), Need(w[2]), false); break;
                 case "send": Need(w[1]).SendMessage(w[2], w.Length > 3 ? Arg(string.Join(" ", w.Skip(3))) : null); break;
                 case "call": Call(w[1], w.Skip(2).ToArray()); break;

@@ -37,6 +37,7 @@ public class gunflash : MonoBehaviour {
 	
    public void firesprite()
    {
+        StartCoroutine(firespritewait());
     }
 
     /// <summary>

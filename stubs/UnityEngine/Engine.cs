@@ -316,6 +316,13 @@ namespace UnityEngine
                     if (mb.enabled && mb.awoken) Call(mb, message, other.GetComponent<Collider>(), false);
         }
 
+        /// <summary>Collision physics: the host says an object hit another.</summary>
+        public static void Collide(GameObject a, GameObject b)
+        {
+            foreach (var mb in a.components.OfType<MonoBehaviour>().ToList())
+                if (mb.enabled && mb.awoken) Call(mb, "OnCollisionEnter", new Collision { gameObject = b }, false);
+        }
+
         /// <summary>The scene object of that name, active or not (for the host).</summary>
         public static GameObject Named(string name) => scene.FirstOrDefault(g => !g.destroyed && g.name == name);
         public static T Existing<T>(GameObject go) where T : Component => go.components.OfType<T>().FirstOrDefault();

@@ -1,0 +1,100 @@
+using Xunit;
+
+public class ShotgunFamilyTests
+{
+    const string Scene = @"
+obj _init main_init
+obj MasterParent shakeRotate
+obj txt_bullets_num Text
+obj gui_bullets bulletsNo
+set gui_bullets.bulletsNo.brojMetkova 2
+obj rel_button gizmoShotgun
+obj cev tag=cev
+";
+
+    static string Load(string shell) => $"enter {shell} cev\ndrag {shell} 1 1\nwait 2\n";
+
+    [Fact]
+    public void ShellsGoInUntilFullThenAreRefused()
+    {
+        var log = Session.Play(Scene + "obj Granata DragObject\n" + Load("Granata") + Load("Granata") + Load("Granata") + "show bulletsNo.Bullets");
+        Assert.Contains("Text txt_bullets_num: \"2/2\"", log);
+        Assert.Contains("PlayOneShot PatronOff", log);
+        Assert.Contains("bulletsNo.Bullets = 2", log);
+    }
+
+    [Fact]
+    public void ChamberedRoundAllowsOneShellMoreAndSpinsTheWheelUp()
+    {
+        var log = Session.Play(Scene + "obj Granata DragObject\nobj tocak _rotateShotgun\n" + Load("Granata") + Load("Granata")
+            + "swipe rel_button -100 0\nswipe rel_button 100 0\nwait 1\n" + Load("Granata") + "show bulletsNo.Bullets");
+        Assert.Contains("Log   SPEED UP", log);
+        Assert.Contains("bulletsNo.Bullets = 3", log);
+    }
+
+    [Fact]
+    public void LauncherLoadsOnlyWithTheHandleForward()
+    {
+        var log = Session.Play(Scene + "obj Granata DragObject\nset Granata.DragObject.launcher true\nswipe rel_button -100 0\n"
+            + Load("Granata") + "show bulletsNo.Bullets\nswipe rel_button 100 0\n" + Load("Granata") + "show bulletsNo.Bullets");
+        Assert.Contains("bulletsNo.Bullets = 0", log);
+        Assert.Contains("bulletsNo.Bullets = 1", log);
+    }
+
+    [Fact]
+    public void BreakActionLoadsOnlyWhenLockSwipedOn()
+    {
+        var log = Session.Play(Scene + @"obj MetakCev
+obj lock swipeLockShotgun
+obj kocnica pozoviKocnicu
+obj Granata DragObject
+set Granata.DragObject.breakGun true
+" + Load("Granata") + "show bulletsNo.Bullets\nswipe kocnica -100 0\nwait 2.1\nswipe kocnica 100 0\nwait 2.1\n" + Load("Granata") + "show bulletsNo.Bullets");
+        Assert.Contains("Log OTVORI PUSKU UNLOCK", log);
+        Assert.Contains("bulletsNo.Bullets = 0", log);
+        Assert.Contains("Animation lock: Play lockOff", log);
+        Assert.Contains("Animation lock: Play lockOn", log);
+        Assert.Contains("bulletsNo.Bullets = 1", log);
+    }
+
+    [Fact]
+    public void CartridgeGoesInAndTheRotorSpeedsUpOnceChambered()
+    {
+        var log = Session.Play(Scene + "obj Patron DragBullet\nobj handle gizmo\nobj rotor _rotateZ\n" + Load("Patron")
+            + "swipe handle -100 0\nswipe handle 100 0\nwait 1\nshow gizmo.OnceReloaded\nshow rotor");
+        Assert.Contains("Text txt_bullets_num: \"1/2\"", log);
+        Assert.Contains("gizmo.OnceReloaded = true", log);
+    }
+
+    [Fact]
+    public void SilencerDraggedOnIsTheOneTheRifleFiresWith()
+    {
+        var log = Session.Play(Scene + "obj as_006_silencer_1\nobj Silencer dragGO\nobj cev2 tag=cev\nenter Silencer cev2\ndrag Silencer 1 1\nwait 3\nshow as_silencer.silencer_on");
+        Assert.Contains("as_silencer.silencer_on = true", log);
+    }
+
+    [Fact]
+    public void SmallPartsAnswerTheFinger()
+    {
+        var log = Session.Play(@"
+obj kundak kundak
+obj opruga federScript
+obj dugme playThisSound
+obj povrsina _swipe
+obj metak FxSplash
+obj zid
+swipe kundak 100 0
+tap opruga
+send dugme SoundPlay
+swipe povrsina -200 0
+show _swipe.length
+collide metak zid
+wait 2.1");
+        Assert.Contains("Animation kundak: CrossFade buttAnimIn (speed 1)", log);
+        Assert.Contains("Animation opruga: Play springOn", log);
+        Assert.Contains("Sound dugme: PlayOneShot sndOff", log);
+        Assert.Contains("_swipe.length = -200", log);
+        Assert.Contains("Particles Ps_Splash: Play", log);
+        Assert.Contains("Destroy metak", log);
+    }
+}
