@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class he_trigger : MonoBehaviour {
+
+	public static int P = 0;
+
+}
