@@ -15,6 +15,7 @@ public class shakeRotate : MonoBehaviour
 
     void Start()
     {
+      init = GameObject.Find("_init");
       if(init != null){
       slowMotion = main_init.checkKontrole_b[2];
       mirror = main_init.checkKontrole_b[3];}

@@ -1,0 +1,138 @@
+using System.Linq;
+using Xunit;
+
+public class SharedTests
+{
+    const string Scene = @"
+obj _init main_init
+obj MasterParent shakeRotate
+obj txt_bullets_num Text
+";
+    const string Beretta = @"
+obj bereta_gui_bullets bereta_bullets
+obj Gun parent=MasterParent
+obj eff_pucaj parent=Gun
+obj be_004_trigger parent=Gun be_trigger
+obj be_004_lock parent=Gun be_lock_script
+obj be_004_clip_full parent=Gun be_clip_script
+obj be_004_reload_part parent=Gun tag=be_reload_part be_reload_script
+obj be_004_back_trigger parent=Gun be_back_trigger
+obj Caure
+obj CauraCev
+obj BulletSprite
+obj Meci
+";
+    const string Ready = "\ntap be_004_clip_full\ntap be_004_reload_part\ntap be_004_lock\n";
+
+    static string Shots(int n) => string.Concat(Enumerable.Repeat("tap be_004_trigger\nwait 0.2\n", n));
+
+    [Fact] // S2: max x 4 = 36 shots, then the magazine out asks the phone for an interstitial
+    public void AdIsAskedWhenTheMagazineComesOutAfterFourMagazinesOfShots()
+    {
+        var log = Session.Play(Scene + Beretta + "send _init unlimitAmmo" + Ready + Shots(35) + @"
+tap be_004_clip_full
+show be_trigger.P
+tap be_004_clip_full" + "\n" + Shots(1) + @"
+tap be_004_clip_full
+show be_trigger.P");
+        var parts = log.Split("be_trigger.P = 35");
+        Assert.DoesNotContain("ShowInterstitial", parts[0]);
+        Assert.Contains("Android com.unity3d.player.UnityPlayer.currentActivity.ShowInterstitial()", parts[1]);
+        Assert.EndsWith("be_trigger.P = 0", log.TrimEnd());
+    }
+
+    [Fact] // S4: MasterParent eases toward shakeRotate.rotate; mirror (read at Start) turns it the other way
+    public void GunEasesTowardTheTiltAndTheOtherWayWhenMirrored()
+    {
+        const string tilt = "set shakeRotate.rotate 10\nwait 0.3\nshow MasterParent";
+        Assert.Contains("rotation (0.00, 0.00, 10.00)", Session.Play(Scene + tilt));
+        Assert.Contains("rotation (0.00, 0.00, 350.00)", Session.Play(Scene + "send _init checkKontrole 3\n" + tilt));
+    }
+
+    [Fact] // S5: build_btn flips buildPressed and has the weapon play its builders; a press meanwhile is refused
+    public void BuildToggleRunsTheBombsBuildersAndIsRefusedWhileTheyMove()
+    {
+        var log = Session.Play(Scene + @"
+obj build_btn Toggle
+obj Rucka
+obj Gauge
+obj Struja
+obj Bomb parent=MasterParent bombPin
+set _init.main_init.oruzje Bomb
+wait 1
+send _init build_btn
+wait 0.5
+show build_btn.Toggle.interactable
+send _init build_btn
+wait 1
+show main_init.buildPressed
+send _init build_btn
+wait 1.5
+show main_init.buildPressed");
+        Assert.Contains("Animation buildGO1: Play BuldGO1_intro (speed 1)", log);
+        Assert.Contains("Sound Bomb: PlayOneShot buildGO2Snd", log);
+        Assert.Contains("build_btn.Toggle.interactable = false", log);
+        Assert.Contains("main_init.buildPressed = true", log);
+        Assert.Contains("Sound Bomb: PlayOneShot buildGORevSnd2", log);
+        Assert.EndsWith("main_init.buildPressed = false", log.TrimEnd());
+    }
+
+    [Fact] // S6: unlimited ammo, slow motion (time scale, sound pitch), split view
+    public void SettingsReachTheGuns()
+    {
+        var log = Session.Play(Scene + Beretta + @"
+obj PanelUp PanelUp
+obj PanelDown
+obj SplitGO inactive
+obj Shake parent=Gun gunshake
+set Shake.gunshake.SplitGO SplitGO
+send _init unlimitAmmo
+send _init checkKontrole 2
+send _init checkKontrole 10" + Ready + Shots(2) + @"
+show txt_bullets_num
+show Time.timeScale
+show PanelDown.AudioSource.pitch");
+        Assert.Contains("Sound be_004_trigger: PlayOneShot GUN_FIRE", log);
+        Assert.Contains("text \"9/9\"", log);
+        Assert.Contains("Time.timeScale = 0.4", log);
+        Assert.Contains("PanelDown.AudioSource.pitch = 0.4", log);
+        Assert.Contains("SetActive SplitGO True", log);
+    }
+
+    [Fact] // S7
+    public void PanelTapTogglesTheSpritesWithASound()
+    {
+        var log = Session.Play(Scene + "obj PanelUp PanelUp\nobj PanelDown\nwait 0.1\ntap PanelUp\ntap PanelUp");
+        Assert.Contains("SpriteRenderer PanelDown: shown", log);
+        Assert.Contains("SpriteRenderer PanelUp: hidden", log);
+        Assert.Contains("SpriteRenderer PanelUp: shown", log.Substring(log.IndexOf("PanelUp: hidden")));
+        Assert.Equal(2, log.Split("Sound PanelDown: PlayOneShot on").Length - 1);
+    }
+
+    [Fact] // S8
+    public void StoreLinkOpensThePageThenGoesBackToTheMenu()
+    {
+        var log = Session.Play(Scene + "obj Store openUrl\nwait 0.5");
+        Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=", log);
+        Assert.Contains("LoadScene MainMenu", log);
+    }
+
+    [Fact] // S9: a label shows its key, then the language's text; an unknown language falls back to local_en
+    public void LabelsShowTheLanguageAndAnUnknownOneFallsBackToEnglish()
+    {
+        var log = Session.Play(@"
+obj Menu
+obj lbl_mirror parent=Menu Text tx_LOC
+set lbl_mirror.tx_LOC.kljuc mirror
+call TextManager.LoadLanguage local_xx
+call TextManager.GetInstance
+send _LNG SetLanguage local_xx
+call TextManager.GetText split_view
+call TextManager.GetText no_such_key");
+        Assert.Contains("Text lbl_mirror: \"mirror\"", log);
+        Assert.Contains("TextManager.LoadLanguage = false", log);
+        Assert.Contains("Text lbl_mirror: \"Mirror\"", log);
+        Assert.Contains("TextManager.GetText = Split view", log);
+        Assert.Contains("TextManager.GetText = no_such_key", log);
+    }
+}
