@@ -44,9 +44,9 @@ show be_trigger.P");
     [Fact] // S4: MasterParent eases toward shakeRotate.rotate; mirror (read at Start) turns it the other way
     public void GunEasesTowardTheTiltAndTheOtherWayWhenMirrored()
     {
-        const string tilt = "set shakeRotate.rotate 10\nwait 0.3\nshow MasterParent";
-        Assert.Contains("rotation (0.00, 0.00, 10.00)", Session.Play(Scene + tilt));
-        Assert.Contains("rotation (0.00, 0.00, 350.00)", Session.Play(Scene + "send _init checkKontrole 3\n" + tilt));
+        const string tilt = "obj MasterParent shakeRotate\nset shakeRotate.rotate 10\nwait 0.3\nshow MasterParent";
+        Assert.Contains("rotation (0.00, 0.00, 10.00)", Session.Play("obj _init main_init\n" + tilt));
+        Assert.Contains("rotation (0.00, 0.00, 350.00)", Session.Play("obj _init main_init\nsend _init checkKontrole 3\n" + tilt));
     }
 
     [Fact] // S5: build_btn flips buildPressed and has the weapon play its builders; a press meanwhile is refused

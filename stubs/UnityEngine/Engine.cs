@@ -187,9 +187,9 @@ namespace UnityEngine
                 if (!inv.mb.destroyed) Call(inv.mb, inv.name, null, false);
             }
 
+            StartNew();
             Input.SendMouseEvents();
-
-            foreach (var mb in Live().Where(m => !m.started).ToList()) { mb.started = true; Call(mb, "Start", null, false); }
+            StartNew();
             foreach (var mb in Live().Where(m => m.started).ToList()) Call(mb, "Update", null, false);
             Resume(c => c.endOfFrame == false && c.waitFor == null && (c.resumeAt < 0 || c.resumeAt <= Time.time + 1e-5f));
             Resume(c => c.waitFor != null && c.waitFor.done);
@@ -201,6 +201,11 @@ namespace UnityEngine
                 destroyQueue.Remove(d);
                 DestroyNow(d.o);
             }
+        }
+
+        static void StartNew()
+        {
+            foreach (var mb in Live().Where(m => !m.started).ToList()) { mb.started = true; Call(mb, "Start", null, false); }
         }
 
         public static void Run(float seconds)
