@@ -9,11 +9,13 @@ public class orozFlint : MonoBehaviour
     public static bool halfCocked;
     public AudioClip halfCockSnd;
     public AudioClip cockSnd;
+    Animator gauge2anim;
 
     void Start()
     {
         cocked = false;
         halfCocked = false;
+        gauge2anim = GameObject.Find("Gauge2").GetComponent<Animator>();
     }
 
     void OnMouseDown()
@@ -31,12 +33,14 @@ public class orozFlint : MonoBehaviour
             GetComponent<AudioSource>().PlayOneShot(cockSnd);
             halfCocked = false;
             cocked = true;
+            gauge2anim.Play("gauge2On");
         }
         else
         {
             GetComponent<Animator>().Play("orozDecock");
             GetComponent<AudioSource>().PlayOneShot(halfCockSnd);
             cocked = false;
+            gauge2anim.Play("gauge2Off");
         }
     }
 }
