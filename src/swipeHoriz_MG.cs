@@ -307,7 +307,7 @@ void OnMouseUp(){
 }
 	
 	void FullAuto(){
-		if(!GameObject.Find("trigger").GetComponent<mguntrigger>().M1911 && done){
+		if(!GameObject.Find("trigger").GetComponent<gatlingtrigger>().M1911 && done){
 			anim.Play("semi_auto");
 			aud.PlayOneShot(on);
 			fAutob = true;
