@@ -156,7 +156,7 @@ namespace UnityEngine
                     case WaitForEndOfFrame _: c.endOfFrame = true; return;
                     case Coroutine inner: if (!inner.done) { c.waitFor = inner; return; } break;
                     case IEnumerator nested: c.stack.Add(nested); break;
-                    default: return;
+                    default: c.nullFrame = Time.frameCount; return;
                 }
             }
         }
@@ -191,7 +191,7 @@ namespace UnityEngine
 
             foreach (var mb in Live().Where(m => !m.started).ToList()) { mb.started = true; Call(mb, "Start", null, false); }
             foreach (var mb in Live().Where(m => m.started).ToList()) Call(mb, "Update", null, false);
-            Resume(c => c.endOfFrame == false && c.waitFor == null && (c.resumeAt < 0 || c.resumeAt <= Time.time + 1e-5f));
+            Resume(c => c.endOfFrame == false && c.waitFor == null && c.nullFrame != Time.frameCount && (c.resumeAt < 0 || c.resumeAt <= Time.time + 1e-5f));
             Resume(c => c.waitFor != null && c.waitFor.done);
             foreach (var mb in Live().Where(m => m.started).ToList()) Call(mb, "LateUpdate", null, false);
             Resume(c => c.endOfFrame);

@@ -57,6 +57,7 @@ namespace UnityEngine
         internal readonly List<IEnumerator> stack = new List<IEnumerator>();
         internal bool done, endOfFrame;
         internal float resumeAt = -1;
+        internal int nullFrame = -1;
         internal Coroutine waitFor;
     }
 }
