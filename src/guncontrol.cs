@@ -1012,7 +1012,7 @@ public class guncontrol : MonoBehaviour {
                         }
                         else
                         {
-                            ugaoSingle();
+                            GameObject.Find("metakdummy").gameObject.SendMessage("IdleAnimMetak");
                             Debug.Log("UBACEN METAK  3");
                             Debug.Log("2 metak ++");
                         }
@@ -1099,7 +1099,7 @@ public class guncontrol : MonoBehaviour {
                         }
                         else
                         {
-                            ugaoSingle();
+                            GameObject.Find("metakdummy").gameObject.SendMessage("IdleAnimMetak");
                             Debug.Log("UBACEN METAK  4");
                         }
                     }
@@ -1189,7 +1189,7 @@ public class guncontrol : MonoBehaviour {
                         }
                         else
                         {
-                            ugaoSingle();
+                            GameObject.Find("metakdummy").gameObject.SendMessage("IdleAnimMetak");
                             Debug.Log("5 metak ++");
                             Debug.Log("UBACEN METAK  5");
                         }
@@ -1281,7 +1281,7 @@ public class guncontrol : MonoBehaviour {
                         }
                         else
                         {
-                            ugaoSingle();
+                            GameObject.Find("metakdummy").gameObject.SendMessage("IdleAnimMetak");
                             Debug.Log("6 metak ++");
                             Debug.Log("UBACEN METAK  6");
                         }
@@ -1376,7 +1376,7 @@ public class guncontrol : MonoBehaviour {
                             }
                             else
                             {
-                                ugaoSingle();
+                                GameObject.Find("metakdummy").gameObject.SendMessage("IdleAnimMetak");
                                 Debug.Log("6 metak +reset+");
                                 Debug.Log("UBACEN METAK  1");
                             }
