@@ -105,6 +105,7 @@ set otvarac.lockSC.chamberObj chamber
         Assert.Equal(6, Count(log, "Sound Pucanj: Play"));
         Assert.Equal(6, Count(log, "Particles eff_pucaj: Play"));
         Assert.Equal(6, Count(log, "Animation Gun: Play gunshake"));
+        Assert.Equal(6, Count(log, "Play smokestart"));
         Assert.Contains("Text txt_bullets_num: \"6/6\"", log);
         Assert.Contains("Text txt_bullets_num: \"0/6\"", log);
         Assert.Contains("Sound Corak: Play", log);
