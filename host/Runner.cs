@@ -136,6 +136,7 @@ public sealed class Runner
             for (int i = 0; i < items.Length; i++) a.SetValue(Parse(t.GetElementType(), items[i]), i);
             return a;
         }
+        if (t == typeof(Color)) { var c = v.Split(',').Select(F).ToArray(); return new Color(c[0], c[1], c[2], c.Length > 3 ? c[3] : 1); }
         if (t == typeof(GameObject)) return Need(v);
         if (t == typeof(Transform)) return Need(v).transform;
         if (typeof(Component).IsAssignableFrom(t)) return Need(v).GetComponent(t);

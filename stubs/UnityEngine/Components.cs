@@ -1,6 +1,7 @@
 // Stand-in for Unity: the engine's components as blank placeholders that print what a player would see or hear.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -82,6 +83,39 @@ namespace UnityEngine
     public class Collider : Component { public bool enabled = true; }
     public sealed class BoxCollider : Collider { }
     public sealed class Collision { public GameObject gameObject; }
+
+    public class Collider2D : Component { public bool enabled = true; }
+    public sealed class BoxCollider2D : Collider2D { public Vector2 size = new Vector2(1, 1); }
+
+    public static class Physics2D
+    {
+        public static Vector2 gravity = new Vector2(0, -9.81f);
+
+        /// <summary>The enabled 2D collider of an active object whose box (size × scale around its position) holds the point; the lowest z first.</summary>
+        public static Collider2D OverlapPoint(Vector2 point) => Engine.Objects
+            .Where(g => g.activeInHierarchy).Select(g => Engine.Existing<Collider2D>(g))
+            .Where(c => c != null && c.enabled && Holds(c, point)).OrderBy(c => c.transform.position.z).FirstOrDefault();
+
+        static bool Holds(Collider2D c, Vector2 p)
+        {
+            Vector2 size = c is BoxCollider2D b ? b.size : new Vector2(1, 1);
+            for (var t = c.transform; t != null; t = t.parent) size = new Vector2(size.x * t.localScale.x, size.y * t.localScale.y);
+            Vector3 at = c.transform.position;
+            return Mathf.Abs(p.x - at.x) <= Mathf.Abs(size.x) / 2 && Mathf.Abs(p.y - at.y) <= Mathf.Abs(size.y) / 2;
+        }
+
+        /// <summary>One physics step: each active Rigidbody2D falls by its gravityScale and moves by its velocity.</summary>
+        internal static void Step(float dt)
+        {
+            foreach (var g in Engine.Objects.Where(g => g.activeInHierarchy).ToList())
+            {
+                var rb = Engine.Existing<Rigidbody2D>(g);
+                if (rb == null) continue;
+                rb.velocity += gravity * rb.gravityScale * dt;
+                g.transform.position += (Vector3)(rb.velocity * dt);
+            }
+        }
+    }
 
     public sealed class Camera : Behaviour
     {

@@ -187,6 +187,7 @@ namespace UnityEngine
                 if (!inv.mb.destroyed) Call(inv.mb, inv.name, null, false);
             }
 
+            Physics2D.Step(Time.deltaTime);
             Input.SendMouseEvents();
 
             foreach (var mb in Live().Where(m => !m.started).ToList()) { mb.started = true; Call(mb, "Start", null, false); }
