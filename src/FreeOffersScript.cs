@@ -38,7 +38,7 @@ public class FreeOffersScript : MonoBehaviour
         offerRate.SetActive(true);
         offerLike.SetActive(true);
 
-        if (GameModeSelection.imaRewardVideo)
+        if (imaRewardVideo)
         {
             offerVideo.SetActive(true);
         }

@@ -7,5 +7,12 @@ public class _initScript_globalVar : MonoBehaviour
 {
     public static void a_PucajnEfekti()
     {
+        // In a level, the shot hits the target under the aim.
+        if (LevelManagerScript.Instance != null)
+        {
+            Collider2D pogodak = Physics2D.OverlapPoint(LevelManagerScript.Instance.aimPos.position);
+            if (pogodak != null)
+                pogodak.SendMessage("ReduceHP");
+        }
     }
 }

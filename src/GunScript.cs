@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GunScript : MonoBehaviour
+{
+    public bool reloading;
+}
