@@ -188,6 +188,7 @@ namespace UnityEngine
             }
 
             StartNew();
+            Physics2D.Step(Time.deltaTime);
             Input.SendMouseEvents();
             StartNew();
             foreach (var mb in Live().Where(m => m.started).ToList()) Call(mb, "Update", null, false);
