@@ -129,10 +129,10 @@ public class sp_clip_button : MonoBehaviour
 
 		// Every max_bullets * 4 shotgun shots this calls SarzerReklama and restarts the count. For
 		// example, with max_bullets 8 it fires every 32 shots.
-		if (shotguntrigger.P >= bulletsNo.max_bullets * 4)
+		if (sp_trigger.P >= spas_bullets.max_bullets * 4)
 		{
 			main_init.SarzerReklama ();
-			shotguntrigger.P = 0;
+			sp_trigger.P = 0;
 		}
 
 
@@ -169,8 +169,8 @@ public class sp_clip_button : MonoBehaviour
 
 			PozReklamu ();
 
-			var go = GameObject.Find ("gui_bullets");
-			bulletsNo tc = (bulletsNo)go.GetComponent (typeof(bulletsNo));
+			var go = GameObject.Find ("spas_gui_bullets");
+			spas_bullets tc = (spas_bullets)go.GetComponent (typeof(spas_bullets));
 
 
 			sr2.PlayOneShot (clip_out);
