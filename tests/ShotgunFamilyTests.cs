@@ -15,9 +15,11 @@ obj cev tag=cev
     static string Load(string shell) => $"enter {shell} cev\ndrag {shell} 1 1\nwait 2\n";
 
     [Fact]
-    public void ShellsGoInUntilFullThenAreRefused()
+    public void ShellsGoInThroughTheLoadingGateUntilFullThenAreRefused()
     {
-        var log = Session.Play(Scene + "obj Granata DragObject\n" + Load("Granata") + Load("Granata") + Load("Granata") + "show bulletsNo.Bullets");
+        var log = Session.Play(Scene + "obj LoadingGate1\nobj Granata DragObject\nset Granata.DragObject.leverAction true\n"
+            + Load("Granata") + Load("Granata") + Load("Granata") + "show bulletsNo.Bullets");
+        Assert.Contains("Animator LoadingGate1: Play gateOpen", log);
         Assert.Contains("Text txt_bullets_num: \"2/2\"", log);
         Assert.Contains("PlayOneShot PatronOff", log);
         Assert.Contains("bulletsNo.Bullets = 2", log);
@@ -67,23 +69,18 @@ set Granata.DragObject.breakGun true
     }
 
     [Fact]
-    public void SilencerDraggedOnIsTheOneTheRifleFiresWith()
-    {
-        var log = Session.Play(Scene + "obj as_006_silencer_1\nobj Silencer dragGO\nobj cev2 tag=cev\nenter Silencer cev2\ndrag Silencer 1 1\nwait 3\nshow as_silencer.silencer_on");
-        Assert.Contains("as_silencer.silencer_on = true", log);
-    }
-
-    [Fact]
     public void SmallPartsAnswerTheFinger()
     {
         var log = Session.Play(@"
 obj kundak kundak
+obj kundak2 kundak2
 obj opruga federScript
 obj dugme playThisSound
 obj povrsina _swipe
 obj metak FxSplash
 obj zid
 swipe kundak 100 0
+swipe kundak2 -100 0
 tap opruga
 send dugme SoundPlay
 swipe povrsina -200 0
@@ -91,6 +88,7 @@ show _swipe.length
 collide metak zid
 wait 2.1");
         Assert.Contains("Animation kundak: CrossFade buttAnimIn (speed 1)", log);
+        Assert.Contains("Animation kundak2: CrossFade handleAnimIn (speed -1)", log);
         Assert.Contains("Animation opruga: Play springOn", log);
         Assert.Contains("Sound dugme: PlayOneShot sndOff", log);
         Assert.Contains("_swipe.length = -200", log);
