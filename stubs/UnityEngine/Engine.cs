@@ -317,16 +317,18 @@ namespace UnityEngine
         public static void Touch(GameObject a, GameObject b, bool enter)
         {
             string message = enter ? "OnTriggerEnter" : "OnTriggerExit";
-            foreach (var (go, other) in new[] { (a, b), (b, a) })
-                foreach (var mb in go.components.OfType<MonoBehaviour>().ToList())
-                    if (mb.enabled && mb.awoken) Call(mb, message, other.GetComponent<Collider>(), false);
+            Send(a, message, b.GetComponent<Collider>());
+            Send(b, message, a.GetComponent<Collider>());
         }
 
         /// <summary>Collision physics: the host says an object hit another.</summary>
-        public static void Collide(GameObject a, GameObject b)
+        public static void Collide(GameObject a, GameObject b) => Send(a, "OnCollisionEnter", new Collision { gameObject = b });
+
+        /// <summary>An engine message (pointer, trigger, collision) to the object's enabled, awake scripts.</summary>
+        internal static void Send(GameObject go, string message, object arg)
         {
-            foreach (var mb in a.components.OfType<MonoBehaviour>().ToList())
-                if (mb.enabled && mb.awoken) Call(mb, "OnCollisionEnter", new Collision { gameObject = b }, false);
+            foreach (var mb in go.components.OfType<MonoBehaviour>().ToList())
+                if (mb.enabled && mb.awoken && !mb.destroyed) Call(mb, message, arg, false);
         }
 
         /// <summary>The scene object of that name, active or not (for the host).</summary>

@@ -1,5 +1,4 @@
 // Stand-in for Unity: Time, Input and touches, set by the host; the pointer's mouse messages.
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -60,9 +59,7 @@ namespace UnityEngine
 
         static void Send(GameObject go, string message)
         {
-            if (!go.activeInHierarchy) return;
-            foreach (var mb in go.components.OfType<MonoBehaviour>().ToList())
-                if (mb.enabled && mb.awoken && !mb.destroyed) Engine.Call(mb, message, null, false);
+            if (go.activeInHierarchy) Engine.Send(go, message, null);
         }
 
     }
