@@ -1,4 +1,5 @@
 using Xunit;
+using static Session;
 
 public class BazookaBombTests
 {
@@ -53,17 +54,6 @@ set Pin.bombPin.XlockMin 0
 obj Tocak _rotateBomb
 wait 0.5
 ";
-
-    static void InOrder(string log, params string[] parts)
-    {
-        int at = 0;
-        foreach (var p in parts)
-        {
-            int i = log.IndexOf(p, at);
-            Assert.True(i >= 0, $"missing (in order): {p}\n{log}");
-            at = i + p.Length;
-        }
-    }
 
     [Fact]
     public void GrenadeSpawnsAndIsDraggedIntoTheBarrel()

@@ -1,31 +1,14 @@
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Session;
 
 public class BerettaTests
 {
-    const string Scene = @"
-obj _init main_init
-obj MasterParent shakeRotate
-obj txt_bullets_num Text
-obj bereta_gui_bullets bereta_bullets
-obj Gun parent=MasterParent
-obj eff_pucaj parent=Gun
-obj be_004_trigger parent=Gun be_trigger
-obj be_004_lock parent=Gun be_lock_script
-obj be_004_clip_full parent=Gun be_clip_script
-obj be_004_reload_part parent=Gun tag=be_reload_part be_reload_script
-obj be_004_back_trigger parent=Gun be_back_trigger
-obj Caure
-obj CauraCev
-obj BulletSprite
-obj Meci
-frame
-";
+    static readonly string Scene = Beretta() + "frame\n";
     const string Shot = "hold be_004_trigger 0.1\nwait 0.3\n";
 
     static string Times(int n, string s) => string.Concat(Enumerable.Repeat(s, n));
-    static int Count(string log, string what) => Regex.Matches(log, Regex.Escape(what)).Count;
 
     [Fact]
     public void SafetyOnOnlyClicksAndSafetyOffFires()
@@ -73,7 +56,7 @@ frame
         Assert.Contains("PlayOneShot Locked", log.Substring(log.LastIndexOf("GUN_FIRE")));
     }
 
-    [Fact]
+    [Fact] // S2
     public void AdAfterFourMagazinesWhenTheMagazineIsRemoved()
     {
         string mag = "tap be_004_clip_full\ntap be_004_reload_part\n" + Times(9, Shot) + "tap be_004_clip_full\n";

@@ -1,4 +1,5 @@
 using Xunit;
+using static Session;
 
 public class MachineGunTests
 {
@@ -29,8 +30,6 @@ set selector.swipeHoriz_MG.threeStates true
 obj trigger parent=Gun gatlingtrigger
 frame
 ";
-
-    static int Count(string log, string s) => log.Split(s).Length - 1;
 
     [Fact] // MG1
     public void CoverSwipesOpenAndShut()

@@ -24,24 +24,8 @@ set Spawner.BalloonSpawner.ballooonSpawnPositions P0,P0,P0,P0,P0,P0,P0,P0,P0,P0,
     [Fact]
     public void BalloonRisesAndABerettaShotAtTheAimPopsIt()
     {
-        var log = Session.Play(@"
-seed 1
-obj _init main_init
-obj MasterParent shakeRotate
-obj txt_bullets_num Text
-obj bereta_gui_bullets bereta_bullets
-obj Gun parent=MasterParent GunScript
+        var log = Session.Play("seed 1" + Session.Beretta("GunScript") + @"
 obj AimPos parent=Gun pos=0,0.5
-obj eff_pucaj parent=Gun
-obj be_004_trigger parent=Gun be_trigger
-obj be_004_lock parent=Gun be_lock_script
-obj be_004_clip_full parent=Gun be_clip_script
-obj be_004_reload_part parent=Gun tag=be_reload_part be_reload_script
-obj be_004_back_trigger parent=Gun be_back_trigger
-obj Caure
-obj CauraCev
-obj BulletSprite
-obj Meci
 obj Level LevelManagerScript
 set Level.LevelManagerScript.gun Gun
 set Level.LevelManagerScript.aimPos AimPos

@@ -1,4 +1,5 @@
 using Xunit;
+using static Session;
 
 public class MusketTests
 {
@@ -55,17 +56,6 @@ enter Kapisla CapPos
 drag Kapisla 0 1
 wait 1.5
 ";
-
-    static void InOrder(string log, params string[] parts)
-    {
-        int at = 0;
-        foreach (var p in parts)
-        {
-            int i = log.IndexOf(p, at);
-            Assert.True(i >= 0, $"missing (in order): {p}\n{log}");
-            at = i + p.Length;
-        }
-    }
 
     [Fact]
     public void RifleRotateTurnsTheMusketUpAndBack()

@@ -1,5 +1,6 @@
 using System.Text.RegularExpressions;
 using Xunit;
+using static Session;
 
 // Glock (G1, G2), Heckler magazine (H1), T21 (T1).
 public class PistolTests
@@ -38,8 +39,6 @@ obj t21_009_reload_part parent=Gun t21_reload_script
 set t21_009_trigger.t21_trigger.fireRate 0.1
 frame
 ";
-
-    static int Count(string log, string what) => Regex.Matches(log, Regex.Escape(what)).Count;
 
     [Fact]
     public void GlockLoadedAndChamberedFires()

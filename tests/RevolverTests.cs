@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Session;
 
 public class RevolverTests
 {
@@ -51,8 +52,6 @@ set otvarac.lockSC.chamberObj chamber
 
     static string Play(string variant, string lines, string extra = "") =>
         Session.Play(Scene + Variant(variant) + "\n" + extra + "\nwait 0.2\n" + lines);
-
-    static int Count(string log, string s) => Regex.Matches(log, Regex.Escape(s)).Count;
 
     [Theory] // R5
     [InlineData("Double", "tap otvarac")]

@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Session;
 
 // AWP, assault rifle and M16 with its grenade launcher.
 public class RifleTests
@@ -65,7 +66,6 @@ frame
     const string Launch = Grenade + "hold m16_016_grenade_trigger 0.1\nwait 0.7\nswipe rel_part 100 0\nwait 0.3\nsend m16_016_grenade(Clone) UnistiME\nwait 0.6\nswipe rel_part -100 0\n";
 
     static string Times(int n, string s) => string.Concat(Enumerable.Repeat(s, n));
-    static int Count(string log, string what) => Regex.Matches(log, Regex.Escape(what)).Count;
     static string[] Texts(string log) => Regex.Matches(log, "txt_bullets_num: \"(.*?)\"").Select(m => m.Groups[1].Value).ToArray();
 
     // ---- AWP ----

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -34,5 +35,38 @@ public static class Session
         var output = new StringWriter();
         new Runner(output).RunAll(lines);
         return output.ToString();
+    }
+
+    /// <summary>A Beretta scene; the gun object takes the given scripts too (GunScript in a level).</summary>
+    public static string Beretta(string gunScripts = "") => @"
+obj _init main_init
+obj MasterParent shakeRotate
+obj txt_bullets_num Text
+obj bereta_gui_bullets bereta_bullets
+obj Gun parent=MasterParent " + gunScripts + @"
+obj eff_pucaj parent=Gun
+obj be_004_trigger parent=Gun be_trigger
+obj be_004_lock parent=Gun be_lock_script
+obj be_004_clip_full parent=Gun be_clip_script
+obj be_004_reload_part parent=Gun tag=be_reload_part be_reload_script
+obj be_004_back_trigger parent=Gun be_back_trigger
+obj Caure
+obj CauraCev
+obj BulletSprite
+obj Meci
+";
+
+    public static int Count(string log, string what) => Regex.Matches(log, Regex.Escape(what)).Count;
+
+    /// <summary>Asserts that the parts stand in the trace in this order.</summary>
+    public static void InOrder(string log, params string[] parts)
+    {
+        int at = 0;
+        foreach (var p in parts)
+        {
+            int i = log.IndexOf(p, at);
+            Assert.True(i >= 0, $"missing (in order): {p}\n{log}");
+            at = i + p.Length;
+        }
     }
 }

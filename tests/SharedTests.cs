@@ -8,38 +8,9 @@ obj _init main_init
 obj MasterParent shakeRotate
 obj txt_bullets_num Text
 ";
-    const string Beretta = @"
-obj bereta_gui_bullets bereta_bullets
-obj Gun parent=MasterParent
-obj eff_pucaj parent=Gun
-obj be_004_trigger parent=Gun be_trigger
-obj be_004_lock parent=Gun be_lock_script
-obj be_004_clip_full parent=Gun be_clip_script
-obj be_004_reload_part parent=Gun tag=be_reload_part be_reload_script
-obj be_004_back_trigger parent=Gun be_back_trigger
-obj Caure
-obj CauraCev
-obj BulletSprite
-obj Meci
-";
     const string Ready = "\ntap be_004_clip_full\ntap be_004_reload_part\ntap be_004_lock\n";
 
     static string Shots(int n) => string.Concat(Enumerable.Repeat("tap be_004_trigger\nwait 0.2\n", n));
-
-    [Fact] // S2: max x 4 = 36 shots, then the magazine out asks the phone for an interstitial
-    public void AdIsAskedWhenTheMagazineComesOutAfterFourMagazinesOfShots()
-    {
-        var log = Session.Play(Scene + Beretta + "send _init unlimitAmmo" + Ready + Shots(35) + @"
-tap be_004_clip_full
-show be_trigger.P
-tap be_004_clip_full" + "\n" + Shots(1) + @"
-tap be_004_clip_full
-show be_trigger.P");
-        var parts = log.Split("be_trigger.P = 35");
-        Assert.DoesNotContain("ShowInterstitial", parts[0]);
-        Assert.Contains("Android com.unity3d.player.UnityPlayer.currentActivity.ShowInterstitial()", parts[1]);
-        Assert.EndsWith("be_trigger.P = 0", log.TrimEnd());
-    }
 
     [Fact] // S4: MasterParent eases toward shakeRotate.rotate; mirror (read at Start) turns it the other way
     public void GunEasesTowardTheTiltAndTheOtherWayWhenMirrored()
@@ -80,7 +51,7 @@ show main_init.buildPressed");
     [Fact] // S6: unlimited ammo, slow motion (time scale, sound pitch), split view
     public void SettingsReachTheGuns()
     {
-        var log = Session.Play(Scene + Beretta + @"
+        var log = Session.Play(Session.Beretta() + @"
 obj PanelUp PanelUp
 obj PanelDown
 obj SplitGO inactive

@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Session;
 
 // Winchester (W1–W4) and Spas (SP1–SP6), each with its ad after its number of shots.
 public class ShotgunRifleTests
@@ -45,7 +46,6 @@ set sp_010_trigger.sp_trigger.sp_010_bullet sp_010_bullet
     const string WnShell = "tap wn_015_bullet(Clone)\nwait 0.2\n", SpShell = "tap sp_010_bullet(Clone)\nwait 1.1\n";
 
     static string R(string s, int n) => string.Concat(Enumerable.Repeat(s, n));
-    static int Count(string log, string s) => Regex.Matches(log, Regex.Escape(s)).Count;
 
     [Fact]
     public void WinchesterTakesFiveShellsThenOneMoreOnceChambered()

@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Session;
 
 // MP7 (MP1–MP5) and Uzi (U1–U4), each with its ad after four magazines of shots.
 public class SmgTests
@@ -39,8 +40,6 @@ obj uz_005_reloading_panel parent=Gun
 ";
     const string Mp7Ready = "tap mp_012_clip_full\ntap mp_012_reload_part\ntap mp_012_lock\n";
     const string UziReady = "tap uz_005_clip_button\ntap uz_005_reloading_button\ntap uz_005_lock\n";
-
-    static int Count(string log, string s) => Regex.Matches(log, Regex.Escape(s)).Count;
 
     static string Repeat(string s, int n) => string.Concat(Enumerable.Repeat(s, n));
 
