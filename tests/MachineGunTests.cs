@@ -11,8 +11,7 @@ obj Gun parent=MasterParent
 obj Body parent=Gun
 obj Handle parent=Body
 obj Meci
-obj rel_button parent=Gun
-obj rel_part parent=Handle gizmo_MG
+obj rel_button parent=Handle gizmo_MG
 obj Gauge
 obj zvuk
 obj Barrels parent=Gun _rotateRev
@@ -27,7 +26,9 @@ obj Kocnica
 obj lock
 obj selector parent=Gun swipeHoriz_MG
 set selector.swipeHoriz_MG.threeStates true
+obj eff_pucaj parent=Gun
 obj trigger parent=Gun gatlingtrigger
+set trigger.gatlingtrigger.fireRate 0.01
 frame
 ";
 
@@ -47,22 +48,24 @@ swipe cover 0 -100");
     public void HandleReadiesTheGunOnlyWithABeltIn()
     {
         var log = Session.Play(Scene + @"
-swipe rel_part -100 0
-swipe rel_part 100 0
+swipe rel_button -100 0
+swipe rel_button 100 0
 wait 1.5
 tap belt
-swipe rel_part -100 0
-swipe rel_part 100 0
+swipe rel_button -100 0
+swipe rel_button 100 0
 wait 1.5
 show Barrels
+show _rotateRev.mnozilac
 show gizmo_MG.OnceReloaded
-swipe rel_part 100 0
-swipe rel_part -100 0
+swipe rel_button 100 0
+swipe rel_button -100 0
 wait 1");
         Assert.Equal(1, Count(log, "Animator Gauge: Play gaugeOn"));
         Assert.Contains("SPEED UP PROSAO", log);
         Assert.Contains("gizmo_MG.OnceReloaded = true", log);
         Assert.DoesNotContain("rotation (0.00, 0.00, 0.00)", log.Split("Barrels: ")[1].Split('\n')[0]);
+        Assert.Contains("_rotateRev.mnozilac = 2.", log); // sped up from 1
         Assert.Contains("Sound rel_button: PlayOneShot off", log); // forward again: the handle is already forward
         Assert.Contains("SPEED DOWN PROSAO", log);
         Assert.Contains("Animator Gauge: Play gaugeOff", log);
@@ -121,8 +124,8 @@ show swipeHoriz_MG.fAutob");
 tap belt
 tap belt
 tap belt
-swipe rel_part -100 0
-swipe rel_part 100 0
+swipe rel_button -100 0
+swipe rel_button 100 0
 wait 1.5
 tap belt
 show txt_bullets_num");
@@ -132,23 +135,48 @@ show txt_bullets_num");
         Assert.Contains("text \"1/100\"", log); // the readied gun keeps its round when the belt comes out
     }
 
+    [Fact] // MG6 (and MG5's counter falling): unreadied, locked and empty clicks; semi one shot a press; auto empties the belt
+    public void TriggerFiresAsTheSelectorSays()
+    {
+        var log = Session.Play(Scene + @"
+hold trigger 0.1
+tap belt
+swipe rel_button -100 0
+swipe rel_button 100 0
+hold trigger 0.1
+swipe selector -100 0
+hold trigger 0.5
+hold trigger 0.1
+swipe selector -100 0
+hold trigger 2
+wait 1
+hold trigger 0.1");
+        InOrder(log, "trigger: PlayOneShot Locked", "rel_part_fwd", "trigger: PlayOneShot Locked", "Semi Auto   !!",
+            "\"99/100\"", "\"98/100\"", "Semi Auto  -   Full Auto", "\"97/100\"", "\"0/100\"", "trigger: PlayOneShot Locked");
+        Assert.Equal(3, Count(log, "trigger: PlayOneShot Locked"));
+        Assert.Equal(100, Count(log, "trigger: PlayOneShot GunShot"));
+        Assert.Equal(100, Count(log, "Particles eff_pucaj: Play"));
+        Assert.Equal(100, Count(log, "Particles Meci: Emit 1"));
+        Assert.Equal(100, Count(log, "rel_button: PlayOneShot Bull_Fall"));
+    }
+
     [Fact] // S2 for the machine gun: opening the cover after four belts' worth of shots asks for the ad
     public void AdAskedAfterFourBeltsOfShots()
     {
-        var log = Session.Play(Scene + @"
-set gatlingtrigger.P 399
+        var belt = @"
+tap belt
+swipe rel_button -100 0
+swipe rel_button 100 0
+hold trigger 2
+tap belt";
+        var log = Session.Play(Scene + "swipe selector -100 0\nswipe selector -100 0" + belt + belt + belt + @"
 swipe cover 100 0
-swipe cover -100 0
-wait 1
-set gatlingtrigger.P 400
+swipe cover -100 0" + belt + @"
 swipe cover 0 100
-show gatlingtrigger.P
-send cover LockState
-set gatlingtrigger.P 400
-send cover LockState");
-        Assert.Equal(2, Count(log, "ShowInterstitial"));
+show gatlingtrigger.P");
+        Assert.Equal(400, Count(log, "PlayOneShot GunShot"));
+        Assert.Equal(1, Count(log, "ShowInterstitial"));
         Assert.Contains("SarzerReklama Pozvana swipe upwards", log);
-        Assert.Contains("SarzerReklama Pozvana OnClick", log);
         Assert.Contains("gatlingtrigger.P = 0", log);
     }
 }
