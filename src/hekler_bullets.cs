@@ -20,6 +20,12 @@ public class hekler_bullets : MonoBehaviour
         }
     }
 
+    public void dec_bulets_he()
+    {
+        if (!main_init._unlimitAmmo)
+            Bullets_HE = Bullets_HE - 1;
+    }
+
     public void set_bulets_he(int i)
     {
         Bullets_HE = i;

@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 using static Session;
 
-// Glock (G1, G2), Heckler magazine (H1), T21 (T1).
+// Glock (G1, G2), Heckler (H1, H2, H3), T21 (T1).
 public class PistolTests
 {
     const string Scene = @"
@@ -27,8 +27,12 @@ frame
 obj hekler_gui_bullets hekler_bullets
 obj he_008_clip_full parent=Gun
 obj he_008_clip_button parent=Gun he_clip_button
+obj he_008_reload_part parent=Gun he_reload_script
+obj he_008_trigger parent=Gun he_trigger
+set he_008_trigger.he_trigger.fireRate 0.01
 frame
 ";
+    static string HeShots(int n) => string.Concat(System.Linq.Enumerable.Repeat("tap he_008_trigger\n", n));
     const string T21 = Scene + @"
 obj t21_gui_bullets t21_bullets
 obj t21_009_empty parent=Gun
@@ -107,31 +111,48 @@ hold gl_003_trigger 0.1");
     }
 
     [Fact]
-    public void HecklerMagazineGoesInAndOutWithCounterAndAd()
+    public void HecklerMagazineKeepsChamberedRoundAndAsksForAdAfterFourMagazines()
     {
-        var log = Session.Play(Heckler + @"
+        const string Mag = "tap he_008_clip_button\ntap he_008_reload_part\n";
+        var log = Session.Play(Heckler + Mag + @"tap he_008_clip_button
+show txt_bullets_num
 tap he_008_clip_button
-set he_trigger.P 120
-tap he_008_clip_button
-show he_trigger.P");
-        Assert.Contains("Text txt_bullets_num: \"30/30\"", log);
-        Assert.Contains("Play he_clip_down", log);
-        Assert.Contains("ShowInterstitial()", log);
-        Assert.Contains("Text txt_bullets_num: \"0/30\"\n", log.Substring(log.IndexOf("clip_down")));
+show txt_bullets_num
+" + HeShots(31) + "tap he_008_clip_button\n" + string.Concat(System.Linq.Enumerable.Repeat(Mag + HeShots(30) + "tap he_008_clip_button\n", 3)) + "show he_trigger.P");
+        Assert.Contains("text \"1/30\"", log);
+        Assert.Contains("text \"31/30\"", log);
+        Assert.Equal(121, Count(log, "PlayOneShot GunShot"));
+        Assert.Equal(1, Count(log, "ShowInterstitial()"));
+        InOrder(log, "Play he_clip_down", "Play he_clip_down", "Play he_clip_down", "Play he_clip_down", "Play he_clip_down", "ShowInterstitial()");
         Assert.Contains("he_trigger.P = 0", log);
     }
 
     [Fact]
-    public void HecklerMagazineKeepsChamberedRound()
+    public void HecklerHandleChambersWithMagazineAndThrowsOutLiveRound()
+    {
+        var log = Session.Play(Heckler + @"
+tap he_008_reload_part
+tap he_008_clip_button
+tap he_008_reload_part
+tap he_008_reload_part
+show he_reload_script.he_OnceReloaded");
+        InOrder(log, "Play he_reload_part_back", "Play he_reload_part_fwd", "\"30/30\"", "Play he_reload_part_back");
+        Assert.Equal(1, Count(log, "Particles Meci: Emit 1"));
+        Assert.Contains("Text txt_bullets_num: \"29/30\"", log);
+        Assert.Contains("he_OnceReloaded = true", log);
+    }
+
+    [Fact]
+    public void HecklerTriggerFiresOneShotAPressDownToEmptyThenClicks()
     {
         var log = Session.Play(Heckler + @"
 tap he_008_clip_button
-set he_reload_script.he_OnceReloaded true
-tap he_008_clip_button
-tap he_008_clip_button");
-        Assert.Contains("Text txt_bullets_num: \"1/30\"", log);
-        Assert.Contains("Text txt_bullets_num: \"31/30\"", log);
-        Assert.DoesNotContain("ShowInterstitial", log);
+tap he_008_reload_part
+hold he_008_trigger 0.3
+" + HeShots(30));
+        Assert.Equal(30, Count(log, "PlayOneShot GunShot"));
+        Assert.Equal(30, Count(log, "Particles Caure: Emit 1"));
+        InOrder(log, "Particles eff_pucaj: Play", "Play he_recoil_back", "\"29/30\"", "Play he_recoil_fwd", "\"0/30\"", "PlayOneShot Locked");
     }
 
     [Fact]
