@@ -8,8 +8,6 @@ public class BerettaTests
     static readonly string Scene = Beretta() + "frame\n";
     const string Shot = "hold be_004_trigger 0.1\nwait 0.3\n";
 
-    static string Times(int n, string s) => string.Concat(Enumerable.Repeat(s, n));
-
     [Fact]
     public void SafetyOnOnlyClicksAndSafetyOffFires()
     {

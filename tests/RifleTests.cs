@@ -65,7 +65,6 @@ frame
     const string Grenade = "swipe rel_part 100 0\nenter m16_016_grenade(Clone) cev\ndrag m16_016_grenade(Clone) 1 1\nwait 1\nswipe rel_part -100 0\n";
     const string Launch = Grenade + "hold m16_016_grenade_trigger 0.1\nwait 0.7\nswipe rel_part 100 0\nwait 0.3\nsend m16_016_grenade(Clone) UnistiME\nwait 0.6\nswipe rel_part -100 0\n";
 
-    static string Times(int n, string s) => string.Concat(Enumerable.Repeat(s, n));
     static string[] Texts(string log) => Regex.Matches(log, "txt_bullets_num: \"(.*?)\"").Select(m => m.Groups[1].Value).ToArray();
 
     // ---- AWP ----

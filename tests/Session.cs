@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -57,6 +58,8 @@ obj Meci
 ";
 
     public static int Count(string log, string what) => Regex.Matches(log, Regex.Escape(what)).Count;
+
+    public static string Times(int n, string s) => string.Concat(Enumerable.Repeat(s, n));
 
     /// <summary>Asserts that the parts stand in the trace in this order.</summary>
     public static void InOrder(string log, params string[] parts)

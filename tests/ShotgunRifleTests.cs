@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 using static Session;
@@ -45,13 +44,12 @@ set sp_010_trigger.sp_trigger.sp_010_bullet sp_010_bullet
 
     const string WnShell = "tap wn_015_bullet(Clone)\nwait 0.2\n", SpShell = "tap sp_010_bullet(Clone)\nwait 1.1\n";
 
-    static string R(string s, int n) => string.Concat(Enumerable.Repeat(s, n));
 
     [Fact]
     public void WinchesterTakesFiveShellsThenOneMoreOnceChambered()
     {
-        var log = Session.Play(Winchester + R(WnShell, 6) + "show txt_bullets_num\n" + Lever
-            + R(WnShell, 2) + "show txt_bullets_num");
+        var log = Session.Play(Winchester + Times(6, WnShell) + "show txt_bullets_num\n" + Lever
+            + Times(2, WnShell) + "show txt_bullets_num");
         Assert.Equal(6, Count(log, "Play wn_bullet_anim"));
         Assert.Contains("text \"5/5\"", log);
         Assert.Contains("text \"6/5\"", log);
@@ -69,7 +67,7 @@ set sp_010_trigger.sp_trigger.sp_010_bullet sp_010_bullet
     [Fact]
     public void WinchesterLeverCocksChambersAndEjectsTheSpentShell()
     {
-        var log = Session.Play(Winchester + R(WnShell, 2) + Lever + "hold wn_015_trigger 0.1\n" + Lever + "wait 1.2");
+        var log = Session.Play(Winchester + Times(2, WnShell) + Lever + "hold wn_015_trigger 0.1\n" + Lever + "wait 1.2");
         Assert.Contains("Play wn_reload_part_main_back", log);
         Assert.Contains("Animation wn_015_back_trigger: Play wn_back_trigger_pull_up", log);
         Assert.Contains("Particles SniperC: Play", log);
@@ -88,7 +86,7 @@ set sp_010_trigger.sp_trigger.sp_010_bullet sp_010_bullet
     [Fact]
     public void WinchesterFiresOncePerLeverStroke()
     {
-        var log = Session.Play(Winchester + R(WnShell, 2) + "hold wn_015_trigger 0.1\n" + Lever
+        var log = Session.Play(Winchester + Times(2, WnShell) + "hold wn_015_trigger 0.1\n" + Lever
             + "hold wn_015_trigger 0.1\nhold wn_015_trigger 0.1\nshow txt_bullets_num\n" + Lever + "hold wn_015_trigger 0.1\nshow txt_bullets_num");
         Assert.Equal(2, Count(log, "PlayOneShot GunShot"));
         Assert.Contains("text \"1/5\"", log);
@@ -99,8 +97,8 @@ set sp_010_trigger.sp_trigger.sp_010_bullet sp_010_bullet
     [Fact]
     public void WinchesterAsksForTheAdOnTheLeverAfterTwentyShots()
     {
-        var tube = R(WnShell, 5) + R(Lever + "hold wn_015_trigger 0.2\n", 5);
-        var log = Session.Play(Winchester + R(tube, 4) + "show wn_trigger.P\n" + Lever + "show wn_trigger.P");
+        var tube = Times(5, WnShell) + Times(5, Lever + "hold wn_015_trigger 0.2\n");
+        var log = Session.Play(Winchester + Times(4, tube) + "show wn_trigger.P\n" + Lever + "show wn_trigger.P");
         Assert.Equal(20, Count(log, "PlayOneShot GunShot"));
         Assert.Equal(1, Count(log, "ShowInterstitial"));
         Assert.True(log.IndexOf("ShowInterstitial") > log.IndexOf("wn_trigger.P = 20"));
@@ -110,7 +108,7 @@ set sp_010_trigger.sp_trigger.sp_010_bullet sp_010_bullet
     [Fact]
     public void SpasShellsGoInOneAtATimeUntilTheTubeIsFull()
     {
-        var log = Session.Play(Spas + "tap sp_010_bullet(Clone)\n" + R(SpShell, 9) + "show txt_bullets_num");
+        var log = Session.Play(Spas + "tap sp_010_bullet(Clone)\n" + Times(9, SpShell) + "show txt_bullets_num");
         Assert.Equal(8, Count(log, "Play sp_bullet_anim"));
         Assert.Contains("text \"8/8\"", log);
         Assert.Equal(1, Count(log, "Instantiate ShakeShotgun(Clone)"));
@@ -130,7 +128,7 @@ set sp_010_trigger.sp_trigger.sp_010_bullet sp_010_bullet
     [Fact]
     public void SpasLoadingGateOpenBlocksTheShotAndClosesAgain()
     {
-        var log = Session.Play(Spas + R(SpShell, 2) + Pump + "tap sp_010_lock\nswipe clip 0 -100\nwait 0.3\nswipe clip 100 0\n"
+        var log = Session.Play(Spas + Times(2, SpShell) + Pump + "tap sp_010_lock\nswipe clip 0 -100\nwait 0.3\nswipe clip 100 0\n"
             + "hold sp_010_trigger 0.1\nshow txt_bullets_num\nswipe clip 0 100\nwait 0.3\nhold sp_010_trigger 0.1\nshow txt_bullets_num");
         Assert.Contains("Animation clip: Play gateDown (speed 1)", log);
         Assert.Contains("PlayOneShot cant", log);
@@ -155,7 +153,7 @@ set sp_010_trigger.sp_trigger.sp_010_bullet sp_010_bullet
     [Fact]
     public void SpasFiresOncePerPumpAndThePumpEjectsTheShell()
     {
-        var log = Session.Play(Spas + R(SpShell, 2) + Pump + "tap sp_010_lock\nhold sp_010_trigger 0.1\nhold sp_010_trigger 0.1\n"
+        var log = Session.Play(Spas + Times(2, SpShell) + Pump + "tap sp_010_lock\nhold sp_010_trigger 0.1\nhold sp_010_trigger 0.1\n"
             + "show txt_bullets_num\n" + Pump + "hold sp_010_trigger 0.1\nshow txt_bullets_num\nwait 1.2");
         Assert.Equal(2, Count(log, "PlayOneShot GunShot"));
         Assert.Contains("text \"1/8\"", log);
@@ -175,7 +173,7 @@ set sp_010_trigger.sp_trigger.sp_010_bullet sp_010_bullet
     [Fact]
     public void SpasAsksForTheAdOnThePumpAfterTenShotsAndOnTheGateAfterFourTubes()
     {
-        var round = R(SpShell, 5) + R(Pump + "hold sp_010_trigger 0.2\n", 5);
+        var round = Times(5, SpShell) + Times(5, Pump + "hold sp_010_trigger 0.2\n");
         var log = Session.Play(Spas + "tap sp_010_lock\n" + round + round + "show sp_trigger.P\ntap sp_010_reload_part_right\nshow sp_trigger.P\n"
             + "set sp_trigger.P 32\nswipe clip 0 -100\nshow sp_trigger.P");
         Assert.Equal(10, Count(log, "PlayOneShot GunShot"));

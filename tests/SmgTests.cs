@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 using static Session;
@@ -41,7 +40,6 @@ obj uz_005_reloading_panel parent=Gun
     const string Mp7Ready = "tap mp_012_clip_full\ntap mp_012_reload_part\ntap mp_012_lock\n";
     const string UziReady = "tap uz_005_clip_button\ntap uz_005_reloading_button\ntap uz_005_lock\n";
 
-    static string Repeat(string s, int n) => string.Concat(Enumerable.Repeat(s, n));
 
     [Fact]
     public void Mp7MagazineFillsTheCounterAndOutKeepsTheChamberedRound()
@@ -97,7 +95,7 @@ obj uz_005_reloading_panel parent=Gun
     public void Mp7AsksForTheAdWhenTheFourthMagazineComesOut()
     {
         var log = Session.Play(Mp7 + "tap mp_012_lock\ntap mp_012_lock\n"
-            + Repeat("tap mp_012_clip_full\ntap mp_012_reload_part\nhold mp_012_trigger 0.6\ntap mp_012_clip_full\n", 4));
+            + Times(4, "tap mp_012_clip_full\ntap mp_012_reload_part\nhold mp_012_trigger 0.6\ntap mp_012_clip_full\n"));
         Assert.Equal(1, Count(log, "ShowInterstitial"));
         Assert.True(log.IndexOf("ShowInterstitial") > log.LastIndexOf("Play mp_clip_down"));
     }
@@ -150,7 +148,7 @@ obj uz_005_reloading_panel parent=Gun
     public void UziAsksForTheAdWhenTheFourthMagazineComesOut()
     {
         var log = Session.Play(Uzi + "tap uz_005_lock\n"
-            + Repeat("tap uz_005_clip_button\ntap uz_005_reloading_button\nhold uz_005_trigger 0.6\ntap uz_005_clip_button\n", 4));
+            + Times(4, "tap uz_005_clip_button\ntap uz_005_reloading_button\nhold uz_005_trigger 0.6\ntap uz_005_clip_button\n"));
         Assert.Equal(1, Count(log, "ShowInterstitial"));
         Assert.True(log.IndexOf("ShowInterstitial") > log.LastIndexOf("Play uz_clip_down"));
     }
