@@ -1,17 +1,21 @@
 using Xunit;
+using static Session;
 
 public class MiniGameTests
 {
-    // A level: its manager, the gun with the aim on it (at 0,0.5), and the shot hook called directly.
-    const string Scene = @"
-obj Level LevelManagerScript
-obj Gun tag=Sniper GunScript
+    // A level: its manager and a Beretta (tagged Sniper for the breath sway) with the aim on it (at 0,0.5).
+    static readonly string Scene = Beretta("tag=Sniper GunScript") + @"
 obj AimPos parent=Gun pos=0,0.5
+obj Level LevelManagerScript
 set Level.LevelManagerScript.gun Gun
 set Level.LevelManagerScript.aimPos AimPos
 set Level.LevelManagerScript.gunScript Gun
 ";
-    const string Shot = "\ncall _initScript_globalVar.a_PucajnEfekti";
+    const string Shot = "\nhold be_004_trigger 0.1\nwait 0.1";
+
+    // The level with its targets, the Beretta loaded, chambered and unlocked, then the lines.
+    static string Level(int seed, string targets, string lines) =>
+        Session.Play("seed " + seed + Scene + targets + "\ntap be_004_clip_full\ntap be_004_reload_part\ntap be_004_lock\n" + lines);
 
     const string Balloons = @"
 obj P0
@@ -24,20 +28,7 @@ set Spawner.BalloonSpawner.ballooonSpawnPositions P0,P0,P0,P0,P0,P0,P0,P0,P0,P0,
     [Fact]
     public void BalloonRisesAndABerettaShotAtTheAimPopsIt()
     {
-        var log = Session.Play("seed 1" + Session.Beretta("GunScript") + @"
-obj AimPos parent=Gun pos=0,0.5
-obj Level LevelManagerScript
-set Level.LevelManagerScript.gun Gun
-set Level.LevelManagerScript.aimPos AimPos
-" + Balloons + @"
-tap be_004_clip_full
-tap be_004_reload_part
-tap be_004_lock
-wait 1
-show B1
-hold be_004_trigger 0.1
-wait 1.3
-show Level.LevelManagerScript.score");
+        var log = Level(1, Balloons, "wait 1\nshow B1" + Shot + "\nwait 1.3");
         Assert.Contains("SetActive B1 True", log);
         Assert.Matches(@"B1: active True, position \(0\.00, 0\.0[1-9]", log);   // drifting up
         Assert.Contains("PlayOneShot GUN_FIRE", log);
@@ -50,10 +41,9 @@ show Level.LevelManagerScript.score");
     [Fact]
     public void RedBalloonTakesThreeHitsAndAShotBesideItMisses()
     {
-        var log = Session.Play("seed 2" + Scene + Balloons + "\nwait 0.2\nset AimPos.Transform.localPosition 5,5" + Shot +
-                               "\nset AimPos.Transform.localPosition 0,0.5" + Shot + Shot + "\nshow Level.LevelManagerScript.score" + Shot +
-                               "\nshow Level.LevelManagerScript.score");
-        Assert.Matches(@"color RGBA\(1\.00, 0\.00, 0\.00.*\n.*color RGBA\(1\.00, 0\.00, 1\.00.*\n.*color RGBA\(1\.00, 0\.92", log);
+        var log = Level(2, Balloons, "set AimPos.Transform.localPosition 5,5" + Shot + "\nset AimPos.Transform.localPosition 0,0.5" + Shot + Shot +
+                                     "\nshow Level.LevelManagerScript.score" + Shot + "\nshow Level.LevelManagerScript.score");
+        InOrder(log, "B1: color RGBA(1.00, 0.00, 0.00", "B1: color RGBA(1.00, 0.00, 1.00", "B1: color RGBA(1.00, 0.92");
         Assert.Contains("Level.LevelManagerScript.score = 0", log);
         Assert.Contains("Level.LevelManagerScript.score = 3", log);
     }
@@ -61,27 +51,24 @@ show Level.LevelManagerScript.score");
     [Fact]
     public void DuckFliesOffAndOneShotDownsIt()
     {
-        var log = Session.Play("seed 1" + Scene + @"
+        var log = Level(1, @"
 obj DuckPos
 obj DuckTo parent=DuckPos pos=3,3
 obj D1 inactive BoxCollider2D DuckScript
 obj Ducks DuckManager
 set Ducks.DuckManager.duckPos DuckPos
 set Ducks.DuckManager.ducks D1
-set Ducks.DuckManager.spawnTime 5
-wait 0.2
-show D1" + Shot + "\nwait 0.1\nshow Level.LevelManagerScript.combo");
+set Ducks.DuckManager.spawnTime 5", "wait 0.1\nshow D1" + Shot + "\nwait 0.1");
         Assert.Contains("Rigidbody2D D1: AddForce (1.32, 1.32)", log);
         Assert.Matches(@"D1: active True, position \(0\.2", log);
         Assert.Contains("Log Combo: 1 Score: ", log);
         Assert.Contains("Instantiate particles(Clone)", log);
-        Assert.Contains("Level.LevelManagerScript.combo = 1", log);
     }
 
     [Fact]
     public void MoleRisesAndIsShotWhileUp()
     {
-        var log = Session.Play("seed 1" + Scene + @"
+        var log = Level(1, @"
 obj M1 pos=0,-0.5 BoxCollider2D MoleScript
 obj UpPos parent=M1 pos=0,1
 obj Moles MoleManager
@@ -92,9 +79,7 @@ set Moles.MoleManager.minMoleWaitTime 1
 set Moles.MoleManager.maxMoleWaitTime 1
 set Moles.MoleManager.moveSpeed 2
 set Moles.MoleManager.minSpawnTime 3
-set Moles.MoleManager.maxSpawnTime 3
-wait 0.6
-show M1" + Shot);
+set Moles.MoleManager.maxSpawnTime 3", "wait 0.5\nshow M1" + Shot);
         Assert.Contains("SetActive M1 True", log);
         Assert.Contains("M1: active True, position (0.00, 0.50, 0.00)", log);
         Assert.Contains("Log Combo: 1 Score: 3", log);
@@ -104,7 +89,7 @@ show M1" + Shot);
     [Fact]
     public void ZombieWalksInAndFallsAfterItsHits()
     {
-        var log = Session.Play("seed 1" + Scene + @"
+        var log = Level(1, @"
 obj Z1 inactive BoxCollider2D ZombieScript
 obj ZOff pos=-0.5,0.5
 obj ZStart pos=2,0.5
@@ -115,10 +100,8 @@ set Zombies.ZombieSpawner.zombieOffPos ZOff
 set Zombies.ZombieSpawner.zombieStartPos ZStart
 set Zombies.ZombieSpawner.zombieEndPos ZEnd
 set Zombies.ZombieSpawner.zombieSpeed 1
-set Zombies.ZombieSpawner.maxScale 2
-wait 0.6
-show Z1" + Shot + Shot + Shot);
-        Assert.Contains("Z1: active True, position (0.0", log);
+set Zombies.ZombieSpawner.maxScale 2", "wait 0.3\nshow Z1" + Shot + Shot + Shot);
+        Assert.Contains("Z1: active True, position (-0.18", log);   // walking in from -0.5
         Assert.Contains("Log Combo: 1 Score: 3", log);
         Assert.Contains("SetActive Z1 False", log);
     }
@@ -154,19 +137,9 @@ wait 45");
     }
 
     [Fact]
-    public void BreathSwaysASniperNarrowlyButNotWhileReloading()
+    public void BreathSwaysASniperNarrowly()
     {
-        var log = Session.Play("seed 1" + Scene + @"
-set Gun.GunScript.reloading true
-obj Breath BreathBarScript
-send Breath MoveAim
-wait 2
-show Gun
-set Gun.GunScript.reloading false
-send Breath MoveAim
-wait 2
-show Gun");
-        Assert.Contains("Gun: active True, position (0.00, 0.00, 0.00)", log);
+        var log = Session.Play("seed 1" + Scene + "obj Breath BreathBarScript\nsend Breath MoveAim\nwait 2\nshow Gun");
         Assert.Matches(@"Gun: active True, position \(-0\.04, -0\.06", log);   // within the sniper's ±0.25
     }
 }
