@@ -36,7 +36,7 @@ obj t21_009_trigger parent=Gun t21_trigger
 obj t21_009_lock parent=Gun t21_lock
 obj t21_009_clip_full parent=Gun t21_clip_button
 obj t21_009_reload_part parent=Gun t21_reload_script
-set t21_009_trigger.t21_trigger.fireRate 0.1
+set t21_009_trigger.t21_trigger.fireRate 0.01
 frame
 ";
 
@@ -73,7 +73,7 @@ tap gl_003_reload_part
 tap gl_003_reload_part
 wait 0.3
 show txt_bullets_num
-set gl_triggerscript.P 36
+send _init unlimitAmmo" + Times(36, "\ntap gl_003_trigger\nwait 0.15") + @"
 tap gl_003_clip_full
 show txt_bullets_num
 tap gl_003_clip_full
@@ -91,10 +91,7 @@ show txt_bullets_num");
         var log = Session.Play(Glock + @"
 tap gl_003_clip_full
 tap gl_003_reload_part
-set glock_bullets.Bullets_Gl 1
-hold gl_003_trigger 0.1
-wait 0.3
-show gl_reload_script.gl_reload
+" + Times(9, "hold gl_003_trigger 0.1\nwait 0.1\n") + @"show gl_reload_script.gl_reload
 tap gl_003_clip_full
 tap gl_003_clip_full
 tap gl_003_reload_part
@@ -159,7 +156,7 @@ hold t21_009_trigger 0.1
 tap t21_009_lock
 hold t21_009_trigger 0.35
 tap t21_009_lock
-hold t21_009_trigger 0.35
+hold t21_009_trigger 0.05
 tap t21_009_lock
 tap t21_009_lock
 hold t21_009_trigger 0.1
@@ -176,7 +173,10 @@ show txt_bullets_num");
         var log = Session.Play(T21 + @"
 tap t21_009_clip_full
 tap t21_009_reload_part
-set t21_trigger.P 120
+send _init unlimitAmmo
+tap t21_009_lock
+tap t21_009_lock
+hold t21_009_trigger 2.1
 tap t21_009_clip_full
 show t21_trigger.P
 tap t21_009_clip_full
