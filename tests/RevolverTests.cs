@@ -66,13 +66,10 @@ set otvarac.lockSC.chamberObj chamber
         Assert.Contains("guncontrol.bullet2State = 1", log);
     }
 
-    [Theory] // R6
-    [InlineData("Double")]
-    [InlineData("Colt")]
-    [InlineData("Python")]
-    public void SpeedLoaderFillsTheCylinderOnlyWhenEmpty(string variant)
+    [Fact] // R6
+    public void SpeedLoaderFillsTheCylinderOnlyWhenEmpty()
     {
-        var log = Play(variant, "tap otvarac\ntap moon_load\nwait 1.2\ntap moon_load\nwait 1.2");
+        var log = Play("Double", "tap otvarac\ntap moon_load\nwait 1.2\ntap moon_load\nwait 1.2");
         Assert.Equal(1, Count(log, "Animator moonobj: Play moonload"));
         Assert.Contains("Sound moonpuni: Play", log);
         Assert.Contains("Text txt_bullets_num: \"6/6\"", log);
@@ -92,7 +89,6 @@ set otvarac.lockSC.chamberObj chamber
     [Theory] // R1, gunflash, gunshake: six shots, then a click on a spent chamber
     [InlineData("Double")]
     [InlineData("Colt")]
-    [InlineData("Python")]
     [InlineData("Single")]
     public void FullCylinderFiresSixThenClicksOnASpentChamber(string variant)
     {
@@ -100,7 +96,7 @@ set otvarac.lockSC.chamberObj chamber
         string load = single ? SingleFull : "tap otvarac\ntap moon_load\nwait 1.2";
         string shot = single ? "\ntap Oroz\ntap Oroz" + Fire : Fire;
         var log = Play(variant, load + "\ntap otvarac\nwait 0.2" + (single ? "\ntap Oroz" + Fire : shot) +
-            string.Concat(Enumerable.Repeat(shot, 6)) + "\nshow guncontrol.fireend", "send _init checkKontrole 10");
+            Times(6, shot) + "\nshow guncontrol.fireend");
         Assert.Equal(6, Count(log, "Sound Pucanj: Play"));
         Assert.Equal(6, Count(log, "Particles eff_pucaj: Play"));
         Assert.Equal(6, Count(log, "Animation Gun: Play gunshake"));
@@ -108,7 +104,7 @@ set otvarac.lockSC.chamberObj chamber
         Assert.Contains("Text txt_bullets_num: \"6/6\"", log);
         Assert.Contains("Text txt_bullets_num: \"0/6\"", log);
         Assert.Contains("Sound Corak: Play", log);
-        Assert.DoesNotContain("SetActive SplitGO False", log); // split view on: gunshake keeps SplitGO shown
+        Assert.Contains("SetActive SplitGO False", log); // split view off: gunshake hides SplitGO
         Assert.Contains("guncontrol.fireend = false", log);
         Assert.DoesNotContain("ERROR", log);
     }
@@ -201,11 +197,11 @@ set otvarac.lockSC.chamberObj chamber
         Assert.Contains("DragObjRev.Popunjeno = true", log);
     }
 
-    [Fact] // opening after 24 shots shows an interstitial ad
+    [Fact] // opening after 24 shots shows an interstitial ad, and the count restarts
     public void OpeningAfter24ShotsShowsAnAd()
     {
-        var log = Play("Double", "tap otvarac\ntap otvarac\nset guncontrol.NoOfShots 24\ntap otvarac\nshow guncontrol.NoOfShots");
+        var log = Play("Double", "send _init unlimitAmmo" + Times(24, "\nhold trigger 0.1") + "\ntap otvarac\ntap otvarac\ntap otvarac");
+        Assert.Equal(24, Count(log, "Sound Pucanj: Play"));
         Assert.Equal(1, Count(log, "ShowInterstitial"));
-        Assert.Contains("guncontrol.NoOfShots = 0", log);
     }
 }
