@@ -63,9 +63,9 @@ set Granata.DragObject.breakGun true
     public void CartridgeGoesInAndTheRotorSpeedsUpOnceChambered()
     {
         var log = Session.Play(Scene + "obj Patron DragBullet\nobj handle gizmo\nobj rotor _rotateZ\n" + Load("Patron")
-            + "swipe handle -100 0\nswipe handle 100 0\nwait 1\nshow gizmo.OnceReloaded\nshow rotor");
+            + "swipe handle -100 0\nswipe handle 100 0\nwait 1\nshow _rotateZ.mnozilac");
         Assert.Contains("Text txt_bullets_num: \"1/2\"", log);
-        Assert.Contains("gizmo.OnceReloaded = true", log);
+        Assert.Matches(@"_rotateZ.mnozilac = [23]", log);   // up from 1 toward 3.5
     }
 
     [Fact]
