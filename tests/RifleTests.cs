@@ -235,10 +235,11 @@ frame
     [Fact]
     public void GrenadeLoadsOnlyIntoTheOpenBreech()
     {
-        var log = Session.Play(M16 + "enter m16_016_grenade(Clone) cev\ndrag m16_016_grenade(Clone) 1 1\n" + Grenade + "show m16_grenade_script.granade_loaded");
+        var log = Session.Play(M16 + "enter m16_016_grenade(Clone) cev\ndrag m16_016_grenade(Clone) 1 1\n" + Grenade + "tap m16_016_grenade(Clone)\nshow m16_grenade_script.granade_loaded");
         int open = log.IndexOf("DESNO");
         Assert.Contains("PlayOneShot Locked", log.Substring(0, open));
         Assert.Contains("Play GranUlazi", log.Substring(open));
+        Assert.DoesNotContain("PlayOneShot Locked", log.Substring(open));  // the loaded grenade takes no more touches
         Assert.Contains("m16_grenade_script.granade_loaded = true", log);
     }
 

@@ -317,8 +317,8 @@ namespace UnityEngine
         public static void Touch(GameObject a, GameObject b, bool enter)
         {
             string message = enter ? "OnTriggerEnter" : "OnTriggerExit";
-            Send(a, message, b.GetComponent<Collider>());
-            Send(b, message, a.GetComponent<Collider>());
+            Send(a, message, b.GetComponent<BoxCollider>());
+            Send(b, message, a.GetComponent<BoxCollider>());
         }
 
         /// <summary>Collision physics: the host says an object hit another.</summary>

@@ -1,4 +1,5 @@
 // Stand-in for Unity: Time, Input and touches, set by the host; the pointer's mouse messages.
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -57,9 +58,11 @@ namespace UnityEngine
             down = up = false;
         }
 
+        // An object whose colliders are all disabled is not under the pointer; one with none (scenes are not written) is.
         static void Send(GameObject go, string message)
         {
-            if (go.activeInHierarchy) Engine.Send(go, message, null);
+            var colliders = go.components.OfType<Collider>().ToList();
+            if (go.activeInHierarchy && (colliders.Count == 0 || colliders.Any(c => c.enabled))) Engine.Send(go, message, null);
         }
 
     }
