@@ -267,8 +267,8 @@ namespace UnityEngine
         {
             var g = new GameObject(t.gameObject.name, false) { tag = t.gameObject.tag, active = t.gameObject.active };
             map[t.gameObject] = g; map[t] = g.transform;
-            g.transform.localPosition = t.localPosition; g.transform.localRotation = t.localRotation; g.transform.localScale = t.localScale;
             g.transform.parent = parent;
+            g.transform.localPosition = t.localPosition; g.transform.localRotation = t.localRotation; g.transform.localScale = t.localScale;
             foreach (var c in t.gameObject.components.Where(c => !(c is Transform)))
             {
                 var n = (Component)Activator.CreateInstance(c.GetType(), true);

@@ -152,9 +152,11 @@ namespace UnityEngine
             get => parentT;
             set
             {
+                Vector3 p = position; Quaternion r = rotation;
                 parentT?.children.Remove(this);
                 parentT = value;
                 value?.children.Add(this);
+                position = p; rotation = r;
             }
         }
         public void SetParent(Transform p) => parent = p;
