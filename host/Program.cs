@@ -6,10 +6,7 @@ public static class Program
 {
     public static int Main(string[] args)
     {
-        var input = args.Length > 0 ? File.OpenText(args[0]) : Console.In;
-        var runner = new Runner(Console.Out);
-        string line;
-        while ((line = input.ReadLine()) != null) runner.Run(line);
+        new Runner(Console.Out).RunAll(args.Length > 0 ? File.OpenText(args[0]) : Console.In);
         return 0;
     }
 }

@@ -59,9 +59,12 @@ public sealed class Runner
         }
     }
 
-    public void RunAll(string text)
+    /// <summary>Runs every line; at the end of the input the player quits and writes PlayerPrefs, as the engine does.</summary>
+    public void RunAll(TextReader input)
     {
-        foreach (var l in text.Split('\n')) Run(l);
+        string line;
+        while ((line = input.ReadLine()) != null) Run(line);
+        PlayerPrefs.Save();
     }
 
     static float F(string s) => float.Parse(s, Inv);

@@ -76,6 +76,17 @@ call GameModeSelection.ParseXML");
     }
 
     [Fact]
+    public void DontRateIsRememberedAtTheNextStart()
+    {
+        string prefs = Path.GetTempFileName();
+        File.Delete(prefs);
+        for (int i = 0; i < 3; i++) Session.Play(Scene, prefs);
+        Assert.Contains("SetActive RateMenu True", Session.Play(Scene + "send Offers DontRate", prefs));
+        Assert.Contains("PlayerPrefs.GetInt = 1\n", Session.Play(Scene + "call PlayerPrefs.GetInt dontRate", prefs));
+        File.Delete(prefs);
+    }
+
+    [Fact]
     public void OffersShowTheVideoWhenThePhoneHasOneAndTheVideoUnlocks()
     {
         var log = Session.Play(Scene + @"

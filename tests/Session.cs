@@ -32,7 +32,8 @@ public static class Session
         PlayerPrefs.FilePath = prefsFile ?? Path.GetTempFileName();
         if (prefsFile == null) File.Delete(PlayerPrefs.FilePath);
         var output = new StringWriter();
-        new Runner(output).RunAll(lines);
+        new Runner(output).RunAll(new StringReader(lines));
+        if (prefsFile == null) File.Delete(PlayerPrefs.FilePath);
         return output.ToString();
     }
 }

@@ -36,7 +36,7 @@ namespace UnityEngine
             scene.Clear(); destroyQueue.Clear(); routines.Clear(); invokes.Clear(); pending.Clear(); Log.Clear();
             building = false;
             Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1; Time.frameCount = 0;
-            Input.Reset(); Camera.mainCamera = null; CameraAspect = 16f / 9f;
+            Input.Reset(); Camera.mainCamera = null; CameraAspect = 16f / 9f; PlayerPrefs.values = null;
             SceneManagement.SceneManager.current = "";
         }
 

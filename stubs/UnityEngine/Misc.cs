@@ -22,16 +22,14 @@ namespace UnityEngine
     {
         /// <summary>The file in the working folder that keeps the values between runs.</summary>
         public static string FilePath = "PlayerPrefs.txt";
-        static Dictionary<string, string> values;
-        static string loadedFrom;
+        internal static Dictionary<string, string> values;
 
         static Dictionary<string, string> Values
         {
             get
             {
-                if (values != null && loadedFrom == FilePath) return values;
+                if (values != null) return values;
                 values = new Dictionary<string, string>();
-                loadedFrom = FilePath;
                 if (File.Exists(FilePath))
                     foreach (var line in File.ReadAllLines(FilePath))
                     {
