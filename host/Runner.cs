@@ -41,7 +41,7 @@ public sealed class Runner
                 case "enter": Engine.Touch(Need(w[1]), Need(w[2]), true); break;
                 case "collide": Engine.Collide(Need(w[1]), Need(w[2])); break;
                 case "exit": Engine.Touch(Need(w[1]), Need(w[2]), false); break;
-                case "send": Need(w[1]).SendMessage(w[2], w.Length > 3 ? Arg(string.Join(" ", w.Skip(3))) : null); break;
+                case "send": Send(Need(w[1]), w[2], w.Skip(3).ToArray()); break;
                 case "call": Call(w[1], w.Skip(2).ToArray()); break;
                 case "wait": Engine.Run(F(w[1])); break;
                 case "frame": Engine.Frame(); break;
@@ -150,8 +150,9 @@ public sealed class Runner
         throw new ArgumentException($"cannot set a {t.Name}");
     }
 
-    static object Arg(string v) =>
-        int.TryParse(v, NumberStyles.Integer, Inv, out var i) ? i : float.TryParse(v, NumberStyles.Float, Inv, out var f) ? f : (object)v;
+    // the argument in the type of the receiver's parameter, as a button or an animation event hands it
+    static void Send(GameObject go, string method, string[] arg) =>
+        go.SendMessage(method, arg.Length > 0 ? Parse(Engine.ArgType(go, method) ?? typeof(string), string.Join(" ", arg)) : null);
 
     void Call(string path, string[] args)
     {

@@ -104,7 +104,7 @@ set Level.LevelManagerScript.afterRewardVideo AfterVideo
 obj GameMode GameModeSelection
 send GameMode IzAS_statusRewardVideo ima
 show Level.LevelManagerScript.hasRewardVideo
-send GameMode IzAS_OdgledaoVideo ok");
+send GameMode IzAS_OdgledaoVideo 1");
         Assert.Contains("Android com.unity3d.player.UnityPlayer.currentActivity.ImaLiVideoReward()", log);
         Assert.Matches(@"SetActive OfferVideo False[\s\S]*OpenURL https://www.facebook.com/example.page/[\s\S]*SetActive OfferVideo True\n.*SetActive OfferLike False", log);
         Assert.Contains("currentActivity.Share()", log);

@@ -331,6 +331,10 @@ namespace UnityEngine
                 if (mb.enabled && mb.awoken && !mb.destroyed) Call(mb, message, arg, false);
         }
 
+        /// <summary>The parameter type of the object's receiver of a message that takes one, or null (for the host).</summary>
+        public static Type ArgType(GameObject go, string message) => go.components
+            .Select(c => FindMethod(c.GetType(), message, true)?.GetParameters()).FirstOrDefault(p => p?.Length == 1)?[0].ParameterType;
+
         /// <summary>The scene object of that name, active or not (for the host).</summary>
         public static GameObject Named(string name) => scene.FirstOrDefault(g => !g.destroyed && g.name == name);
         public static T Existing<T>(GameObject go) where T : Component => go.components.OfType<T>().FirstOrDefault();
