@@ -10,20 +10,18 @@ namespace UnityEngine
 
     public sealed class AnimationState
     {
-        public float speed = 1f, normalizedTime, time;
+        public float speed = 1f, normalizedTime;
     }
 
     public sealed class Animation : Behaviour
     {
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-        public bool isPlaying { get; private set; }
         public AnimationState this[string clip]
         {
             get { if (!states.TryGetValue(clip, out var s)) states[clip] = s = new AnimationState(); return s; }
         }
-        public bool Play(string clip) { isPlaying = true; Engine.Trace($"Animation {name}: Play {clip} (speed {this[clip].speed})"); return true; }
-        public void CrossFade(string clip) { isPlaying = true; Engine.Trace($"Animation {name}: CrossFade {clip} (speed {this[clip].speed})"); }
-        public void Stop() { isPlaying = false; Engine.Trace($"Animation {name}: Stop"); }
+        public bool Play(string clip) { Engine.Trace($"Animation {name}: Play {clip} (speed {this[clip].speed})"); return true; }
+        public void CrossFade(string clip) => Engine.Trace($"Animation {name}: CrossFade {clip} (speed {this[clip].speed})");
     }
 
     public sealed class Animator : Behaviour
@@ -37,9 +35,7 @@ namespace UnityEngine
         public float pitch = 1f, volume = 1f;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; Engine.Trace($"Sound {name}: Play {clip?.name}"); }
-        public void Stop() { isPlaying = false; Engine.Trace($"Sound {name}: Stop"); }
         public void PlayOneShot(AudioClip shot) => Engine.Trace($"Sound {name}: PlayOneShot {shot?.name}");
-        public void PlayOneShot(AudioClip shot, float volumeScale) => Engine.Trace($"Sound {name}: PlayOneShot {shot?.name} ({volumeScale:0.00})");
     }
 
     public class Renderer : Component
@@ -58,9 +54,8 @@ namespace UnityEngine
 
     public sealed class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; Engine.Trace($"Particles {name}: Play"); }
-        public void Stop() { isPlaying = false; Engine.Trace($"Particles {name}: Stop"); }
+        public void Play() => Engine.Trace($"Particles {name}: Play");
+        public void Stop() => Engine.Trace($"Particles {name}: Stop");
         public void Emit(int count) => Engine.Trace($"Particles {name}: Emit {count}");
     }
 
@@ -72,7 +67,7 @@ namespace UnityEngine
     public sealed class EllipsoidParticleEmitter : ParticleEmitter { }
 
     public sealed class Rigidbody : Component { public bool isKinematic; }
-    public enum ForceMode2D { Force, Impulse }
+    public enum ForceMode2D { Impulse }
     public sealed class Rigidbody2D : Component
     {
         public float gravityScale = 1f;
@@ -126,7 +121,7 @@ namespace UnityEngine
         {
             get
             {
-                if (mainCamera == null) mainCamera = new GameObject("Main Camera", false).AddComponent<Camera>();
+                if (mainCamera == null) mainCamera = (Camera)new GameObject("Main Camera", false).AddComponent(typeof(Camera));
                 return mainCamera;
             }
         }

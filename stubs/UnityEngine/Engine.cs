@@ -12,7 +12,6 @@ namespace UnityEngine
     public static class Engine
     {
         public static TextWriter Out = Console.Out;
-        public static readonly List<string> Log = new List<string>();
         public static float FrameStep = 1f / 60f;
         public static float CameraAspect = 16f / 9f;
 
@@ -25,19 +24,16 @@ namespace UnityEngine
 
         public static void Trace(string line)
         {
-            line = $"[{Time.time:0.000}] {line}";
-            Log.Add(line);
-            Out?.WriteLine(line);
+            Out?.WriteLine($"[{Time.time:0.000}] {line}");
         }
 
         /// <summary>Forgets the whole scene and clock, as a fresh start of the player.</summary>
         public static void Reset()
         {
-            scene.Clear(); destroyQueue.Clear(); routines.Clear(); invokes.Clear(); pending.Clear(); Log.Clear();
+            scene.Clear(); destroyQueue.Clear(); routines.Clear(); invokes.Clear(); pending.Clear();
             building = false;
             Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1; Time.frameCount = 0;
             Input.Reset(); Camera.mainCamera = null; CameraAspect = 16f / 9f; PlayerPrefs.values = null;
-            SceneManagement.SceneManager.current = "";
         }
 
         /// <summary>While a scene is being built, Awake and OnEnable wait until the whole scene stands.</summary>
@@ -128,8 +124,7 @@ namespace UnityEngine
                 Debug.LogError($"Coroutine couldn't be started because the the game object '{owner.name}' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, name = name };
-            c.stack.Add(routine);
+            var c = new Coroutine { owner = owner, name = name, routine = routine };
             routines.Add(c);
             Step(c);
             return c;
@@ -137,28 +132,14 @@ namespace UnityEngine
 
         static void Step(Coroutine c)
         {
-            c.endOfFrame = false; c.resumeAt = -1; c.waitFor = null;
-            while (!c.done)
-            {
-                var top = c.stack[c.stack.Count - 1];
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception ex) { LogException(ex); c.done = true; return; }
-                if (!more)
-                {
-                    c.stack.RemoveAt(c.stack.Count - 1);
-                    if (c.stack.Count == 0) c.done = true;
-                    continue;
-                }
-                switch (top.Current)
-                {
-                    case WaitForSeconds w: c.resumeAt = Time.time + w.seconds; return;
-                    case WaitForEndOfFrame _: c.endOfFrame = true; return;
-                    case Coroutine inner: if (!inner.done) { c.waitFor = inner; return; } break;
-                    case IEnumerator nested: c.stack.Add(nested); break;
-                    default: c.nullFrame = Time.frameCount; return;
-                }
-            }
+            c.endOfFrame = false; c.resumeAt = -1;
+            bool more;
+            try { more = c.routine.MoveNext(); }
+            catch (Exception ex) { LogException(ex); c.done = true; return; }
+            if (!more) c.done = true;
+            else if (c.routine.Current is WaitForSeconds w) c.resumeAt = Time.time + w.seconds;
+            else if (c.routine.Current is WaitForEndOfFrame) c.endOfFrame = true;
+            else c.nullFrame = Time.frameCount;
         }
 
         static void Resume(Func<Coroutine, bool> due)
@@ -192,8 +173,7 @@ namespace UnityEngine
             Input.SendMouseEvents();
             StartNew();
             foreach (var mb in Live().Where(m => m.started).ToList()) Call(mb, "Update", null, false);
-            Resume(c => c.endOfFrame == false && c.waitFor == null && c.nullFrame != Time.frameCount && (c.resumeAt < 0 || c.resumeAt <= Time.time + 1e-5f));
-            Resume(c => c.waitFor != null && c.waitFor.done);
+            Resume(c => c.endOfFrame == false && c.nullFrame != Time.frameCount && (c.resumeAt < 0 || c.resumeAt <= Time.time + 1e-5f));
             foreach (var mb in Live().Where(m => m.started).ToList()) Call(mb, "LateUpdate", null, false);
             Resume(c => c.endOfFrame);
 
@@ -246,14 +226,13 @@ namespace UnityEngine
         }
 
         // ---- Instantiate ----
-        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
         {
             GameObject src = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<object, object>();
             var copy = CloneTree(src.transform, null, map);
             copy.gameObject.name = src.name + "(Clone)";
-            if (position.HasValue) copy.position = position.Value;
-            if (rotation.HasValue) copy.rotation = rotation.Value;
+            copy.position = position; copy.rotation = rotation;
             foreach (var pair in map.Where(p => p.Key is MonoBehaviour || (p.Key is Component && !(p.Key is Transform))))
                 CopyFields((Component)pair.Key, (Component)pair.Value, map);
             var all = copy.Descendants().Select(t => t.gameObject).ToList();
@@ -284,8 +263,7 @@ namespace UnityEngine
             for (var t = from.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-                    if (f.IsDefined(typeof(NonSerializedAttribute))) continue;
+                    if (!engine && !f.IsPublic) continue;
                     object v = f.GetValue(from);
                     if (v != null && map.TryGetValue(v, out var mapped)) v = mapped;
                     else if (v is Array a && !(v is string))

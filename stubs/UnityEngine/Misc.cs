@@ -40,8 +40,7 @@ namespace UnityEngine
             }
         }
 
-        public static int GetInt(string key) => GetInt(key, 0);
-        public static int GetInt(string key, int defaultValue) => Values.TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : defaultValue;
+        public static int GetInt(string key) => Values.TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : 0;
         public static void SetInt(string key, int value) => Values[key] = value.ToString();
         public static string GetString(string key) => Values.TryGetValue(key, out var v) ? v : "";
         public static void SetString(string key, string value) => Values[key] = value;
@@ -54,7 +53,6 @@ namespace UnityEngine
         public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static Object Load(string path) => Load(path, typeof(Object));
-        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
         public static Object Load(string path, Type type)
         {
             var file = new[] { "", ".txt", ".xml", ".bytes", ".po" }.Select(e => Path.Combine(Root, path + e)).FirstOrDefault(File.Exists);
@@ -68,22 +66,20 @@ namespace UnityEngine
     public class AndroidJavaObject : IDisposable
     {
         protected readonly string javaName;
-        public AndroidJavaObject(string className) { javaName = className; Engine.Trace($"Android new {className}"); }
-        internal AndroidJavaObject(string className, bool quiet) { javaName = className; }
+        internal AndroidJavaObject(string className) { javaName = className; }
         public T GetStatic<T>(string field)
         {
             Engine.Trace($"Android {javaName}.{field}");
-            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(javaName + "." + field, true) : default;
+            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(javaName + "." + field) : default;
         }
         public void Call(string method, params object[] args) => Engine.Trace($"Android {javaName}.{method}({string.Join(", ", args)})");
         public void Dispose() { }
     }
     public sealed class AndroidJavaClass : AndroidJavaObject
     {
-        public AndroidJavaClass(string className) : base(className, true) { }
+        public AndroidJavaClass(string className) : base(className) { }
     }
 
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }

@@ -1,7 +1,6 @@
 // Stand-in for Unity: Behaviour, MonoBehaviour, coroutines and the yield instructions.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -27,17 +26,14 @@ namespace UnityEngine
         internal bool awoken, started;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine, null);
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
-            var m = Engine.FindMethod(GetType(), methodName, value != null);
+            var m = Engine.FindMethod(GetType(), methodName, false);
             if (m == null) { Debug.LogError($"Coroutine '{methodName}' couldn't be started!"); return null; }
-            var routine = (IEnumerator)m.Invoke(m.IsStatic ? null : this, value != null ? new[] { value } : null);
-            return Engine.StartRoutine(this, routine, methodName);
+            return Engine.StartRoutine(this, (IEnumerator)m.Invoke(m.IsStatic ? null : this, null), methodName);
         }
         public void StopCoroutine(string methodName) { foreach (var c in Engine.routines.Where(c => c.owner == this && c.name == methodName)) c.done = true; }
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in Engine.routines.Where(c => c.owner == this && c.stack.Count > 0 && c.stack[0] == routine)) c.done = true; }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
+        public void StopCoroutine(IEnumerator routine) { foreach (var c in Engine.routines.Where(c => c.owner == this && c.routine == routine)) c.done = true; }
         public void StopAllCoroutines() => Engine.StopRoutines(this);
         public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
     }
@@ -54,10 +50,9 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal string name;
-        internal readonly List<IEnumerator> stack = new List<IEnumerator>();
+        internal IEnumerator routine;
         internal bool done, endOfFrame;
         internal float resumeAt = -1;
         internal int nullFrame = -1;
-        internal Coroutine waitFor;
     }
 }

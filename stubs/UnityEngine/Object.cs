@@ -1,6 +1,5 @@
 // Stand-in for Unity: Object, GameObject, Component and Transform, over one plain list of scene objects.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -16,7 +15,6 @@ namespace UnityEngine
         static bool IsNull(Object o) => o is null || o.destroyed;
         public static bool operator ==(Object a, Object b) => IsNull(a) ? IsNull(b) : !IsNull(b) && ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !IsNull(o);
         public override bool Equals(object o) => o is Object u ? this == u : o is null && IsNull(this);
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name;
@@ -33,13 +31,11 @@ namespace UnityEngine
             if (go != null) go.transform.Root.gameObject.keep = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             (T)Engine.Clone(original, position, rotation);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, position, rotation);
 
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectsOfType(typeof(T)).FirstOrDefault();
         public static Object[] FindObjectsOfType(Type type)
         {
             var found = Engine.scene.Where(g => !g.destroyed && g.activeInHierarchy)
@@ -58,7 +54,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public Transform transform { get; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
         internal GameObject(string name, bool inScene)
         {
@@ -86,17 +81,8 @@ namespace UnityEngine
             }
         }
 
-        public static GameObject Find(string name)
-        {
-            if (name.Contains('/'))
-            {
-                var parts = name.Trim('/').Split('/', 2);
-                var root = Find(parts[0]);
-                var t = root?.transform.Find(parts[1]);
-                return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
-            }
-            return Engine.scene.FirstOrDefault(g => !g.destroyed && g.name == name && g.activeInHierarchy);
-        }
+        public static GameObject Find(string name) =>
+            Engine.scene.FirstOrDefault(g => !g.destroyed && g.name == name && g.activeInHierarchy);
         public static GameObject FindGameObjectWithTag(string tag) =>
             Engine.scene.FirstOrDefault(g => !g.destroyed && g.tag == tag && g.activeInHierarchy);
 
@@ -107,7 +93,6 @@ namespace UnityEngine
             if (c == null && Engine.IsEnginePart(type)) c = AddComponent(type);
             return c;
         }
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
             var c = (Component)Activator.CreateInstance(type, true);
@@ -131,15 +116,12 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public void SendMessage(string methodName) => gameObject.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => gameObject.SendMessage(methodName, value);
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
@@ -159,7 +141,6 @@ namespace UnityEngine
                 position = p; rotation = r;
             }
         }
-        public void SetParent(Transform p) => parent = p;
         internal Transform Root => parentT == null ? this : parentT.Root;
         internal IEnumerable<Transform> Descendants() => new[] { this }.Concat(children.ToList().SelectMany(c => c.Descendants()));
 
@@ -174,22 +155,11 @@ namespace UnityEngine
             set => localRotation = parentT == null ? value : Inverse(parentT.rotation) * value;
         }
         static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public void Rotate(Vector3 axis, float angle) => localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
 
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public Transform Find(string path)
-        {
-            Transform t = this;
-            foreach (var part in path.Split('/'))
-            {
-                t = t.children.FirstOrDefault(c => !c.gameObject.destroyed && c.gameObject.name == part);
-                if (t == null) return null;
-            }
-            return t;
-        }
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
+        public Transform Find(string name) => children.FirstOrDefault(c => !c.gameObject.destroyed && c.gameObject.name == name);
     }
 }
