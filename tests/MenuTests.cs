@@ -76,6 +76,17 @@ call GameModeSelection.ParseXML");
     }
 
     [Fact]
+    public void DontRateIsRememberedAtTheNextStart()
+    {
+        string prefs = Path.GetTempFileName();
+        File.Delete(prefs);
+        for (int i = 0; i < 3; i++) Session.Play(Scene, prefs);
+        Assert.Contains("SetActive RateMenu True", Session.Play(Scene + "send Offers DontRate", prefs));
+        Assert.Contains("PlayerPrefs.GetInt = 1\n", Session.Play(Scene + "call PlayerPrefs.GetInt dontRate", prefs));
+        File.Delete(prefs);
+    }
+
+    [Fact]
     public void OffersShowTheVideoWhenThePhoneHasOneAndTheVideoUnlocks()
     {
         var log = Session.Play(Scene + @"
@@ -93,7 +104,7 @@ set Level.LevelManagerScript.afterRewardVideo AfterVideo
 obj GameMode GameModeSelection
 send GameMode IzAS_statusRewardVideo ima
 show Level.LevelManagerScript.hasRewardVideo
-send GameMode IzAS_OdgledaoVideo ok");
+send GameMode IzAS_OdgledaoVideo 1");
         Assert.Contains("Android com.unity3d.player.UnityPlayer.currentActivity.ImaLiVideoReward()", log);
         Assert.Matches(@"SetActive OfferVideo False[\s\S]*OpenURL https://www.facebook.com/example.page/[\s\S]*SetActive OfferVideo True\n.*SetActive OfferLike False", log);
         Assert.Contains("currentActivity.Share()", log);
