@@ -129,15 +129,15 @@ public class lockSC : MonoBehaviour {
 		
 		if (!lockSingle)
 		  {
-		    // metakid steps down by 60 on open and up by 60 on close, wrapping to 60 at both ends.
-		    // So 120 opens to 60, 60 stays 60, 300 closes to 360, and 360 closes to 60.
+		    // metakid steps down by 60 on open and up by 60 on close, wrapping 60 and 360 into each other.
+		    // So 120 opens to 60, 60 opens to 360, 300 closes to 360, and 360 closes to 60.
 		    if (guncontrol.metakid > 60)
 		  	  {
 				 guncontrol.metakid = guncontrol.metakid - 60; 
 		   	  }
 		 	 else
 		   	  {
-				 guncontrol.metakid = 60; 
+				 guncontrol.metakid = 360; 
 		     }
 		  }
 

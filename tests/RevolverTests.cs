@@ -54,16 +54,16 @@ set otvarac.lockSC.chamberObj chamber
         Session.Play(Scene + Variant(variant) + "\n" + extra + "\nwait 0.2\n" + lines);
 
     [Theory] // R5
-    [InlineData("Double", "tap otvarac")]
-    [InlineData("Colt", "tap otvarac")]
-    [InlineData("Python", "tap otvarac")]
-    [InlineData("Single", "tap otvarac\ntap Oroz")]
-    public void OneRoundGoesIntoTheNextEmptyChamber(string variant, string open)
+    [InlineData("Double", "tap otvarac", 1)]
+    [InlineData("Colt", "tap otvarac", 1)]
+    [InlineData("Python", "tap otvarac", 1)]
+    [InlineData("Single", "tap otvarac\ntap Oroz", 2)]
+    public void OneRoundGoesIntoTheNextEmptyChamber(string variant, string open, int chamber)
     {
-        var log = Play(variant, open + Load + "\nshow guncontrol.bullet2State");
+        var log = Play(variant, open + Load + $"\nshow guncontrol.bullet{chamber}State");
         Assert.Equal(1, Count(log, "Sound Puni: Play"));
         Assert.Contains("Text txt_bullets_num: \"1/6\"", log);
-        Assert.Contains("guncontrol.bullet2State = 1", log);
+        Assert.Contains($"guncontrol.bullet{chamber}State = 1", log);
     }
 
     [Theory] // R6
@@ -138,6 +138,14 @@ set otvarac.lockSC.chamberObj chamber
         Assert.Contains("lockSC.locktrig = true", log);
         Assert.Contains("Play " + close + "\n", log);
         Assert.Contains("lockSC.locktrig = false", log);
+    }
+
+    [Fact] // R3: opening and closing after a shot leaves the cylinder where it was
+    public void OpenAndCloseKeepTheCylinder()
+    {
+        var log = Play("Double", "tap otvarac\ntap moon_load\nwait 1.2\ntap otvarac" + Fire + "\ntap otvarac\ntap otvarac" + Fire);
+        Assert.Equal(2, Count(log, "Sound Pucanj: Play"));
+        Assert.DoesNotContain("Sound Corak: Play", log);
     }
 
     [Fact] // R4: a tap spins the closed double-action cylinder; a second tap stops it
