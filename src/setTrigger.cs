@@ -9,9 +9,10 @@ public class setTrigger : MonoBehaviour
     public static bool prstDole;
     public AudioClip setSnd;
 
-    void Start()
+    void Awake()
     {
         prstDole = false;
+        isSet = false;
     }
 
     void OnMouseDown()

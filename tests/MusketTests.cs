@@ -208,6 +208,14 @@ show setTrigger.isSet");
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(log, "PlayOneShot GunShot"));
     }
 
+    [Fact] // after a plain musket's scene the set trigger starts unset
+    public void SetTriggerStartsUnsetAfterAPlainMusket()
+    {
+        var log = Session.Play(Scene + "wait 0.1\nload Musket\n" + Scene + "set Okidac.triggerFlint.setTriggerBool true" + Load + "hold Okidac 0.1\nwait 1");
+        Assert.Contains("Log setTrigger isset je False", log);
+        Assert.DoesNotContain("GunShot", log);
+    }
+
     [Fact]
     public void HintShowsOnlyWhenTipsAreOn()
     {
