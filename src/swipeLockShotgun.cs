@@ -8,7 +8,7 @@ public class swipeLockShotgun : MonoBehaviour {
     public AudioClip lockSnd;
 
     void Start () {
-        locked = false;
+        locked = true;
         auto = false;
     }
 

@@ -51,12 +51,9 @@ obj lock swipeLockShotgun
 obj kocnica pozoviKocnicu
 obj Granata DragObject
 set Granata.DragObject.breakGun true
-" + Load("Granata") + "show bulletsNo.Bullets\nswipe kocnica -100 0\nwait 2.1\nswipe kocnica 100 0\nwait 2.1\n" + Load("Granata") + "show bulletsNo.Bullets");
-        Assert.Contains("Log OTVORI PUSKU UNLOCK", log);
-        Assert.Contains("bulletsNo.Bullets = 0", log);
-        Assert.Contains("Animation lock: Play lockOff", log);
-        Assert.Contains("Animation lock: Play lockOn", log);
-        Assert.Contains("bulletsNo.Bullets = 1", log);
+" + Load("Granata") + "show bulletsNo.Bullets\nswipe kocnica -100 0\nwait 2.1\n" + Load("Granata") + "show bulletsNo.Bullets\nswipe kocnica 100 0\nwait 2.1\n" + Load("Granata") + "show bulletsNo.Bullets");
+        Session.InOrder(log, "bulletsNo.Bullets = 1", "Animation lock: Play lockOff", "Log OTVORI PUSKU UNLOCK", "bulletsNo.Bullets = 1",
+            "Animation lock: Play lockOn", "bulletsNo.Bullets = 2");
     }
 
     [Fact]
