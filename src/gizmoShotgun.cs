@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 // the shotgun's handle on rel_button: swipe back opens (desno false), swipe forward closes and chambers
 public class gizmoShotgun : MonoBehaviour {
@@ -14,7 +13,6 @@ public class gizmoShotgun : MonoBehaviour {
     void Start () {
         desno = true;
         OnceReloaded = false;
-        DragObject.ShakePozvan = false;
     }
 
     void OnMouseDown()
@@ -53,18 +51,14 @@ public class gizmoShotgun : MonoBehaviour {
         }
     }
 
-    // the first shell in shakes the gun
+    // the first shell in shows the shake prompt, as sp_bullet does for the Spas
     void InstShake()
     {
-        StartCoroutine(Shake());
-    }
-
-    IEnumerator Shake()
-    {
-        shakeRotate.rotateFloat = 0.09f;
-        shakeRotate.rotate = -1.6f;
-        yield return new WaitForSeconds(0.13f);
-        shakeRotate.rotateFloat = 0.2f;
-        shakeRotate.rotate = 0.0f;
+        if (GameObject.Find("ShakeShotgun(Clone)") == null)
+        {
+            Transform player = GameObject.Find("MasterParent").transform;
+            GameObject GO = (GameObject)Instantiate(Resources.Load("Prefab/ShakeShotgun"), player.position, Quaternion.identity);
+            GO.transform.parent = player;
+        }
     }
 }

@@ -20,6 +20,7 @@ obj cev tag=cev
         var log = Session.Play(Scene + "obj LoadingGate1\nobj Granata DragObject\nset Granata.DragObject.leverAction true\n"
             + Load("Granata") + Load("Granata") + Load("Granata") + "show bulletsNo.Bullets");
         Assert.Contains("Animator LoadingGate1: Play gateOpen", log);
+        Assert.Equal(1, Session.Count(log, "Instantiate ShakeShotgun(Clone)")); // the first shell's shake prompt
         Assert.Contains("Text txt_bullets_num: \"2/2\"", log);
         Assert.Contains("PlayOneShot PatronOff", log);
         Assert.Contains("bulletsNo.Bullets = 2", log);
