@@ -31,6 +31,11 @@ public class main_init : MonoBehaviour
         }
     }
 
+    void Awake()
+    {
+        slowdown();
+    }
+
     public void slowdown()
     {
         Time.timeScale = checkKontrole_b[2] ? slowMotionScale : 1f;

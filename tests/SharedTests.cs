@@ -70,6 +70,16 @@ show PanelDown.AudioSource.pitch");
         Assert.Contains("SetActive SplitGO True", log);
     }
 
+    [Fact] // S6: slow motion chosen before holds when a scene starts after the way back to the menu
+    public void SlowMotionHoldsInTheNextSceneAfterTheMenu()
+    {
+        var log = Session.Play(Scene + "send _init checkKontrole 2\nsend _init btn_menu_back\nload Beretta\n" + Scene +
+            "obj PanelUp PanelUp\nobj PanelDown\nwait 0.2\nshow Time.timeScale\nshow PanelDown.AudioSource.pitch");
+        Assert.Contains("LoadScene MainMenu", log);
+        Assert.Contains("Time.timeScale = 0.4", log);
+        Assert.Contains("PanelDown.AudioSource.pitch = 0.4", log);
+    }
+
     [Fact] // S7
     public void PanelTapTogglesTheSpritesWithASound()
     {
