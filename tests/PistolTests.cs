@@ -5,25 +5,15 @@ using static Session;
 // Glock (G1, G2), Heckler (H1, H2, H3), T21 (T1).
 public class PistolTests
 {
-    const string Scene = @"
-obj _init main_init
-obj MasterParent shakeRotate
-obj txt_bullets_num Text
-obj Gun parent=MasterParent
-obj eff_pucaj parent=Gun
-obj Caure
-obj CauraCev
-obj BulletSprite
-obj Meci
-";
-    const string Glock = Scene + @"
+    static readonly string Scene = Gun();
+    static readonly string Glock = Scene + @"
 obj glock_gui_bullets glock_bullets
 obj gl_003_trigger parent=Gun gl_triggerscript
 obj gl_003_clip_full parent=Gun gl_clip_button_script
 obj gl_003_reload_part parent=Gun tag=reload_part_gl gl_reload_script
 frame
 ";
-    const string Heckler = Scene + @"
+    static readonly string Heckler = Scene + @"
 obj hekler_gui_bullets hekler_bullets
 obj he_008_clip_full parent=Gun
 obj he_008_clip_button parent=Gun he_clip_button
@@ -32,8 +22,8 @@ obj he_008_trigger parent=Gun he_trigger
 set he_008_trigger.he_trigger.fireRate 0.01
 frame
 ";
-    static string HeShots(int n) => string.Concat(System.Linq.Enumerable.Repeat("tap he_008_trigger\n", n));
-    const string T21 = Scene + @"
+    static string HeShots(int n) => Times(n, "tap he_008_trigger\n");
+    static readonly string T21 = Scene + @"
 obj t21_gui_bullets t21_bullets
 obj t21_009_empty parent=Gun
 obj t21_009_trigger parent=Gun t21_trigger
@@ -115,7 +105,7 @@ hold gl_003_trigger 0.1");
 show txt_bullets_num
 tap he_008_clip_button
 show txt_bullets_num
-" + HeShots(31) + "tap he_008_clip_button\n" + string.Concat(System.Linq.Enumerable.Repeat(Mag + HeShots(30) + "tap he_008_clip_button\n", 3)) + "show he_trigger.P");
+" + HeShots(31) + "tap he_008_clip_button\n" + Times(3, Mag + HeShots(30) + "tap he_008_clip_button\n") + "show he_trigger.P");
         Assert.Contains("text \"1/30\"", log);
         Assert.Contains("text \"31/30\"", log);
         Assert.Equal(121, Count(log, "PlayOneShot GunShot"));

@@ -6,19 +6,8 @@ using static Session;
 // AWP, assault rifle and M16 with its grenade launcher.
 public class RifleTests
 {
-    const string Common = @"
-obj _init main_init
-obj MasterParent shakeRotate
-obj txt_bullets_num Text
-obj Gun parent=MasterParent
-obj eff_pucaj parent=Gun
-obj SmokeF parent=Gun
-obj Caure
-obj CauraCev
-obj Meci
-obj BulletSprite
-";
-    const string Awp = Common + @"
+    static readonly string Common = Gun() + "obj SmokeF parent=Gun\n";
+    static readonly string Awp = Common + @"
 obj awp_bullets awp_bullets
 obj SniperC parent=Gun
 obj awp_013_trigger parent=Gun awp_trigger
@@ -27,7 +16,7 @@ obj awp_013_clip_button parent=Gun awp_clip_button
 obj awp_013_reload_part parent=Gun awp_reload
 frame
 ";
-    const string Assault = Common + @"
+    static readonly string Assault = Common + @"
 obj assault_gui_bullets assault_bullets
 obj eff_pucaj_2 parent=Gun
 obj as_006_trigger parent=Gun as_trigger
@@ -39,7 +28,7 @@ obj as_006_silencer_1 parent=Gun as_silencer
 set as_006_trigger.as_trigger.fireRate 0.1
 frame
 ";
-    const string M16 = Common + @"
+    static readonly string M16 = Common + @"
 obj m16_gui_bullets m16_bullets
 obj m16_016_trigger parent=Gun m16_trigger
 obj m16_016_lock parent=Gun m16_lock

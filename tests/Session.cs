@@ -39,23 +39,26 @@ public static class Session
         return output.ToString();
     }
 
-    /// <summary>A Beretta scene; the gun object takes the given scripts too (GunScript in a level).</summary>
-    public static string Beretta(string gunScripts = "") => @"
+    /// <summary>A gun scene's common objects; the gun object takes the given scripts too (GunScript in a level).</summary>
+    public static string Gun(string gunScripts = "") => @"
 obj _init main_init
 obj MasterParent shakeRotate
 obj txt_bullets_num Text
-obj bereta_gui_bullets bereta_bullets
 obj Gun parent=MasterParent " + gunScripts + @"
 obj eff_pucaj parent=Gun
+obj Caure
+obj CauraCev
+obj BulletSprite
+obj Meci
+";
+
+    /// <summary>A Beretta scene.</summary>
+    public static string Beretta(string gunScripts = "") => Gun(gunScripts) + @"obj bereta_gui_bullets bereta_bullets
 obj be_004_trigger parent=Gun be_trigger
 obj be_004_lock parent=Gun be_lock_script
 obj be_004_clip_full parent=Gun be_clip_script
 obj be_004_reload_part parent=Gun tag=be_reload_part be_reload_script
 obj be_004_back_trigger parent=Gun be_back_trigger
-obj Caure
-obj CauraCev
-obj BulletSprite
-obj Meci
 ";
 
     public static int Count(string log, string what) => Regex.Matches(log, Regex.Escape(what)).Count;

@@ -5,18 +5,8 @@ using static Session;
 // MP7 (MP1–MP5) and Uzi (U1–U4), each with its ad after four magazines of shots.
 public class SmgTests
 {
-    const string Scene = @"
-obj _init main_init
-obj MasterParent shakeRotate
-obj txt_bullets_num Text
-obj Gun parent=MasterParent
-obj eff_pucaj parent=Gun
-obj Caure
-obj CauraCev
-obj BulletSprite
-obj Meci
-";
-    const string Mp7 = Scene + @"obj mp7_gui_bullets mp7_bullets
+    static readonly string Scene = Gun();
+    static readonly string Mp7 = Scene + @"obj mp7_gui_bullets mp7_bullets
 obj mp_012_trigger parent=Gun mp_trigger
 set mp_012_trigger.mp_trigger.fireRate 0.01
 obj mp_012_lock parent=Gun mp_lock
@@ -27,7 +17,7 @@ obj mp_012_empty parent=Gun
 obj mp_012_gunstock parent=Gun mp_gunstock
 obj mp_012_handle parent=Gun mp_handle
 ";
-    const string Uzi = Scene + @"obj uzi_gui_bullets uzi_bullets
+    static readonly string Uzi = Scene + @"obj uzi_gui_bullets uzi_bullets
 obj Telo parent=Gun
 obj uz_005_trigger parent=Gun uz_trigger
 set uz_005_trigger.uz_trigger.fireRate 0.01
