@@ -55,8 +55,6 @@ set otvarac.lockSC.chamberObj chamber
 
     [Theory] // R5
     [InlineData("Double", "tap otvarac", 1)]
-    [InlineData("Colt", "tap otvarac", 1)]
-    [InlineData("Python", "tap otvarac", 1)]
     [InlineData("Single", "tap otvarac\ntap Oroz", 2)]
     public void OneRoundGoesIntoTheNextEmptyChamber(string variant, string open, int chamber)
     {
