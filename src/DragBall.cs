@@ -98,7 +98,7 @@ public class DragBall : MonoBehaviour {
 		}
 	}
 	void OnTriggerExit(Collider other) {
-		entered = false;
+		if (other.gameObject.tag == "cev") entered = false;
 		Debug.Log ("entered je " + entered);
 	}
 

@@ -101,7 +101,7 @@ public class DragBarut : MonoBehaviour {
 		}
 	}
 	void OnTriggerExit(Collider other) {
-		entered = false;
+		if (other.gameObject.tag == "cev") entered = false;
 		Debug.Log ("entered je " + entered);
 	}
 

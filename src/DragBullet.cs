@@ -104,7 +104,6 @@ public class DragBullet : MonoBehaviour {
 	void OnTriggerEnter (Collider other)
 	{   
         
-        // Only the "cev" collider sets entered, but leaving any collider clears it.
         if (other.gameObject.tag == "cev")
         {
             entered = true;
@@ -114,7 +113,7 @@ public class DragBullet : MonoBehaviour {
 
  void OnTriggerExit (Collider other)
 	{
-		entered = false;
+		if (other.gameObject.tag == "cev") entered = false;
         Debug.Log("entered je " + entered);
 	}
 

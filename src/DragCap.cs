@@ -107,7 +107,7 @@ public class DragCap : MonoBehaviour {
 	}
 	
 	void OnTriggerExit(Collider other) {
-	entered = false;
+	if (other.gameObject.tag == "cap") entered = false;
             Debug.Log("entered je "+entered);
     }
 

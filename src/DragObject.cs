@@ -135,7 +135,7 @@ public class DragObject : MonoBehaviour
 	
 	void OnTriggerExit(Collider other) 
 	{	
-		entered = false;
+		if (other.gameObject.tag == "cev") entered = false;
 		
 		Debug.Log("entered je " + entered );
 		

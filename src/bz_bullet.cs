@@ -65,7 +65,7 @@ public class bz_bullet : MonoBehaviour {
 	}                       
 
 	void OnTriggerExit(Collider other){                	
-		entered = false;               
+		if (other.gameObject.tag == "cev") entered = false;               
 	}
 
     //----------

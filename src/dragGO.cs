@@ -89,7 +89,7 @@ public class dragGO : MonoBehaviour {
 	}
 	
 	void OnTriggerExit(Collider other) {
-		entered = false;
+		if (other.gameObject.tag == "cev") entered = false;
 		Debug.Log ("entered je " + entered);
 		
 	}

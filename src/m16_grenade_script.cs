@@ -47,7 +47,7 @@ public class m16_grenade_script : MonoBehaviour
     void OnTriggerExit(Collider other)
     {
 
-        entered = false;
+        if (other.gameObject.tag == "cev") entered = false;
         Debug.Log("entered je " + entered);
     }
 
