@@ -820,7 +820,7 @@ public class guncontrol : MonoBehaviour {
 						else
 						{
 							metakid = 60;
-							ugao ();
+							if (bullet1State == 0 || bullet2State == 0 || bullet3State == 0 || bullet4State == 0 || bullet5State == 0) ugao ();
 							Debug.Log("6 metak +reset+");
 						}
 					}
@@ -852,7 +852,7 @@ public class guncontrol : MonoBehaviour {
 				} else
 				{
 					metakid = 60;
-					ugao ();
+					if (fire == true || bullet1State == 0 || bullet2State == 0 || bullet3State == 0 || bullet4State == 0 || bullet5State == 0) ugao ();
 					Debug.Log(" ++");
 				}
 				break;

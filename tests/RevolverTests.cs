@@ -64,6 +64,16 @@ set otvarac.lockSC.chamberObj chamber
         Assert.Contains($"guncontrol.bullet{chamber}State = 1", log);
     }
 
+    [Theory] // R5: a round tapped at a full cylinder stays out (a round in during the eject; a 5-chamber gun's speed loader)
+    [InlineData("tap ejector\ntap metak_load\nwait 1.5" + Load + Load + Load + Load + Load + Load, "", 6)]
+    [InlineData("tap moon_load\nwait 1.2" + Load, "set skripta.guncontrol.bulletnumberInt 5", 0)]
+    public void RoundAtAFullCylinderStaysOut(string lines, string extra, int rounds)
+    {
+        var log = Play("Double", "tap otvarac\n" + lines + "\nshow guncontrol.metakid", extra);
+        Assert.Equal(rounds, Count(log, "Sound Puni: Play"));
+        Assert.Contains("guncontrol.metakid = 60", log);
+    }
+
     [Fact] // R6
     public void SpeedLoaderFillsTheCylinderOnlyWhenEmpty()
     {
