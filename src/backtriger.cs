@@ -73,7 +73,7 @@ public class backtriger : MonoBehaviour {
 			halfcock = false;
 			backtrig1 = true;
 			GameObject.Find("okidac").GetComponent<Animator>().Play("triggerDoKraja");
-			if (guncontrol.metakid > 60)
+			if (guncontrol.metakid > 30)
 			{
 				guncontrol.metakid -= 30;
 			}
