@@ -205,6 +205,7 @@ public class lockSC : MonoBehaviour {
 		
 		// Stops a pending help prompt, so one appears only if the gun stays open for 0.5 s.
 		StopCoroutine("NeedHelp");
+		guncontrol.helpAnimRun = false;
 		BurenceZat.Play();
 		
 		
@@ -285,6 +286,11 @@ public class lockSC : MonoBehaviour {
 	if (guncontrol.metakint > 0 && stopHelp == false)
 	  {
 	    yield return new WaitForSeconds(0.5f);
+		  P = P+1;
+		  if (P == 3)
+		    {
+		      stopHelp = true;
+		    }
 		
 		if (!lockSingle)
 		  {
@@ -316,12 +322,6 @@ public class lockSC : MonoBehaviour {
 			yield return new WaitForSeconds(0.4f);
 			guncontrol.helpAnimRun = false;
 		  }
-		  
-		  P = P+1;
-		  if (P == 3)
-		    {
-		      stopHelp = true;
-		    }
 		
 	  }	
 	  
