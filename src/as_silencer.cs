@@ -15,6 +15,7 @@ public class as_silencer : MonoBehaviour {
     void Start ()
     {
         silencer_on = false;
+        sil_anim_on = false;
     }
 
     private void OnMouseUp()

@@ -149,6 +149,13 @@ frame
     }
 
     [Fact]
+    public void AssaultFiresAfterTheSceneReloadsMidSilencerFit()
+    {
+        var log = Session.Play(Assault + "tap as_006_silencer_1\nload Assault\n" + Assault + AsReady + "tap as_006_lock\nhold as_006_trigger 0.2");
+        Assert.Contains("PlayOneShot GunShot", log);
+    }
+
+    [Fact]
     public void AssaultAdAfterFourMagazines()
     {
         var log = Session.Play(Assault + "tap as_006_lock\ntap as_006_lock\n" + Times(4, AsReady + "hold as_006_trigger 4\ntap as_006_clip_full\n"));
