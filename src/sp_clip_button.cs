@@ -228,7 +228,7 @@ public class sp_clip_button : MonoBehaviour
 
 				if(sp_clip == false) {
 					SarzerGore();
-					animRun = true;
+					if (!DragObject.animRun) animRun = true;
 				}
 
 				else {
@@ -259,7 +259,7 @@ public class sp_clip_button : MonoBehaviour
 
                 if (sp_clip) {
 					SarzerDole ();
-					animRun = true;
+					if (!DragObject.animRun) animRun = true;
 				} else {
 					sr2.PlayOneShot (cant);
 					
@@ -281,7 +281,7 @@ public class sp_clip_button : MonoBehaviour
 
                 if (sp_clip) {
 					SarzerDole ();
-					animRun = true;
+					if (!DragObject.animRun) animRun = true;
 				} else {
 					sr2.PlayOneShot (cant);
 
@@ -309,7 +309,7 @@ public class sp_clip_button : MonoBehaviour
 
 				if(sp_clip == false) {
 					SarzerGore();
-					animRun = true;
+					if (!DragObject.animRun) animRun = true;
 				}
 
 				else {

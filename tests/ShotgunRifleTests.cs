@@ -138,6 +138,14 @@ set sp_010_trigger.sp_trigger.sp_010_bullet sp_010_bullet
         Assert.Contains("text \"1/8\"", log);
     }
 
+    [Fact] // a swipe refused while a drag loader animates leaves the gate working
+    public void SpasGateWorksAfterASwipeRefusedDuringADragLoad()
+    {
+        var log = Session.Play(Spas + "obj gui_bullets bulletsNo\nset gui_bullets.bulletsNo.brojMetkova 2\nobj rel_button gizmoShotgun\nobj cev tag=cev\nobj Granata DragObject\n"
+            + "swipe clip 0 -100\nwait 0.3\nenter Granata cev\ndrag Granata 1 1\nswipe clip 0 100\nwait 2\nswipe clip 0 100");
+        Assert.Contains("Animation clip: Play gateDown (speed -1)", log);
+    }
+
     [Fact]
     public void SpasSafetyBlocksTheShotUntilTappedOff()
     {
