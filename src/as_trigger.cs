@@ -95,27 +95,26 @@ public class as_trigger : MonoBehaviour {
             {              
                 pressed = true;
 
-                // Each failed condition plays its own click, so several blockers in one press
-                // stack their sounds.
+                // One click however many conditions fail.
                 if (!as_reload_script.as_OnceReloaded)
                 {
                     Anim_as_trg.Play("as_trigger_pull_up");
                     AudSrc_as_trg.PlayOneShot(Locked);
                 }
 
-                if (as_lock.as_locked)
+                else if (as_lock.as_locked)
                 {
                     Anim_as_trg.Play("as_trigger_pull_up");
                     AudSrc_as_trg.PlayOneShot(Locked);
                 }
 
-                if (!as_clip_button.as_clip)
+                else if (!as_clip_button.as_clip)
                 {
                     Anim_as_trg.Play("as_trigger_pull_up");
                     AudSrc_as_trg.PlayOneShot(Locked);
                 }
 
-                if (assault_bullets.Bullets_AR == 0)
+                else if (assault_bullets.Bullets_AR == 0)
                 {
                     Anim_as_trg.Play("as_trigger_pull_up");
                     AudSrc_as_trg.PlayOneShot(Locked);

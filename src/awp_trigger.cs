@@ -42,22 +42,22 @@ public class awp_trigger : MonoBehaviour {
                     hs.PlayOneShot(Locked);
                 }
                 
-                if (awp_clicked == true) {
+                else if (awp_clicked == true) {
                     tr.Play("awp_trigger_pull_up");
                     hs.PlayOneShot(Locked);
                 }
                 
-                if (awp_clip_button.awp_clip == false) {
+                else if (awp_clip_button.awp_clip == false) {
                     tr.Play("awp_trigger_pull_up");
                     hs.PlayOneShot(Locked);
                 }
 
-                if (awp_bullets.Bullets_Awp == 0) {
+                else if (awp_bullets.Bullets_Awp == 0) {
                     tr.Play("awp_trigger_pull_up");
                     hs.PlayOneShot(Locked);
                 }
 
-                if (awp_reload.reload_part_back == true) {
+                else if (awp_reload.reload_part_back == true) {
                     tr.Play("awp_trigger_pull_up");
                     hs.PlayOneShot(Locked);
                 }

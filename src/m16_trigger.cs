@@ -67,22 +67,22 @@ public class m16_trigger : MonoBehaviour {
 					m16_anim.Play("m16_trigger_pull_up");
                     m16_sr1.PlayOneShot(Locked);
                 }
-				if(m16_lock.m16_locked == true)
+				else if(m16_lock.m16_locked == true)
 				{
 					m16_anim.Play("m16_trigger_pull_up");
                     m16_sr1.PlayOneShot(Locked);
                 }
-				if(m16_clip_script.m16_clip == false)
+				else if(m16_clip_script.m16_clip == false)
 				{
 					m16_anim.Play("m16_trigger_pull_up");
                     m16_sr1.PlayOneShot(Locked);
                 }
-				if (m16_bullets.Bullets_M16 == 0)
+				else if (m16_bullets.Bullets_M16 == 0)
 				{
 					m16_anim.Play("m16_trigger_pull_up");
                     m16_sr1.PlayOneShot(Locked);
                 }
-				if (m16_panel_up_down_open_close.m16_panel_opened == false)
+				else if (m16_panel_up_down_open_close.m16_panel_opened == false)
 				{
 					m16_anim.Play("m16_trigger_pull_up");
                     m16_sr1.PlayOneShot(Locked);

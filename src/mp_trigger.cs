@@ -61,17 +61,17 @@ public class mp_trigger : MonoBehaviour {
                     hs.PlayOneShot(Locked);
                 }
                 
-                if(mp_lock.mp_locked) {
+                else if(mp_lock.mp_locked) {
                     tr.Play("mp_trigger_pull_up");
                     hs.PlayOneShot(Locked);
                 }
                 
-                if(mp_clip_script.mp_clip == false) {
+                else if(mp_clip_script.mp_clip == false) {
                     tr.Play("mp_trigger_pull_up");
                     hs.PlayOneShot(Locked);
                 }
 
-                if(mp7_bullets.Bullets_MP7==0) {
+                else if(mp7_bullets.Bullets_MP7==0) {
                     tr.Play("mp_trigger_pull_up");
                     hs.PlayOneShot(Locked);
                 }

@@ -43,26 +43,26 @@ public class sp_trigger : MonoBehaviour {
 
 				}
 
-				if (sp_reload_right_script.reload_part_back_sp) {
+				else if (sp_reload_right_script.reload_part_back_sp) {
 					gameObjectAnimation.Play ("sp_trigger_pull_up");
 					go_zvuk.PlayOneShot(Locked);                                         
 				}
 
-				if (!sp_reload_right_script.sp_OnceReloaded) {
+				else if (!sp_reload_right_script.sp_OnceReloaded) {
 					gameObjectAnimation.Play ("sp_trigger_pull_up");
 					go_zvuk.PlayOneShot(Locked);   									     
 				}
 
-				if (sp_lock.sp_locked) {
+				else if (sp_lock.sp_locked) {
 					gameObjectAnimation.Play ("sp_trigger_pull_up");
 					go_zvuk.PlayOneShot(Locked);   										
 				}
 
-				if (!sp_clip_button.sp_clip) {
+				else if (!sp_clip_button.sp_clip) {
 					gameObjectAnimation.Play ("sp_trigger_pull_up");
 					go_zvuk.PlayOneShot(Locked);   										
 				}
-				if (spas_bullets.Bullets_SP == 0) {
+				else if (spas_bullets.Bullets_SP == 0) {
 					gameObjectAnimation.Play ("sp_trigger_pull_up");
 					go_zvuk.PlayOneShot(Locked);   										
 				}

@@ -117,7 +117,7 @@ public class t21_trigger : MonoBehaviour {
 					sr3.PlayOneShot (Locked);
 				}
 
-				if (t21_clip_button.t21_clip == false) {
+				else if (t21_clip_button.t21_clip == false) {
 
 					anim.Play ("t21_trigger_pull_up");
 					sr3.PlayOneShot (Locked);
@@ -128,12 +128,12 @@ public class t21_trigger : MonoBehaviour {
 
 
 			
-				if (t21_lock.t21_locked == true) {
+				else if (t21_lock.t21_locked == true) {
 					anim.Play ("t21_trigger_pull_up");
 					sr3.PlayOneShot (Locked);
 				}
 
-				if (t21_bullets.Bullets_T21 == 0) {
+				else if (t21_bullets.Bullets_T21 == 0) {
 					anim.Play ("t21_trigger_pull_up");
 					sr3.PlayOneShot (Locked);
 						

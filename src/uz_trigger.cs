@@ -66,7 +66,7 @@ public class uz_trigger : MonoBehaviour
         {
             nextFire = Time.time + fireRate;
             // pressed is cleared only in OnMouseUp, so the pull animation and the Locked clicks
-            // play once per press. Each unmet condition adds its own click.
+            // play once per press, one click however many conditions are unmet.
             if (!pressed)
             {
                 pressed = true;
@@ -75,15 +75,15 @@ public class uz_trigger : MonoBehaviour
                 {
                     sa2.PlayOneShot(Locked);
                 }
-                if (uz_lock.uz_locked)
+                else if (uz_lock.uz_locked)
                 {
                     sa2.PlayOneShot(Locked);
                 }
-                if (!uz_clip_button.uz_clip)
+                else if (!uz_clip_button.uz_clip)
                 {
                     sa2.PlayOneShot(Locked);
                 }
-                if (uzi_bullets.Bullets_uzi == 0)
+                else if (uzi_bullets.Bullets_uzi == 0)
                 {
                     sa2.PlayOneShot(Locked);
                 }
