@@ -121,9 +121,6 @@ public class as_reload_script : MonoBehaviour
         // just set it. The sprite shows only while at least one round is counted.
         if (as_OnceReloaded)
         {
-            as1.Play("as_reload_part_fwd");
-            as2.Play("as_panel_fwd");
-            sa4.PlayOneShot(Gun_Reload_Fwd);
             if (assault_bullets.Bullets_AR < 1)
             {
                 BulletOff();

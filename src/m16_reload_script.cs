@@ -89,8 +89,6 @@ public class m16_reload_script : MonoBehaviour {
             m16_reloaded=false;
             if (m16_clip_script.m16_clip == true && m16_bullets.Bullets_M16>=1  )
             {
-                anim.Play("m16_reload_pipe_fwd");
-                sr.PlayOneShot(Gun_Reload_Fwd);
                 m16_reloaded = false;
                 m16_OnceReloaded = true;
             }

@@ -89,12 +89,10 @@ public class mp_reload : MonoBehaviour {
 		// Dama metak!
 		if(mp_reloaded==true && mp_clip_script.mp_clip==true && mp7_bullets.Bullets_MP7>=1){ 
 			mp_reloaded=false; mp_OnceReloaded=true;
-			sounds.PlayOneShot(Gun_Reload_Fwd);
 		}
 
 		// Praveda!
 		if(mp_OnceReloaded && mp7_bullets.Bullets_MP7>=1 && mp_clip_script.mp_clip){
-			sounds.PlayOneShot(Gun_Reload_Fwd);
 			if(mp7_bullets.Bullets_MP7<=1){BulletOff();}
 			else {BulletOn();}
 		}

@@ -115,13 +115,11 @@ public class uz_reload_script : MonoBehaviour
             {
                 uz_reloaded = false;
                 uz_OnceReloaded = true;
-                sa4.PlayOneShot(Gun_Reload_Fwd);
             }
         }
 
         if (uz_OnceReloaded && uzi_bullets.Bullets_uzi >= 1 && uz_clip_button.uz_clip)
         {
-            sa4.PlayOneShot(Gun_Reload_Fwd);
             if (uzi_bullets.Bullets_uzi < 1)
             {
                 BulletOff();
