@@ -69,15 +69,15 @@ public class be_trigger : MonoBehaviour {
                     {
                         wn_an.PlayOneShot(Locked);
                     }
-                    if (be_lock_script.be_locked)
+                    else if (be_lock_script.be_locked)
                     {
                         wn_an.PlayOneShot(Locked);
                     }
-                    if (!be_clip_script.be_click)
+                    else if (!be_clip_script.be_click)
                     {
                         wn_an.PlayOneShot(Locked);
                     }
-                    if (bereta_bullets.Bullets_Be == 0)
+                    else if (bereta_bullets.Bullets_Be == 0)
                     {
                         wn_an.PlayOneShot(Locked);
                     }

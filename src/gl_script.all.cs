@@ -67,11 +67,11 @@ public class gl_triggerscript : MonoBehaviour
                 {
                     wn_an.PlayOneShot(Locked);
                 }
-                if (!(gl_clip_button_script.ClickGl))
+                else if (!(gl_clip_button_script.ClickGl))
                 {
                     wn_an.PlayOneShot(Locked);
                 }
-                if (glock_bullets.Bullets_Gl == 0)
+                else if (glock_bullets.Bullets_Gl == 0)
                 {
                     wn_an.PlayOneShot(Locked);
                 }

@@ -70,12 +70,12 @@ public class wn_trigger : MonoBehaviour
                     anim.Play("wn_trigger_pull_up");
                     audiosource.PlayOneShot(Locked);
                 }
-                if (wn_clicked)
+                else if (wn_clicked)
                 {
                     anim.Play("wn_trigger_pull_up");
                     audiosource.PlayOneShot(Locked);
                 }
-                if (winchester_bullets.Bullets_Win == 0)
+                else if (winchester_bullets.Bullets_Win == 0)
                 {
                     anim.Play("wn_trigger_pull_up");
                     audiosource.PlayOneShot(Locked);

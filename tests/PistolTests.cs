@@ -54,7 +54,7 @@ wait 0.3");
 hold gl_003_trigger 0.1
 tap gl_003_clip_full
 hold gl_003_trigger 0.1");
-        Assert.Equal(4, Count(log, "PlayOneShot Locked"));
+        Assert.Equal(2, Count(log, "PlayOneShot Locked"));
         Assert.DoesNotContain("GUN_FIRE", log);
     }
 
