@@ -52,7 +52,7 @@ public class _rotateBomb : MonoBehaviour {
 
 	IEnumerator _SpeedUp(float value){
 		float val = value;
-		while (mnozilac < val) {
+		while (mnozilac < val && called) {
 			mnozilac = Mathf.MoveTowards (mnozilac, value, 2f * Time.deltaTime);
 			audsrc.pitch = Mathf.MoveTowards (mnozilac * Time.timeScale, value, 2f * Time.deltaTime);
 			pitchState = audsrc.pitch;
@@ -70,7 +70,7 @@ public class _rotateBomb : MonoBehaviour {
 
 	IEnumerator _SpeedDown(float value){
 		float val = value;
-		while (mnozilac > val) {
+		while (mnozilac > val && !called) {
 			mnozilac = Mathf.MoveTowards (mnozilac, value, 1f * Time.deltaTime);
 			audsrc.pitch = Mathf.MoveTowards (mnozilac * Time.timeScale, value, 1f * Time.deltaTime);
 			pitchState = audsrc.pitch;

@@ -17,6 +17,7 @@ public class _rotateShotgun : MonoBehaviour
 
     public bool RucniBacac = false;
     public static bool called = false;
+    private float cilj;
 
     void Awake()
     {
@@ -83,7 +84,8 @@ public class _rotateShotgun : MonoBehaviour
     IEnumerator _SpeedUp(float value)
     {
         float val = value;
-        while (mnozilac < val)
+        cilj = value;
+        while (mnozilac < val && cilj == val)
         {
 
             mnozilac = Mathf.MoveTowards(mnozilac, value, 3.5f * Time.deltaTime);
@@ -128,7 +130,8 @@ public class _rotateShotgun : MonoBehaviour
     IEnumerator _SpeedDown(float value)
     {
         float val = value;
-        while (mnozilac > val)
+        cilj = value;
+        while (mnozilac > val && cilj == val)
         {
 
             mnozilac = Mathf.MoveTowards(mnozilac, value, 3.5f * Time.deltaTime);

@@ -58,7 +58,7 @@ public class _rotateZ : MonoBehaviour {
 
 	IEnumerator _SpeedUp(float value){
 		float val = value;
-		while (mnozilac < val) {
+		while (mnozilac < val && called) {
 			mnozilac = Mathf.MoveTowards (mnozilac, value, 1f * Time.deltaTime);
 			audsrc.pitch = Mathf.MoveTowards (mnozilac * Time.timeScale, value, 1f * Time.deltaTime);
 			pitchState = audsrc.pitch;
@@ -75,7 +75,7 @@ public class _rotateZ : MonoBehaviour {
 
 	IEnumerator _SpeedDown(float value){
 		float val = value;
-		while (mnozilac > val) {
+		while (mnozilac > val && !called) {
 			mnozilac = Mathf.MoveTowards (mnozilac, value, 1f * Time.deltaTime);
 			audsrc.pitch = Mathf.MoveTowards (mnozilac * Time.timeScale, value, 1f * Time.deltaTime);
 			pitchState = audsrc.pitch;

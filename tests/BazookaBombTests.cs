@@ -34,6 +34,8 @@ wait 0.5
     const string Grenade = "bz_011_bulletB(Clone)";
     const string Load = "enter " + Grenade + " cev\ndrag " + Grenade + " 1 1\nwait 1\n";
     const string SteamOn = "swipe dugme -100 0\nwait 4\n";
+    // switched off once the wheel is up to speed, before the steam sequence ends
+    const string OnOff = "swipe dugme -100 0\nwait 2.5\nswipe dugme 100 0\nwait 3\n";
     // fired; the launch clip's event removes the grenade; the explosion and the respawn follow
     const string Shot = "hold trigger 0.2\nwait 1\nsend " + Grenade + " UnistiME\nwait 3\n";
 
@@ -88,6 +90,14 @@ wait 0.5
         InOrder(log, "CrossFade bazooka_recoil", "Play bz_bullet_launch", "Particles eff_pucaj: Play", "PlayOneShot GunShot",
                 "SetActive Plamen True", "Animation dugme: Play turnOff", "SLOW DOWN", "Destroy " + Grenade,
                 "PlayOneShot Explosion", "Particles Eksplozija: Play", "Instantiate " + Grenade, "_rotateSaw.animacijaOn = false");
+    }
+
+    [Fact]
+    public void ShotDuringTheWheelsSpeedUpSlowsItBackDown()
+    {
+        var log = Session.Play(Scene + Load + OnOff + "swipe dugme -100 0\nwait 0.3\n" + Shot + "show _rotateSaw.mnozilac");
+        InOrder(log, "RECOIL", "SLOW DOWN");
+        Assert.EndsWith("_rotateSaw.mnozilac = 1", log.TrimEnd());
     }
 
     [Fact]

@@ -61,9 +61,10 @@ set Granata.DragObject.breakGun true
     public void CartridgeGoesInAndTheRotorSpeedsUpOnceChambered()
     {
         var log = Session.Play(Scene + "obj Patron DragBullet\nobj handle gizmo\nobj rotor _rotateZ\n" + Load("Patron")
-            + "swipe handle -100 0\nswipe handle 100 0\nwait 1\nshow _rotateZ.mnozilac");
+            + "swipe handle -100 0\nswipe handle 100 0\nwait 1\nshow _rotateZ.mnozilac\nswipe handle -100 0\nwait 3\nshow _rotateZ.mnozilac");
         Assert.Contains("Text txt_bullets_num: \"1/2\"", log);
         Assert.Matches(@"_rotateZ.mnozilac = [23]", log);   // up from 1 toward 3.5
+        Assert.EndsWith("_rotateZ.mnozilac = 1", log.TrimEnd());   // opened midway: back down to 1
     }
 
     [Fact]
