@@ -219,7 +219,7 @@ public class bz_trigger : MonoBehaviour {
 
 		opalio_cekaj = true;
 		// bz_clicked stays true until release, so one press can launch only one grenade.
-		if ( bz_bullet.granade_loaded && !bz_clicked && startAnim.readyToFire) {
+		if ( bz_bullet.granade_loaded && !bz_clicked && _rotateSaw.animacijaOn && startAnim.readyToFire) {
 			StartCoroutine(WaitAnim());
 		} 
 		opalio_cekaj = false;

@@ -118,8 +118,8 @@ wait 0.5
     [Fact]
     public void TriggerIsLockedWithoutGrenadeOrSteam()
     {
-        var log = Session.Play(Scene + "hold trigger 0.2\n" + Load + "hold trigger 0.2\n" + SteamOn + "show bz_bullet.granade_loaded");
-        Assert.Equal(2, log.Split("PlayOneShot Locked").Length - 1);
+        var log = Session.Play(Scene + "hold trigger 0.2\n" + Load + "hold trigger 0.2\n" + OnOff + "hold trigger 0.2\n" + SteamOn + "show bz_bullet.granade_loaded");
+        Assert.Equal(3, log.Split("PlayOneShot Locked").Length - 1);
         Assert.DoesNotContain("RECOIL", log);
         Assert.Contains("bz_bullet.granade_loaded = true", log);
     }
