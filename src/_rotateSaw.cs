@@ -73,7 +73,7 @@ public class _rotateSaw : MonoBehaviour {
 	IEnumerator _PokreniTocak(){
 		yield return new WaitForSeconds (0.15f);
 		tmpSndPith = Time.timeScale;
-		audsrc.pitch = audsrc.pitch * tmpSndPith;
+		audsrc.pitch = mnozilac * tmpSndPith;
 		audsrc.Play ();
 		yield return new WaitForSeconds (0.15f);
 		RotationSpeed = 53f;

@@ -182,7 +182,7 @@ public class bombPin : MonoBehaviour {
         {
             if (prstDole)
             {
-                transform.position = new Vector3(Mathf.Clamp(transform.localPosition.x, XlockMax * 4f, -XlockMax * 4f),
+                transform.position = new Vector3(Mathf.Clamp(transform.position.x, XlockMax * 4f, -XlockMax * 4f),
                                                   Mathf.Clamp(transform.position.y, XlockMax * 4f, -XlockMax * 4f), 0f);
             }
             else

@@ -13,8 +13,8 @@ public class bulletsNo_MG : MonoBehaviour {
 		if (temp == null){
 			Debug.LogError("Couldn't find an object with tag 'txt_bullets_num' . ");
 		}
-		
-		bullets = temp.GetComponent<bulletsNo_MG>();
+		else
+			bullets = temp.GetComponent<bulletsNo_MG>();
 		Bullets = 0;
 	}
 

@@ -74,7 +74,6 @@ public class bz_bullet : MonoBehaviour {
 		prstDole = true;
 		if (!granade_loaded) {
 			UbaciMetak();
-			StartCoroutine (ZvukKasni ());
 
 		} else {	
 			GameObject bz_go3 = GameObject.Find("bz_011_bulletB(Clone)");                          
@@ -83,13 +82,6 @@ public class bz_bullet : MonoBehaviour {
 				bzs.PlayOneShot(Locked);                                            
 			}                                             
 		}
-		if (granade_loaded) {
-			GameObject bz_go2 = GameObject.Find("bz_011_bulletB(Clone)");                          
-			if (bz_go2 != null) {                                                                                                                           
-				bzs = bz_go2.GetComponent<AudioSource>();                           
-				bzs.PlayOneShot(Locked);                                            
-			}                 
-		}  
 	}								                                        
 	//------------------
 	void UbaciMetak() {	

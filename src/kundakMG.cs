@@ -78,7 +78,7 @@ public class kundakMG : MonoBehaviour {
 			currentSwipe.Normalize ();
 			
 			//  (drzi desno) ZATVARANJE   
-			if ((currentSwipe.x > 0f) && (currentSwipe.y > -0.88f && currentSwipe.y < 0.88f)) {
+			if ((currentSwipe.x > 0f) && (currentSwipe.y > -0.5f && currentSwipe.y < 0.5f)) {
 				
 				if (handleOut) {
 					buttAnim ["handleAnimIn"].normalizedTime = 1;
