@@ -34,6 +34,8 @@ wait 0.5
     const string Grenade = "bz_011_bulletB(Clone)";
     const string Load = "enter " + Grenade + " cev\ndrag " + Grenade + " 1 1\nwait 1\n";
     const string SteamOn = "swipe dugme -100 0\nwait 4\n";
+    // switched off once the wheel is up to speed, before the steam sequence ends
+    const string OnOff = "swipe dugme -100 0\nwait 2.5\nswipe dugme 100 0\nwait 3\n";
     // fired; the launch clip's event removes the grenade; the explosion and the respawn follow
     const string Shot = "hold trigger 0.2\nwait 1\nsend " + Grenade + " UnistiME\nwait 3\n";
 
@@ -91,6 +93,14 @@ wait 0.5
     }
 
     [Fact]
+    public void ShotDuringTheWheelsSpeedUpSlowsItBackDown()
+    {
+        var log = Session.Play(Scene + Load + OnOff + "swipe dugme -100 0\nwait 0.3\n" + Shot + "show _rotateSaw.mnozilac");
+        InOrder(log, "RECOIL", "SLOW DOWN");
+        Assert.EndsWith("_rotateSaw.mnozilac = 1", log.TrimEnd());
+    }
+
+    [Fact]
     public void GaugesComeOnWithTheWheelAndTheGrenadeAndGoOffAfterTheShot()
     {
         var log = Session.Play(Scene + "wait 1\n" + Load + SteamOn + Shot);
@@ -108,8 +118,8 @@ wait 0.5
     [Fact]
     public void TriggerIsLockedWithoutGrenadeOrSteam()
     {
-        var log = Session.Play(Scene + "hold trigger 0.2\n" + Load + "hold trigger 0.2\n" + SteamOn + "show bz_bullet.granade_loaded");
-        Assert.Equal(2, log.Split("PlayOneShot Locked").Length - 1);
+        var log = Session.Play(Scene + "hold trigger 0.2\n" + Load + "hold trigger 0.2\n" + OnOff + "hold trigger 0.2\n" + SteamOn + "show bz_bullet.granade_loaded");
+        Assert.Equal(3, log.Split("PlayOneShot Locked").Length - 1);
         Assert.DoesNotContain("RECOIL", log);
         Assert.Contains("bz_bullet.granade_loaded = true", log);
     }
