@@ -26,7 +26,7 @@ public class assault_bullets : MonoBehaviour
         {
             Debug.LogError("Couldn't find an object with tag 'txt_bullets_num' . ");
         }
-        bullets_ar = changeInfoObj.GetComponent<assault_bullets>();
+        else bullets_ar = changeInfoObj.GetComponent<assault_bullets>();
 
         Bullets_AR = 0;
 

@@ -15,7 +15,7 @@ public class awp_bullets : MonoBehaviour {
         if(bullets_hook == null) {
             Debug.LogError("Couldn't find an object with tag 'txt_bullets_num' . ");
         }
-        bullets_awp = bullets_hook.GetComponent<awp_bullets>();
+        else bullets_awp = bullets_hook.GetComponent<awp_bullets>();
 
         Bullets_Awp = 0;
     }

@@ -12,7 +12,7 @@ public class bazuka_bullets : MonoBehaviour {
 		if (go1 == null) {
 			Debug.LogError("Couldn't find an object with tag 'txt_bullets_num' . ");
 		}
-		bullets_bz = go1.GetComponent<bazuka_bullets>();
+		else bullets_bz = go1.GetComponent<bazuka_bullets>();
 		Bullets_BZ = 0;
 	}
 	void Update() {

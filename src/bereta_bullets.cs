@@ -20,7 +20,7 @@ public class bereta_bullets : MonoBehaviour
             Debug.LogError("Couldn't find an object with tag 'txt_bullets_num' . ");
         }
 
-        bullets_be = bulletTextGameObject.GetComponent<bereta_bullets>();
+        else bullets_be = bulletTextGameObject.GetComponent<bereta_bullets>();
 
         
 

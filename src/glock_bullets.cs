@@ -20,7 +20,7 @@ public class glock_bullets : MonoBehaviour
             Debug.LogError("Couldn't find an object with tag 'txt_bullets_num' . ");
         }
 
-        bullets_gl = bulletTextGameObject.GetComponent<glock_bullets>();
+        else bullets_gl = bulletTextGameObject.GetComponent<glock_bullets>();
 
 
         glock_bullets.Bullets_Gl = 0;

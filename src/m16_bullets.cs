@@ -18,7 +18,7 @@ public class m16_bullets : MonoBehaviour
         {
             Debug.LogError("Couldn't find an object with tag 'txt_bullets_num' . ");
         }
-        bullets_m = gObject.GetComponent<m16_bullets>();
+        else bullets_m = gObject.GetComponent<m16_bullets>();
         Bullets_M16 = 0;
 
     }

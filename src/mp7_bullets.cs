@@ -20,7 +20,7 @@ public class mp7_bullets : MonoBehaviour {
 			Debug.LogError ("Couldn't find an object with tag 'txt_bullets_num' . ");
 		}
 
-		bullets_mp7 = mp7_txt_bullets.GetComponent<mp7_bullets> ();
+		else bullets_mp7 = mp7_txt_bullets.GetComponent<mp7_bullets> ();
 		Bullets_MP7 = 0; //// MAX Bullets 30   ////
 	}
 

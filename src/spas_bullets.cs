@@ -18,7 +18,7 @@ public class spas_bullets : MonoBehaviour {
 		if (go1 == null) {
 			Debug.LogError("Couldn't find an object with tag 'txt_bullets_num' . ");
 		}
-		bullets_sp = go1.GetComponent<spas_bullets>();
+		else bullets_sp = go1.GetComponent<spas_bullets>();
 		Bullets_SP = 0;
 	}
 

@@ -26,7 +26,7 @@ public class uzi_bullets : MonoBehaviour
         {
             Debug.LogError("Couldn't find an object with tag 'txt_bullets_num' . ");
         }
-        bullets_uzi = temp1.GetComponent<uzi_bullets>();
+        else bullets_uzi = temp1.GetComponent<uzi_bullets>();
         // The counter starts empty in spite of the field initializer, and a magazine sets it
         // later.
         Bullets_uzi = 0;

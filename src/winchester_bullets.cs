@@ -15,7 +15,7 @@ public class winchester_bullets : MonoBehaviour {
         if(bullets_hook == null) {
             Debug.LogError("Couldn't find an object with tag 'txt_bullets_num' . ");
         }
-        bullets_win = bullets_hook.GetComponent<winchester_bullets>();
+        else bullets_win = bullets_hook.GetComponent<winchester_bullets>();
 
         Bullets_Win = 0;
     }
