@@ -83,11 +83,11 @@ while((line=sr.ReadLine()) != null) {
     } else if (line.StartsWith("msgstr \"")) {
         value = line.Substring(8, line.Length - 9);
     } else if (txtId != null && value != null) {
-        textTable.Add(txtId, value);
+        textTable[txtId] = value;
         value = null;
         txtId = null;
     }
-	else if (line != null)
+	else if (line.Length > 0 && !line.StartsWith("#"))
 	{
 				if (value == null){value = line;
 				textTable.Remove(origtxtId);
@@ -99,6 +99,7 @@ while((line=sr.ReadLine()) != null) {
 				textTable.Add(origtxtId, value);}
 	}
 }
+if (txtId != null && value != null) { textTable[txtId] = value; }
 		
 		tx_LOC[] ostoje =  FindObjectsOfType(typeof(tx_LOC)) as tx_LOC[];
 		

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -115,5 +116,15 @@ call TextManager.GetText no_such_key");
         Assert.Contains("Text lbl_mirror: \"Mirror\"", log);
         Assert.Contains("TextManager.GetText = Split view", log);
         Assert.Contains("TextManager.GetText = no_such_key", log);
+    }
+
+    [Fact] // S9: comments, extra blank lines and a repeated key keep the entries; the last one needs no blank line after it
+    public void LanguageFileWithCommentsARepeatedKeyAndNoEndingBlankLineLoadsEveryEntry()
+    {
+        string file = Path.Combine(UnityEngine.Resources.Root, "Languages", "local_t.txt");
+        File.WriteAllText(file, "msgid \"back\"\nmsgstr \"Nazad\"\n\nmsgid \"share\"\nmsgstr \"Podeli\"\n\n\nmsgid \"back\"\nmsgstr \"Natrag\"\n\n# menu\nmsgid \"build\"\nmsgstr \"Gradi\"\n");
+        var log = Session.Play("call TextManager.LoadLanguage local_t\ncall TextManager.GetText back\ncall TextManager.GetText share\ncall TextManager.GetText build");
+        File.Delete(file);
+        Session.InOrder(log, "LoadLanguage = true", "GetText = Natrag", "GetText = Podeli", "GetText = Gradi");
     }
 }
