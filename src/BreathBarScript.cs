@@ -20,8 +20,6 @@ public class BreathBarScript : MonoBehaviour
 	    else        
             aimTransform = LevelManagerScript.Instance.gun.transform;
 
-		aimTransform = LevelManagerScript.Instance.gun.transform;
-
 		if (LevelManagerScript.Instance.gun.tag == "Sniper")
         {
             minMove = -0.25f;

@@ -137,9 +137,12 @@ wait 45");
     }
 
     [Fact]
-    public void BreathSwaysASniperNarrowly()
+    public void BreathSwaysASniperNarrowlyOrItsAimWhenShown()
     {
-        var log = Session.Play("seed 1" + Scene + "obj Breath BreathBarScript\nsend Breath MoveAim\nwait 2\nshow Gun");
-        Assert.Matches(@"Gun: active True, position \(-0\.04, -0\.06", log);   // within the sniper's ±0.25
+        string Sway(string aim) => Session.Play("seed 1" + Scene + "obj Aim " + aim + "\nset Level.LevelManagerScript.aim Aim\nobj Breath BreathBarScript\nsend Breath MoveAim\nwait 2\nshow Gun\nshow AimPos");
+        Assert.Matches(@"Gun: active True, position \(-0\.04, -0\.06", Sway("inactive"));   // within the sniper's ±0.25
+        var log = Sway("");
+        Assert.Contains("Gun: active True, position (0.00, 0.00", log);
+        Assert.Contains("AimPos: active True, position (-0.04, 0.44", log);
     }
 }
