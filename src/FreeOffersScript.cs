@@ -23,7 +23,7 @@ public class FreeOffersScript : MonoBehaviour
             if (x == 3)
             {
                 rateMenu.SetActive(true);
-                PlayerPrefs.SetInt("totalStarts", 0);
+                x = 0;
             }
             Debug.Log("" + x);
             x++;

@@ -34,7 +34,7 @@ public class PanelUp : MonoBehaviour {
             panelOpen = false;
             GameObject.Find("PanelDown").GetComponent<SpriteRenderer>().enabled = false;
             GameObject.Find("PanelUp").GetComponent<SpriteRenderer>().enabled = true;
-            aud.PlayOneShot(on);
+            aud.PlayOneShot(off);
         }
     }
 }

@@ -68,6 +68,7 @@ public class ZombieScript : MonoBehaviour {
             Destroy(transform.GetChild(i).gameObject);
         }
 
+        StopAllCoroutines();
         StartCoroutine(GoToStartPos());
     }
 

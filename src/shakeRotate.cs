@@ -42,7 +42,7 @@ public class shakeRotate : MonoBehaviour
 
         }else{
 
-          Quaternion target = Quaternion.AngleAxis(rotate, Vector3.forward);
+          Quaternion target = Quaternion.AngleAxis(rotate, mirror ? Vector3.back : Vector3.forward);
           transform.rotation = Quaternion.Slerp(transform.rotation, target, 0.04f);
         }
 

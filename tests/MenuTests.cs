@@ -70,7 +70,7 @@ call GameModeSelection.ParseXML");
         Assert.Contains("Android com.unity3d.player.UnityPlayer.currentActivity.Rate()", log);
         Assert.Contains("SetActive RateMenu False", log);
         log = Session.Play(Scene + "call PlayerPrefs.GetInt totalStarts\ncall PlayerPrefs.GetInt rated", prefs);
-        Assert.Contains("PlayerPrefs.GetInt = 4\n", log);
+        Assert.Equal(2, Session.Count(log, "PlayerPrefs.GetInt = 1\n"));   // totalStarts restarted at the prompt, rated
         Assert.Contains("PlayerPrefs.GetInt = 1\n", log);
         File.Delete(prefs);
     }

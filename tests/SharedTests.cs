@@ -88,7 +88,7 @@ show PanelDown.AudioSource.pitch");
         Assert.Contains("SpriteRenderer PanelDown: shown", log);
         Assert.Contains("SpriteRenderer PanelUp: hidden", log);
         Assert.Contains("SpriteRenderer PanelUp: shown", log.Substring(log.IndexOf("PanelUp: hidden")));
-        Assert.Equal(2, log.Split("Sound PanelDown: PlayOneShot on").Length - 1);
+        Session.InOrder(log, "Sound PanelDown: PlayOneShot on\n", "Sound PanelDown: PlayOneShot off\n");
     }
 
     [Fact] // S8
