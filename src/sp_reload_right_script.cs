@@ -429,7 +429,7 @@ public class sp_reload_right_script : MonoBehaviour
 
 
 
-			rightS.PlayOneShot (Gun_Reload_Back);
+			rightS.PlayOneShot (Gun_Reload_Fwd);
 
 
 
