@@ -13,7 +13,7 @@ obj txt_bullets_num Text
 
     static string Shots(int n) => string.Concat(Enumerable.Repeat("tap be_004_trigger\nwait 0.2\n", n));
 
-    [Fact] // S4: MasterParent eases toward shakeRotate.rotate; mirror (read at Start) turns it the other way
+    [Fact] // MasterParent eases toward shakeRotate.rotate; mirror (read at Start) turns it the other way
     public void GunEasesTowardTheTiltAndTheOtherWayWhenMirrored()
     {
         const string tilt = "obj MasterParent shakeRotate\nset shakeRotate.rotate 10\nwait 0.3\nshow MasterParent";
@@ -21,7 +21,7 @@ obj txt_bullets_num Text
         Assert.Contains("rotation (0.00, 0.00, 350.00)", Session.Play("obj _init main_init\nsend _init checkKontrole 3\n" + tilt));
     }
 
-    [Fact] // S5: build_btn flips buildPressed and has the weapon play its builders; a press meanwhile is refused
+    [Fact] // build_btn flips buildPressed and has the weapon play its builders; a press meanwhile is refused
     public void BuildToggleRunsTheBombsBuildersAndIsRefusedWhileTheyMove()
     {
         var log = Session.Play(Scene + @"
@@ -49,7 +49,7 @@ show main_init.buildPressed");
         Assert.EndsWith("main_init.buildPressed = false", log.TrimEnd());
     }
 
-    [Fact] // S6: unlimited ammo, slow motion (time scale, sound pitch), split view
+    [Fact] // unlimited ammo, slow motion (time scale, sound pitch), split view
     public void SettingsReachTheGuns()
     {
         var log = Session.Play(Session.Beretta() + @"
@@ -71,7 +71,7 @@ show PanelDown.AudioSource.pitch");
         Assert.Contains("SetActive SplitGO True", log);
     }
 
-    [Fact] // S6: slow motion chosen before holds when a scene starts after the way back to the menu
+    [Fact] // slow motion chosen before holds when a scene starts after the way back to the menu
     public void SlowMotionHoldsInTheNextSceneAfterTheMenu()
     {
         var log = Session.Play(Scene + "send _init checkKontrole 2\nsend _init btn_menu_back\nload Beretta\n" + Scene +
@@ -81,7 +81,7 @@ show PanelDown.AudioSource.pitch");
         Assert.Contains("PanelDown.AudioSource.pitch = 0.4", log);
     }
 
-    [Fact] // S7
+    [Fact]
     public void PanelTapTogglesTheSpritesWithASound()
     {
         var log = Session.Play(Scene + "obj PanelUp PanelUp\nobj PanelDown\nwait 0.1\ntap PanelUp\ntap PanelUp");
@@ -91,7 +91,7 @@ show PanelDown.AudioSource.pitch");
         Session.InOrder(log, "Sound PanelDown: PlayOneShot on\n", "Sound PanelDown: PlayOneShot off\n");
     }
 
-    [Fact] // S8
+    [Fact]
     public void StoreLinkOpensThePageThenGoesBackToTheMenu()
     {
         var log = Session.Play(Scene + "obj Store openUrl\nwait 0.5");
@@ -99,7 +99,7 @@ show PanelDown.AudioSource.pitch");
         Assert.Contains("LoadScene MainMenu", log);
     }
 
-    [Fact] // S9: a label shows its key, then the language's text; an unknown language falls back to local_en
+    [Fact] // a label shows its key, then the language's text; an unknown language falls back to local_en
     public void LabelsShowTheLanguageAndAnUnknownOneFallsBackToEnglish()
     {
         var log = Session.Play(@"
@@ -118,7 +118,7 @@ call TextManager.GetText no_such_key");
         Assert.Contains("TextManager.GetText = no_such_key", log);
     }
 
-    [Fact] // S9: comments, extra blank lines and a repeated key keep the entries; the last one needs no blank line after it
+    [Fact] // comments, extra blank lines and a repeated key keep the entries; the last one needs no blank line after it
     public void LanguageFileWithCommentsARepeatedKeyAndNoEndingBlankLineLoadsEveryEntry()
     {
         string file = Path.Combine(UnityEngine.Resources.Root, "Languages", "local_t.txt");
