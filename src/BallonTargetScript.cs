@@ -62,7 +62,7 @@ public class BallonTargetScript : MonoBehaviour
             this.gameObject.SetActive(false);
             LevelManagerScript.Instance.ChangeComboAndScore(1, value);
 
-			particles = Instantiate(LevelManagerScript.Instance.particles, transform.position, Quaternion.identity) as GameObject;
+			particles = Instantiate(LevelManagerScript.Instance.particles, transform.position, Quaternion.identity);
 			Destroy(particles, 1.2f);
         }
     }

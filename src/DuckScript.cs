@@ -54,7 +54,7 @@ public class DuckScript : MonoBehaviour
 	{
 		LevelManagerScript.Instance.ChangeComboAndScore(1, value);
 
-		particles = Instantiate(LevelManagerScript.Instance.particles, transform.position, Quaternion.identity) as GameObject;
+		particles = Instantiate(LevelManagerScript.Instance.particles, transform.position, Quaternion.identity);
 		Destroy(particles, 1.2f);
 
 		gameObject.SetActive(false);

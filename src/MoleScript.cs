@@ -93,7 +93,7 @@ public class MoleScript : MonoBehaviour
             LevelManagerScript.Instance.ChangeComboAndScore(1, value);
 
             // Instantiate particles
-            particles = Instantiate(LevelManagerScript.Instance.particles, transform.position, Quaternion.identity) as GameObject;
+            particles = Instantiate(LevelManagerScript.Instance.particles, transform.position, Quaternion.identity);
             Destroy(particles, 1.2f);
 
             gameObject.SetActive(false);

@@ -133,7 +133,7 @@ public class ZombieScript : MonoBehaviour {
             LevelManagerScript.Instance.ChangeComboAndScore(1, value);
 
             // Instantiate particles
-            particles = Instantiate(LevelManagerScript.Instance.particles, transform.position, Quaternion.identity) as GameObject;
+            particles = Instantiate(LevelManagerScript.Instance.particles, transform.position, Quaternion.identity);
             Destroy(particles, 1.2f);
 
             gameObject.SetActive(false);
