@@ -37,8 +37,8 @@ public class MoleScript : MonoBehaviour
     {
         // Child 0 marks the raised position, read in world space once; initialPos is set here
         // before the first OnEnable uses it.
-        upPos = (Vector2)transform.GetChild(0).transform.position;
-        initialPos = (Vector2)transform.position;
+        upPos = transform.GetChild(0).position;
+        initialPos = transform.position;
     }
 
     public void GoUp(float waitTime)
