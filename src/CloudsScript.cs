@@ -25,11 +25,11 @@ public class CloudsScript : MonoBehaviour {
         }
         else if (LevelManagerScript.Instance.precisionLevelID >= 10 && LevelManagerScript.Instance.precisionLevelID < 20)
         {
-            myColor = transform.parent.GetComponent<CloudManagerScript>().roadColor;
+            myColor = manager.roadColor;
         }
         else
         {
-            myColor = transform.parent.GetComponent<CloudManagerScript>().desertColor;
+            myColor = manager.desertColor;
         }
         GetComponent<SpriteRenderer>().color = myColor;
         GetComponent<SpriteRenderer>().sprite = manager.cloudSprites[Random.Range(0, 3)];
@@ -51,7 +51,6 @@ public class CloudsScript : MonoBehaviour {
             float randomFactor = Random.Range(30f, 40f);
             speed = Mathf.Abs(Vector2.Distance(transform.position, rightPosition.position) / randomFactor);
             float newRight = rightPosition.position.x + Random.Range(-3f, 3f);
-            float scaleSpeed = Mathf.Abs((transform.localScale.x) / randomFactor);
 
             while (transform.position.y != rightPosition.position.y)
             {
@@ -66,7 +65,6 @@ public class CloudsScript : MonoBehaviour {
             transform.position = new Vector2(rightPosition.position.x + Random.Range(-3f, 3f), rightPosition.position.y);
             float randomFactor = Random.Range(30f, 40f);
             speed = Mathf.Abs(Vector2.Distance(leftPosition.position, transform.position) / randomFactor);
-            float scaleSpeed = Mathf.Abs(transform.localScale.x - tmpScale) / randomFactor;
             transform.localScale = Vector2.zero;
 
             while (transform.position.y != leftPosition.position.y)
