@@ -178,12 +178,8 @@ public class FreeOffersScript : MonoBehaviour
 
     public void IzAS_OdgledaoVideo(string ima)
     {
-        int proslo = 1;
-        unlockWeapon = proslo == 1;
-        if (proslo == 1)
-        {
-            Unlock();
-        }
+        unlockWeapon = true;
+        Unlock();
 
         Debug.Log("IZ_AS_OdgledanVideo");
 
