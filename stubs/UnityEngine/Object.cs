@@ -36,6 +36,7 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, position, rotation);
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectsOfType(typeof(T)).FirstOrDefault();
+        public static T[] FindObjectsOfType<T>() where T : Object => (T[])FindObjectsOfType(typeof(T));
         public static Object[] FindObjectsOfType(Type type)
         {
             var found = Engine.scene.Where(g => !g.destroyed && g.activeInHierarchy)
@@ -93,6 +94,7 @@ namespace UnityEngine
             if (c == null && Engine.IsEnginePart(type)) c = AddComponent(type);
             return c;
         }
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
             var c = (Component)Activator.CreateInstance(type, true);
