@@ -18,7 +18,7 @@ private static TextManager Instance {
     get {
         if (instance == null) {
             GameObject textManObj = new GameObject("_LNG");
-            instance = textManObj.AddComponent(typeof(TextManager)) as TextManager;
+            instance = textManObj.AddComponent<TextManager>();
         }
         return instance;
     }
@@ -101,12 +101,12 @@ while((line=sr.ReadLine()) != null) {
 }
 if (txtId != null && value != null) { textTable[txtId] = value; }
 		
-		tx_LOC[] ostoje =  FindObjectsOfType(typeof(tx_LOC)) as tx_LOC[];
+		tx_LOC[] labele = FindObjectsOfType<tx_LOC>();
 		
-				foreach (tx_LOC ops in ostoje)
+				foreach (tx_LOC labela in labele)
 				{
-						ops.transform.parent.gameObject.SetActive(false);
-						ops.transform.parent.gameObject.SetActive(true);
+						labela.transform.parent.gameObject.SetActive(false);
+						labela.transform.parent.gameObject.SetActive(true);
 				}
 
 	
