@@ -32,7 +32,7 @@ public class GameModeSelection : MonoBehaviour
     {
         nextButtonAudio = aclip;
         if (!FirstLoading)
-            DontDestroyOnLoad(transform.gameObject);
+            DontDestroyOnLoad(gameObject);
 
         GameMode = 5;
         PassSelection = false;
