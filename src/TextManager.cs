@@ -55,13 +55,13 @@ public static bool LoadLanguage (string filename)
 
 {
 tmpJez = "Load-"+filename;
-TextManager me = GetInstance();
+GetInstance();
 if (filename == null)
 {
     textTable = null;
     return false;
 }
-string localFilePath = "Languages/"+filename+string.Empty;
+string localFilePath = "Languages/"+filename;
 TextAsset bindata= Resources.Load(localFilePath, typeof(TextAsset)) as TextAsset;
 
 if (bindata == null) { return false; }
