@@ -37,8 +37,8 @@ public class MoleScript : MonoBehaviour
     {
         // Child 0 marks the raised position, read in world space once; initialPos is set here
         // before the first OnEnable uses it.
-        upPos = (Vector2)transform.GetChild(0).transform.position;
-        initialPos = (Vector2)transform.position;
+        upPos = transform.GetChild(0).position;
+        initialPos = transform.position;
     }
 
     public void GoUp(float waitTime)
@@ -93,7 +93,7 @@ public class MoleScript : MonoBehaviour
             LevelManagerScript.Instance.ChangeComboAndScore(1, value);
 
             // Instantiate particles
-            particles = Instantiate(LevelManagerScript.Instance.particles, transform.position, Quaternion.identity) as GameObject;
+            particles = Instantiate(LevelManagerScript.Instance.particles, transform.position, Quaternion.identity);
             Destroy(particles, 1.2f);
 
             gameObject.SetActive(false);
