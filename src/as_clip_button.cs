@@ -17,24 +17,22 @@ public class as_clip_button : MonoBehaviour
     }
     private void OnMouseUp()
     {
-        GameObject as_go2 = GameObject.Find("as_006_clip_full");
-        Animation as2 = as_go2.GetComponent<Animation>();
-
-        GameObject sa_go5 = GameObject.Find("as_006_clip_full");
-        AudioSource sa5 = sa_go5.GetComponent<AudioSource>();
+        GameObject clip_go = GameObject.Find("as_006_clip_full");
+        Animation anim = clip_go.GetComponent<Animation>();
+        AudioSource sound = clip_go.GetComponent<AudioSource>();
 
         if (!as_clip)
         {
             as_clip = true;
 
-            as2.Play("as_clip_up");
-            sa5.PlayOneShot(clip_in);
+            anim.Play("as_clip_up");
+            sound.PlayOneShot(clip_in);
 
             StartCoroutine(Shake());
 
             GameObject go2 = GameObject.Find("assault_gui_bullets");
             assault_bullets Script2;
-            Script2 = (assault_bullets)go2.GetComponent(typeof(assault_bullets));
+            Script2 = go2.GetComponent<assault_bullets>();
             // An empty counter gets 30. A count of 1 (a round already chambered) gets 31. Any
             // other count is left as it is.
             if (assault_bullets.Bullets_AR == 0)
@@ -50,8 +48,8 @@ public class as_clip_button : MonoBehaviour
         {
             as_clip = false;
 
-            as2.Play("as_clip_down");
-            sa5.PlayOneShot(clip_out);
+            anim.Play("as_clip_down");
+            sound.PlayOneShot(clip_out);
             shakeRotate.rotateFloat = 0.12f;
             shakeRotate.rotate = 0.5f;
 
@@ -65,7 +63,7 @@ public class as_clip_button : MonoBehaviour
 
             GameObject go2 = GameObject.Find("assault_gui_bullets");
             assault_bullets Script2;
-            Script2 = (assault_bullets)go2.GetComponent(typeof(assault_bullets));
+            Script2 = go2.GetComponent<assault_bullets>();
             Script2.set_bulets_ar(0);
             // After removal the counter is 0, or 1 once the handle has been worked, so the
             // chambered round stays counted.

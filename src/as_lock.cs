@@ -22,11 +22,9 @@ public class as_lock : MonoBehaviour
 
     private void OnMouseUp()
     {
-        GameObject as_go = GameObject.Find("as_006_lock");
-        Animation as1 = as_go.GetComponent<Animation>();
-
-        GameObject sa_go = GameObject.Find("as_006_lock");
-        AudioSource sa = sa_go.GetComponent<AudioSource>();
+        GameObject lock_go = GameObject.Find("as_006_lock");
+        Animation anim = lock_go.GetComponent<Animation>();
+        AudioSource sa = lock_go.GetComponent<AudioSource>();
 
 
         if (as_locked)
@@ -34,7 +32,7 @@ public class as_lock : MonoBehaviour
             as_locked = false;
             as_semi = true;
             as_auto = false;
-            as1.Play("as_locked_semi_mode");
+            anim.Play("as_locked_semi_mode");
             sa.PlayOneShot(cock);
         }
         else if (!as_locked)
@@ -44,7 +42,7 @@ public class as_lock : MonoBehaviour
                 as_locked = false;
                 as_semi = false;
                 as_auto = true;
-                as1.Play("as_semi_auto_mode");
+                anim.Play("as_semi_auto_mode");
                 sa.PlayOneShot(cock);
             }
             else if (!as_semi)
@@ -56,14 +54,14 @@ public class as_lock : MonoBehaviour
                     as_round = true;
                     as_semi = false;
                     as_auto = false;
-                    as1.Play("as_auto_semi_mode");
+                    anim.Play("as_auto_semi_mode");
                     sa.PlayOneShot(cock);
                 }
                 else if (as_round)
                 {
                     as_round = false;
                     as_locked = true;
-                    as1.Play("as_semi_locked_mode");
+                    anim.Play("as_semi_locked_mode");
                     sa.PlayOneShot(cock);
                 }
             }

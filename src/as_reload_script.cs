@@ -25,13 +25,12 @@ public class as_reload_script : MonoBehaviour
 
     void OnMouseDown()
     {
-        GameObject as_go = GameObject.Find("as_006_reloading_button");
-        Animation as1 = as_go.GetComponent<Animation>();
-        GameObject sa_go4 = GameObject.Find("as_006_reloading_button");
-        AudioSource sa4 = sa_go4.GetComponent<AudioSource>();
+        GameObject button_go = GameObject.Find("as_006_reloading_button");
+        Animation anim = button_go.GetComponent<Animation>();
+        AudioSource sound = button_go.GetComponent<AudioSource>();
 
-        GameObject as_go2 = GameObject.Find("as_006_panel");
-        Animation as2 = as_go2.GetComponent<Animation>();
+        GameObject panel_go = GameObject.Find("as_006_panel");
+        Animation panelAnim = panel_go.GetComponent<Animation>();
 
 
         shakeRotate.rotateFloat = 0.11f;
@@ -54,15 +53,15 @@ public class as_reload_script : MonoBehaviour
             {
                 BulletOn();
             }
-            as1.Play("as_reload_part_back");
-            as2.Play("as_panel_back");
-            sa4.PlayOneShot(Gun_Reload_Back);
+            anim.Play("as_reload_part_back");
+            panelAnim.Play("as_panel_back");
+            sound.PlayOneShot(Gun_Reload_Back);
             StartCoroutine("WaitCaure");
             StartCoroutine(Bullets_Fall());
 
             GameObject go2 = GameObject.Find("assault_gui_bullets");
             assault_bullets Script2;
-            Script2 = (assault_bullets)go2.GetComponent(typeof(assault_bullets));
+            Script2 = go2.GetComponent<assault_bullets>();
             Script2.dec_bulets_ar();
         }
 
@@ -72,9 +71,9 @@ public class as_reload_script : MonoBehaviour
         if (!as_reloaded && !as_OnceReloaded)
         {
             {
-                as1.Play("as_reload_part_back");
-                as2.Play("as_panel_back");
-                sa4.PlayOneShot(Gun_Reload_Back);
+                anim.Play("as_reload_part_back");
+                panelAnim.Play("as_panel_back");
+                sound.PlayOneShot(Gun_Reload_Back);
                 as_reloaded = true;
                 as_OnceReloaded = true;
             }
@@ -98,22 +97,21 @@ public class as_reload_script : MonoBehaviour
 
     void OnMouseUp()
     {
-        GameObject as_go = GameObject.Find("as_006_reloading_button");
-        Animation as1 = as_go.GetComponent<Animation>();
-        GameObject sa_go4 = GameObject.Find("as_006_reloading_button");
-        AudioSource sa4 = sa_go4.GetComponent<AudioSource>();
+        GameObject button_go = GameObject.Find("as_006_reloading_button");
+        Animation anim = button_go.GetComponent<Animation>();
+        AudioSource sound = button_go.GetComponent<AudioSource>();
 
-        GameObject as_go2 = GameObject.Find("as_006_panel");
-        Animation as2 = as_go2.GetComponent<Animation>();
+        GameObject panel_go = GameObject.Find("as_006_panel");
+        Animation panelAnim = panel_go.GetComponent<Animation>();
 
         shakeRotate.rotateFloat = 0.13f;
         shakeRotate.rotate = 0.0f;
 
         if (as_reloaded)
         {
-            as1.Play("as_reload_part_fwd");
-            as2.Play("as_panel_fwd");
-            sa4.PlayOneShot(Gun_Reload_Fwd);
+            anim.Play("as_reload_part_fwd");
+            panelAnim.Play("as_panel_fwd");
+            sound.PlayOneShot(Gun_Reload_Fwd);
             as_reloaded = false;
             as_OnceReloaded = true;
         }
@@ -156,8 +154,8 @@ public class as_reload_script : MonoBehaviour
     {
         // The falling-round sound lags the pull by 0.8 s.
         yield return new WaitForSeconds(0.8f);
-        GameObject m16_go3 = GameObject.Find("as_006_reloading_button");
-        AudioSource srs = m16_go3.GetComponent<AudioSource>();
-        srs.PlayOneShot(Bull_Fall);
+        GameObject button_go = GameObject.Find("as_006_reloading_button");
+        AudioSource sound = button_go.GetComponent<AudioSource>();
+        sound.PlayOneShot(Bull_Fall);
     }
 }

@@ -21,10 +21,7 @@ public class as_silencer : MonoBehaviour {
     private void OnMouseUp()
     {
         GameObject sq_go = GameObject.Find("as_006_silencer_1");
-        Animation sq1 = sq_go.GetComponent<Animation>();
-
-        GameObject as_go = GameObject.Find("as_006_silencer_1");
-        AudioSource sa = as_go.GetComponent<AudioSource>();
+        Animation anim = sq_go.GetComponent<Animation>();
 
         // The fitting branch sets sil_anim_on, so the removal check below fails on the same tap
         // and one tap never does both.
@@ -35,18 +32,18 @@ public class as_silencer : MonoBehaviour {
             StartCoroutine(Silencer());
             // Rewinding to 0 with positive speed plays from the start. Removal starts at 1 with
             // negative speed to run in reverse.
-            sq1["sil"].normalizedTime = 0f;
-            sq1["sil"].speed = 1.5f;
-            sq1.CrossFade("sil");
+            anim["sil"].normalizedTime = 0f;
+            anim["sil"].speed = 1.5f;
+            anim.CrossFade("sil");
         }
         if (silencer_on && !sil_anim_on)
         {
             silencer_on = false;
             sil_anim_on = true;
 
-            sq1["sil"].normalizedTime = 1f;
-            sq1["sil"].speed = -1.5f;
-            sq1.CrossFade("sil");
+            anim["sil"].normalizedTime = 1f;
+            anim["sil"].speed = -1.5f;
+            anim.CrossFade("sil");
             StartCoroutine(Wait());
             StartCoroutine(Silencer2());
         }
