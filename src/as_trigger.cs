@@ -81,11 +81,9 @@ public class as_trigger : MonoBehaviour {
 
 	void OnMouseOver () {
 
-		GameObject changeInfoObj = GameObject.Find("as_006_trigger");
-        Animation Anim_as_trg = changeInfoObj.GetComponent<Animation>();
-
-        GameObject changeInfoObj2 = GameObject.Find("as_006_trigger");
-        AudioSource AudSrc_as_trg = changeInfoObj2.GetComponent<AudioSource>();
+		GameObject trigger_go = GameObject.Find("as_006_trigger");
+        Animation Anim_as_trg = trigger_go.GetComponent<Animation>();
+        AudioSource AudSrc_as_trg = trigger_go.GetComponent<AudioSource>();
 
 
 		if(Input.GetButton("Fire1") && Time.time > nextFire){
@@ -158,11 +156,9 @@ public class as_trigger : MonoBehaviour {
         {
             opalio_cekaj = true;
 
-            GameObject changeInfoObj = GameObject.Find("as_006_trigger");
-            Animation Anim_as_trg = changeInfoObj.GetComponent<Animation>();
-
-            GameObject changeInfoObj2 = GameObject.Find("as_006_trigger");
-            AudioSource AudSrc_as_trg = changeInfoObj2.GetComponent<AudioSource>();
+            GameObject trigger_go = GameObject.Find("as_006_trigger");
+            Animation Anim_as_trg = trigger_go.GetComponent<Animation>();
+            AudioSource AudSrc_as_trg = trigger_go.GetComponent<AudioSource>();
 
             //Panel
 
@@ -178,20 +174,20 @@ public class as_trigger : MonoBehaviour {
                 bFired = bFired + 1;
                 if (as_silencer.silencer_on == false)
                 {
-                    transform.parent.transform.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
+                    transform.parent.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
                     AudSrc_as_trg.PlayOneShot(GunShot);
 
                     // Smoke plays on the last round only after more than 22 shots since the
                     // previous puff.
                     if ((assault_bullets.Bullets_AR == 1) && (bFired > 22))
                     {
-                        transform.parent.transform.Find("SmokeF").GetComponent<ParticleSystem>().Play();
+                        transform.parent.Find("SmokeF").GetComponent<ParticleSystem>().Play();
                         bFired = 0;
                     }
                 }
                 if (as_silencer.silencer_on == true)
                 {
-                    transform.parent.transform.Find("eff_pucaj_2").GetComponent<ParticleSystem>().Play();
+                    transform.parent.Find("eff_pucaj_2").GetComponent<ParticleSystem>().Play();
                     AudSrc_as_trg.PlayOneShot(Silenced_Shot);
                 }
 
@@ -207,9 +203,9 @@ public class as_trigger : MonoBehaviour {
 
                 //Efekat na plocici
                 GameObject bulletSprite = GameObject.Find("BulletSprite");
-                SpriteRenderer s1 = bulletSprite.GetComponent<SpriteRenderer>();
+                SpriteRenderer bulletRenderer = bulletSprite.GetComponent<SpriteRenderer>();
                 // Hidden until OnMouseUp, which shows it again only if rounds remain.
-                s1.enabled = false;
+                bulletRenderer.enabled = false;
 
                 StartCoroutine(Shells());
 
@@ -225,8 +221,8 @@ public class as_trigger : MonoBehaviour {
 
                 //Dugme se vraca nazad
 
-                GameObject changeInfoObj4 = GameObject.Find("as_006_reloading_button");
-                Animation Anim_as_rel_btn = changeInfoObj4.GetComponent<Animation>();
+                GameObject reloadButton_go = GameObject.Find("as_006_reloading_button");
+                Animation Anim_as_rel_btn = reloadButton_go.GetComponent<Animation>();
 
                 Anim_as_rel_btn.Play("as_reload_part_back");
                 Anim_as_rel_btn.Play("as_reload_part_fwd");
@@ -235,7 +231,7 @@ public class as_trigger : MonoBehaviour {
                 //Dodajemo bullets rel_gui::
 
                 GameObject findBullets = GameObject.Find("assault_gui_bullets");
-                assault_bullets assault_script = (assault_bullets)findBullets.GetComponent(typeof(assault_bullets));
+                assault_bullets assault_script = findBullets.GetComponent<assault_bullets>();
 
                 // The count drops after all effects have started; with unlimited ammo it stays the
                 // same.
@@ -264,14 +260,14 @@ public class as_trigger : MonoBehaviour {
         if (assault_bullets.Bullets_AR > 0)
         {
             GameObject bulletSprite = GameObject.Find("BulletSprite");
-            SpriteRenderer s1 = bulletSprite.GetComponent<SpriteRenderer>();
-            s1.enabled = true;
+            SpriteRenderer bulletRenderer = bulletSprite.GetComponent<SpriteRenderer>();
+            bulletRenderer.enabled = true;
         }
 
 		pressed = false;
 
-        GameObject changeInfoObj = GameObject.Find("as_006_trigger");
-        Animation Anim_as_trg = changeInfoObj.GetComponent<Animation>();
+        GameObject trigger_go = GameObject.Find("as_006_trigger");
+        Animation Anim_as_trg = trigger_go.GetComponent<Animation>();
         Anim_as_trg.Play("as_trigger_pull_off");
 
         opalio_single_ne_pucaj_vise = false;

@@ -21,12 +21,12 @@ public class assault_bullets : MonoBehaviour
     void Start()
     {
 
-        GameObject changeInfoObj = GameObject.Find("txt_bullets_num");
-        if (changeInfoObj == null)
+        GameObject bulletsText_go = GameObject.Find("txt_bullets_num");
+        if (bulletsText_go == null)
         {
             Debug.LogError("Couldn't find an object with tag 'txt_bullets_num' . ");
         }
-        else bullets_ar = changeInfoObj.GetComponent<assault_bullets>();
+        else bullets_ar = bulletsText_go.GetComponent<assault_bullets>();
 
         Bullets_AR = 0;
 
@@ -36,10 +36,10 @@ public class assault_bullets : MonoBehaviour
 
     void Update()
     {
-        GameObject changeInfoObj2 = GameObject.Find("txt_bullets_num");
-        Text text_company_name2;
-        text_company_name2 = changeInfoObj2.GetComponent<Text>();
-        text_company_name2.text = Bullets_AR.ToString() + "/" + max_bullets.ToString();
+        GameObject bulletsText_go = GameObject.Find("txt_bullets_num");
+        Text bulletsText;
+        bulletsText = bulletsText_go.GetComponent<Text>();
+        bulletsText.text = Bullets_AR.ToString() + "/" + max_bullets.ToString();
 
 
         // Checked every frame. An empty count marks the weapon unreloaded, which blocks firing in
