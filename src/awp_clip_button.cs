@@ -17,11 +17,8 @@ public class awp_clip_button : MonoBehaviour {
         GameObject clip_b_go = GameObject.Find("awp_013_clip_button");
         Animation clip_b = clip_b_go.GetComponent<Animation>();
 
-        GameObject clip_go2 = GameObject.Find("awp_013_clip_full");
-        AudioSource sr = clip_go2.GetComponent<AudioSource>();
-
-        GameObject clip_b_go2 = GameObject.Find("awp_013_clip_button");
-        AudioSource sr2 = clip_b_go2.GetComponent<AudioSource>();
+        AudioSource sr = clip_go.GetComponent<AudioSource>();
+        AudioSource sr2 = clip_b_go.GetComponent<AudioSource>();
         if(awp_clip == true) {
             awp_clip = false;
             clip.Play("awp_clip_down");
@@ -38,7 +35,7 @@ public class awp_clip_button : MonoBehaviour {
             }
 
             GameObject go_bul = GameObject.Find("awp_bullets");
-            awp_bullets bulets = (awp_bullets)go_bul.GetComponent(typeof(awp_bullets));
+            awp_bullets bulets = go_bul.GetComponent<awp_bullets>();
             bulets.set_bulets_awp(0);
             if(awp_reload.awp_Once_Reloaded && !awp_trigger.awp_clicked) {
                 bulets.set_bulets_awp(1);
@@ -48,7 +45,7 @@ public class awp_clip_button : MonoBehaviour {
             StartCoroutine(Shake());
             awp_clip = true;
             GameObject go_bul = GameObject.Find("awp_bullets");
-            awp_bullets bulets = (awp_bullets)go_bul.GetComponent(typeof(awp_bullets));
+            awp_bullets bulets = go_bul.GetComponent<awp_bullets>();
             if(awp_bullets.Bullets_Awp==0) {
                 bulets.set_bulets_awp(5);
             }

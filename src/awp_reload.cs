@@ -29,8 +29,7 @@ public class awp_reload : MonoBehaviour {
     void OnMouseDown() {
         GameObject reload = GameObject.Find("awp_013_reload_part");
         Animation rl = reload.GetComponent<Animation>();
-        GameObject reload_be = GameObject.Find("awp_013_reload_part");
-        AudioSource sr = reload_be.GetComponent<AudioSource>();
+        AudioSource sr = reload.GetComponent<AudioSource>();
 
         if (reload_part_back == false) {
             shakeRotate.rotateFloat = 0.2f;
@@ -46,7 +45,7 @@ public class awp_reload : MonoBehaviour {
             
             if(awp_Once_Reloaded == true && awp_bullets.Bullets_Awp >= 1) {
                 GameObject go_bul = GameObject.Find("awp_bullets");
-                awp_bullets bulets = (awp_bullets)go_bul.GetComponent(typeof(awp_bullets));
+                awp_bullets bulets = go_bul.GetComponent<awp_bullets>();
                 bulets.dec_bulets_awp();
                 rl.Play("awp_reload_part_back");
                 StartCoroutine("Wait_Bullets");
@@ -129,6 +128,6 @@ public class awp_reload : MonoBehaviour {
 
     void ShellsAnim() {
         CauraEff.GetComponent<ParticleSystem>().Emit(1);
-        transform.parent.transform.Find("SniperC").GetComponent<ParticleSystem>().Play();
+        transform.parent.Find("SniperC").GetComponent<ParticleSystem>().Play();
     }
 }

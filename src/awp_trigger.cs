@@ -28,8 +28,7 @@ public class awp_trigger : MonoBehaviour {
    void OnMouseOver() {
         GameObject TriggerGO = GameObject.Find("awp_013_trigger");
         Animation tr = TriggerGO.GetComponent<Animation>();
-        GameObject TriggerSnd = GameObject.Find("awp_013_trigger");
-        AudioSource hs = TriggerSnd.GetComponent<AudioSource>();
+        AudioSource hs = TriggerGO.GetComponent<AudioSource>();
 
         if (Input.GetButton("Fire1") && Time.time>nextFire) {
             nextFire = Time.time + fireRate;
@@ -76,14 +75,13 @@ public class awp_trigger : MonoBehaviour {
 
         GameObject TriggerGO = GameObject.Find("awp_013_trigger");
         Animation tr = TriggerGO.GetComponent<Animation>();
-       GameObject TriggerSnd = GameObject.Find("awp_013_trigger");
-       AudioSource hs = TriggerSnd.GetComponent<AudioSource>();
+       AudioSource hs = TriggerGO.GetComponent<AudioSource>();
 
        if (awp_reload.reload_part_back == false  && awp_clicked == false
            && awp_reload.awp_Once_Reloaded == true && awp_bullets.Bullets_Awp >= 1) {
 
         //-- Prikaz eff_pucaj
-        transform.parent.transform.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
+        transform.parent.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
              try {
              _initScript_globalVar.a_PucajnEfekti();
              } catch(System.Exception) {
@@ -102,7 +100,7 @@ public class awp_trigger : MonoBehaviour {
         StartCoroutine(WaitAnim());
         P++;
         GameObject go_bul = GameObject.Find("awp_bullets");
-        awp_bullets bulets = (awp_bullets)go_bul.GetComponent(typeof(awp_bullets));
+        awp_bullets bulets = go_bul.GetComponent<awp_bullets>();
         bulets.dec_bulets_awp();
         hs.PlayOneShot(GunShot);
         }
