@@ -15,7 +15,7 @@ public class m16_grenade_reload : MonoBehaviour
     public AudioClip Grenade_Fall;
     public AudioClip Locked;
 
-    Animation bz_an2;
+    Animation grenadeAnim;
     private Animation anim;
     private AudioSource sr2;
     public static bool prstDole;
@@ -29,9 +29,7 @@ public class m16_grenade_reload : MonoBehaviour
         prstDole = false;
         GameObject go = GameObject.Find("rel_part");
         anim = go.GetComponent<Animation>();
-
-        GameObject go2 = GameObject.Find("rel_part");
-        sr2 = go2.GetComponent<AudioSource>();
+        sr2 = go.GetComponent<AudioSource>();
     }
 
     void OnMouseDown()
@@ -59,7 +57,7 @@ public class m16_grenade_reload : MonoBehaviour
             if (m16_grenade_trigger_script.fired == true)
             {
                 GameObject gr_go = GameObject.Find("m16_016_grenade(Clone)");
-                bz_an2 = gr_go.GetComponent<Animation>();
+                grenadeAnim = gr_go.GetComponent<Animation>();
                 StartCoroutine(Shell_Out());
                 StartCoroutine(Shake2());
                 anim_run = true;
@@ -115,7 +113,7 @@ public class m16_grenade_reload : MonoBehaviour
                     if (m16_grenade_trigger_script.fired == true)
                     {
                         GameObject gr_go = GameObject.Find("m16_016_grenade(Clone)");
-                        bz_an2 = gr_go.GetComponent<Animation>();
+                        grenadeAnim = gr_go.GetComponent<Animation>();
                         StartCoroutine(Shell_Out());
                         StartCoroutine(Shake2());
                         anim_run = true;
@@ -198,7 +196,7 @@ public class m16_grenade_reload : MonoBehaviour
         }
         SpriteRenderer shell = GameObject.Find("ShellPart").GetComponent<SpriteRenderer>();
         shell.enabled = false;
-        bz_an2.Play("shell_out");
+        grenadeAnim.Play("shell_out");
         StartCoroutine(Shell_Fall());
         anim_run = false;
     }
@@ -206,9 +204,9 @@ public class m16_grenade_reload : MonoBehaviour
     IEnumerator Shell_Fall()
     {
         yield return new WaitForSeconds(0.6f);
-        GameObject gr_go2 = GameObject.Find("rel_part");
-        AudioSource gr_an2 = gr_go2.GetComponent<AudioSource>();
-        gr_an2.PlayOneShot(Grenade_Fall);
+        GameObject rel_go = GameObject.Find("rel_part");
+        AudioSource rel_sound = rel_go.GetComponent<AudioSource>();
+        rel_sound.PlayOneShot(Grenade_Fall);
     }
 
 

@@ -82,8 +82,6 @@ public class m16_grenade_script : MonoBehaviour
     {
         GameObject gr_go = GameObject.Find("m16_016_grenade(Clone)");
         Animation gr_an = gr_go.GetComponent<Animation>();
-        GameObject gr_go1 = GameObject.Find("m16_016_grenade(Clone)");
-        AudioSource gr_an1 = gr_go1.GetComponent<AudioSource>();
         if (animRun == false && granade_loaded == false)
         {
 
@@ -179,8 +177,7 @@ public class m16_grenade_script : MonoBehaviour
         AudioSource gr_an1 = gr_go1.GetComponent<AudioSource>();
         gr_an1.PlayOneShot(Locked);
         MousePress = false;
-        GameObject gr_go = GameObject.Find("m16_016_grenade(Clone)");
-        Animation gr_an = gr_go.GetComponent<Animation>();
+        Animation gr_an = gr_go1.GetComponent<Animation>();
         gr_an.Play("GranSpawn");
     }
     IEnumerator Loading()

@@ -77,7 +77,7 @@ public class m16_grenade_trigger_script : MonoBehaviour
         m16_grenade_script.granade_loaded = false;
         fired = true;
         P++;
-        transform.parent.transform.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
+        transform.parent.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
         try
         {
             _initScript_globalVar.a_PucajnEfekti();
