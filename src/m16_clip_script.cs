@@ -20,17 +20,15 @@ public class m16_clip_script : MonoBehaviour
         pDole = true;
         GameObject go = GameObject.Find("m16_016_clip_empty");
         Animation ann = go.GetComponent<Animation>();
-
-        GameObject go2 = GameObject.Find("m16_016_clip_empty");
-        AudioSource clipasc = go2.GetComponent<AudioSource>();
+        AudioSource clipasc = go.GetComponent<AudioSource>();
         if (m16_clip == false)
         {
             m16_clip = true;
             ann.Play("m16_clip_up");
             clipasc.PlayOneShot(ClipUp);
             StartCoroutine(Shake());
-            GameObject gt = GameObject.Find("m16_gui_bullets");
-            m16_bullets m16 = (m16_bullets)gt.GetComponent(typeof(m16_bullets));
+            GameObject gui_go = GameObject.Find("m16_gui_bullets");
+            m16_bullets m16 = gui_go.GetComponent<m16_bullets>();
             if (m16_bullets.Bullets_M16 == 0)
                 m16.set_bulets_m(30);
 
@@ -52,8 +50,8 @@ public class m16_clip_script : MonoBehaviour
                 m16_trigger.P = 0;
             }
 
-            GameObject gt = GameObject.Find("m16_gui_bullets");
-            m16_bullets m16 = (m16_bullets)gt.GetComponent(typeof(m16_bullets));
+            GameObject gui_go = GameObject.Find("m16_gui_bullets");
+            m16_bullets m16 = gui_go.GetComponent<m16_bullets>();
 
 
             m16.set_bulets_m(0);

@@ -7,7 +7,6 @@ public class m16_lock : MonoBehaviour {
 	public static bool m16_fire;
     public AudioClip Panel_Open_Closed;
     public AudioClip cock;
-    AudioSource sr1, srs;
 
 	void Start () {
 
@@ -34,10 +33,9 @@ public class m16_lock : MonoBehaviour {
         pDole = false;
         GameObject m16_go = GameObject.Find("m16_016_lock");
         Animation anim = m16_go.GetComponent<Animation>();
-        GameObject m16_go1 = GameObject.Find("m16_016_lock");
-        AudioSource sr1 = m16_go1.GetComponent<AudioSource>();
-        GameObject m16_go2 = GameObject.Find("m16_016_reload_part_panel_up");
-        AudioSource sr2 = m16_go2.GetComponent<AudioSource>();
+        AudioSource sr1 = m16_go.GetComponent<AudioSource>();
+        GameObject panelUp_go = GameObject.Find("m16_016_reload_part_panel_up");
+        AudioSource sr2 = panelUp_go.GetComponent<AudioSource>();
         
         
         
@@ -48,8 +46,7 @@ public class m16_lock : MonoBehaviour {
             anim.Play("m16_safe-fire");
             sr1.PlayOneShot(cock);
             m16_panel_up_down_open_close.m16_panel_opened=true;
-            GameObject m16_go3 = GameObject.Find("m16_016_reload_part_panel_up");
-            SpriteRenderer m16_sp2 = m16_go3.GetComponent<SpriteRenderer>();
+            SpriteRenderer m16_sp2 = panelUp_go.GetComponent<SpriteRenderer>();
             m16_sp2.enabled = false;
             GameObject m16_go4 = GameObject.Find("m16_016_reload_part_panel_down");
             SpriteRenderer m16_sp3 = m16_go4.GetComponent<SpriteRenderer>();
@@ -63,8 +60,7 @@ public class m16_lock : MonoBehaviour {
             anim.Play("m16_fire-safe");
             sr1.PlayOneShot(cock);
             m16_panel_up_down_open_close.m16_panel_opened=false;
-            GameObject m16_go5 = GameObject.Find("m16_016_reload_part_panel_up");
-            SpriteRenderer m16_sp4 = m16_go5.GetComponent<SpriteRenderer>();
+            SpriteRenderer m16_sp4 = panelUp_go.GetComponent<SpriteRenderer>();
             m16_sp4.enabled = true;
             GameObject m16_go6 = GameObject.Find("m16_016_reload_part_panel_down");
             SpriteRenderer m16_sp5 = m16_go6.GetComponent<SpriteRenderer>();

@@ -23,8 +23,7 @@ public class m16_panel_up_down_open_close : MonoBehaviour {
 		if(m16_panel_opened == false)
         {
 			m16_panel_opened = true;
-            GameObject m16_go1 = GameObject.Find("m16_016_reload_part_panel_up");
-            SpriteRenderer m16_sp = m16_go1.GetComponent<SpriteRenderer>();
+            SpriteRenderer m16_sp = m16_go.GetComponent<SpriteRenderer>();
             m16_sp.enabled = false;
             GameObject m16_go2 = GameObject.Find("m16_016_reload_part_panel_down");
             SpriteRenderer m16_sp1 = m16_go2.GetComponent<SpriteRenderer>();
@@ -34,8 +33,7 @@ public class m16_panel_up_down_open_close : MonoBehaviour {
 		else if(m16_panel_opened == true)
 		{
 			m16_panel_opened = false;
-            GameObject m16_go3 = GameObject.Find("m16_016_reload_part_panel_up");
-            SpriteRenderer m16_sp2 = m16_go3.GetComponent<SpriteRenderer>();
+            SpriteRenderer m16_sp2 = m16_go.GetComponent<SpriteRenderer>();
             m16_sp2.enabled = true;
             GameObject m16_go4 = GameObject.Find("m16_016_reload_part_panel_down");
             SpriteRenderer m16_sp3 = m16_go4.GetComponent<SpriteRenderer>();

@@ -20,8 +20,7 @@ public class m16_reload_script : MonoBehaviour {
         shakeRotate.rotate = 1.7f;
         GameObject m16_go = GameObject.Find("m16_016_reload_part_button");
         Animation anim = m16_go.GetComponent<Animation>();
-        GameObject m16_go1 = GameObject.Find("m16_016_reload_part_button");
-        AudioSource sr = m16_go1.GetComponent<AudioSource>();
+        AudioSource sr = m16_go.GetComponent<AudioSource>();
         GameObject m16_go2 = GameObject.Find("m16_016_reload_part");
         Animation anim1 = m16_go2.GetComponent<Animation>();
 
@@ -51,8 +50,8 @@ public class m16_reload_script : MonoBehaviour {
                 
                 StartCoroutine(Bullet_Falls());
                 GameObject m16_go3 = GameObject.Find("m16_gui_bullets");
-                m16_bullets n = m16_go3.GetComponent(typeof(m16_bullets)) as m16_bullets;
-                n.dec_bulets_m();
+                m16_bullets bullets = m16_go3.GetComponent<m16_bullets>();
+                bullets.dec_bulets_m();
             }
 
         }
@@ -64,8 +63,7 @@ public class m16_reload_script : MonoBehaviour {
         shakeRotate.rotate = 0f;
         GameObject m16_go = GameObject.Find("m16_016_reload_part_button");
         Animation anim = m16_go.GetComponent<Animation>();
-        GameObject m16_go1 = GameObject.Find("m16_016_reload_part_button");
-        AudioSource sr = m16_go1.GetComponent<AudioSource>();
+        AudioSource sr = m16_go.GetComponent<AudioSource>();
         GameObject m16_go2 = GameObject.Find("m16_016_reload_part");
         Animation anim1 = m16_go2.GetComponent<Animation>();
        
@@ -100,14 +98,14 @@ public class m16_reload_script : MonoBehaviour {
 	void BulletOn()
 	{
         GameObject BulletState = GameObject.Find("BulletSprite");
-        SpriteRenderer BulletOn = BulletState.GetComponent<SpriteRenderer>();
-        BulletOn.enabled = true;
+        SpriteRenderer bulletRenderer = BulletState.GetComponent<SpriteRenderer>();
+        bulletRenderer.enabled = true;
 		}
     void BulletOff()
     {
         GameObject BulletState = GameObject.Find("BulletSprite");
-        SpriteRenderer BulletOff = BulletState.GetComponent<SpriteRenderer>();
-        BulletOff.enabled=false;
+        SpriteRenderer bulletRenderer = BulletState.GetComponent<SpriteRenderer>();
+        bulletRenderer.enabled=false;
 		}
 
     void MetakAnim()

@@ -48,8 +48,7 @@ public class m16_trigger : MonoBehaviour {
 	{
         GameObject m16_go = GameObject.Find("m16_016_trigger");
         Animation m16_anim = m16_go.GetComponent<Animation>();
-        GameObject m16_go1 = GameObject.Find("m16_016_trigger");
-        AudioSource m16_sr1 = m16_go1.GetComponent<AudioSource>();
+        AudioSource m16_sr1 = m16_go.GetComponent<AudioSource>();
 
         if (m16_panel_up_down_open_close.pDole == false 
 			&& m16_lock.pDole == false 
@@ -108,8 +107,7 @@ public class m16_trigger : MonoBehaviour {
 
             GameObject m16_go = GameObject.Find("m16_016_trigger");
             Animation m16_anim = m16_go.GetComponent<Animation>();
-            GameObject m16_go1 = GameObject.Find("m16_016_trigger");
-            AudioSource m16_sr1 = m16_go1.GetComponent<AudioSource>();
+            AudioSource m16_sr1 = m16_go.GetComponent<AudioSource>();
             GameObject m16_go2 = GameObject.Find("m16_016_reload_part");
             Animation m16_anim2 = m16_go2.GetComponent<Animation>();
 
@@ -120,7 +118,7 @@ public class m16_trigger : MonoBehaviour {
             {
                 //Pucam
 
-                transform.parent.transform.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
+                transform.parent.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
                 try
                 {
                     _initScript_globalVar.a_PucajnEfekti();
@@ -149,7 +147,7 @@ public class m16_trigger : MonoBehaviour {
 
                 if (m16_bullets.Bullets_M16 == 1 && bFired > 24)
                 {
-                    transform.parent.transform.Find("SmokeF").GetComponent<ParticleSystem>().Play();
+                    transform.parent.Find("SmokeF").GetComponent<ParticleSystem>().Play();
                     bFired = 0;
                 }
                 //caure padaju
@@ -157,7 +155,7 @@ public class m16_trigger : MonoBehaviour {
 
                 //uklaanje metaka u drugom gui
                 GameObject m16_go3 = GameObject.Find("m16_gui_bullets");
-                m16_bullets m16_bullet = m16_go3.GetComponent(typeof(m16_bullets)) as m16_bullets;
+                m16_bullets m16_bullet = m16_go3.GetComponent<m16_bullets>();
                 m16_bullet.dec_bulets_m();
                 
             }
