@@ -16,7 +16,7 @@ public class sp_bullet : MonoBehaviour {
 		sp_loaded = false;
 
 
-		wn_shell_anim_run = false;
+		sp_shell_anim_run = false;
 
 	}
 
@@ -34,7 +34,7 @@ public class sp_bullet : MonoBehaviour {
 	}
 
 	public AudioClip Shells_In;
-	public static bool wn_shell_anim_run;
+	public static bool sp_shell_anim_run;
 
 	public void DodajMetak ()
 
@@ -49,9 +49,9 @@ public class sp_bullet : MonoBehaviour {
 
 
 		// A load needs the clone's Animation, a tube that isn't full and no running load.
-		// wn_shell_anim_run blocks further loads until Wait_Anim clears it, about 1.04 s later
+		// sp_shell_anim_run blocks further loads until Wait_Anim clears it, about 1.04 s later
 		// (0.04 + 1).
-		if (an != null && spas_bullets.full_sp == false && wn_shell_anim_run == false) {
+		if (an != null && spas_bullets.full_sp == false && sp_shell_anim_run == false) {
 			an ["sp_bullet_anim"].normalizedTime = 0;
 			an ["sp_bullet_anim"].speed = 2.0f;
 
@@ -76,9 +76,9 @@ public class sp_bullet : MonoBehaviour {
 
 
 
-			wn_shell_anim_run = true;
+			sp_shell_anim_run = true;
 			GameObject go = GameObject.Find ("spas_gui_bullets");
-			spas_bullets tc = (spas_bullets)go.GetComponent (typeof(spas_bullets));
+			spas_bullets tc = go.GetComponent<spas_bullets> ();
 
 			spas_bullets.inc_bulets_spas ();
 
@@ -114,9 +114,9 @@ public class sp_bullet : MonoBehaviour {
 
 
 
-		var wn_go4 = GameObject.Find ("sp_010_bullet(Clone)");
-		var wn_an4 = wn_go4.GetComponent<AudioSource> ();
-		wn_an4.PlayOneShot (Shells_In);
+		var bullet_go = GameObject.Find ("sp_010_bullet(Clone)");
+		var sound = bullet_go.GetComponent<AudioSource> ();
+		sound.PlayOneShot (Shells_In);
 		StartCoroutine (Wait_Anim ());
 
 
@@ -128,7 +128,7 @@ public class sp_bullet : MonoBehaviour {
 	{
 	
 		yield return new WaitForSeconds (1);
-		wn_shell_anim_run = false;
+		sp_shell_anim_run = false;
 
 	
 

@@ -170,7 +170,7 @@ public class sp_clip_button : MonoBehaviour
 			PozReklamu ();
 
 			var go = GameObject.Find ("spas_gui_bullets");
-			spas_bullets tc = (spas_bullets)go.GetComponent (typeof(spas_bullets));
+			spas_bullets tc = go.GetComponent<spas_bullets> ();
 
 
 			sr2.PlayOneShot (clip_out);

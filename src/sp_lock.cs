@@ -23,9 +23,7 @@ public class sp_lock : MonoBehaviour {
 
 		var lock_go = GameObject.Find ("sp_010_lock");
 		var anim = lock_go.GetComponent<Animation> ();
-
-		var lock_go2 = GameObject.Find ("sp_010_lock");
-		var anim2 = lock_go2.GetComponent<AudioSource> ();
+		var sound = lock_go.GetComponent<AudioSource> ();
 
 
 
@@ -38,7 +36,7 @@ public class sp_lock : MonoBehaviour {
 			anim.Play ("sp_locked");
 			Debug.Log ("sp_locked");
 
-			anim2.PlayOneShot (Lock);
+			sound.PlayOneShot (Lock);
 
 
 
@@ -49,7 +47,7 @@ public class sp_lock : MonoBehaviour {
 			sp_fire = true;
 			anim.Play ("sp_unlocked");
 			Debug.Log ("sp_unlocked");
-			anim2.PlayOneShot (Lock);
+			sound.PlayOneShot (Lock);
 
 		}
 

@@ -12,8 +12,8 @@ public class sp_reload_left_script : MonoBehaviour {
 
 	void OnMouseDown ()
 	{
-		var trigger_go = GameObject.Find ("sp_010_reload_part_left");
-		var anim = trigger_go.GetComponent<Animation> ();
+		var left_go = GameObject.Find ("sp_010_reload_part_left");
+		var anim = left_go.GetComponent<Animation> ();
 
 
 
@@ -22,8 +22,8 @@ public class sp_reload_left_script : MonoBehaviour {
 
 	void OnMouseUp ()
 	{
-		var triger_go = GameObject.Find ("sp_010_reload_part_left");
-		var an = triger_go.GetComponent<Animation> ();
+		var left_go = GameObject.Find ("sp_010_reload_part_left");
+		var an = left_go.GetComponent<Animation> ();
 
 
 

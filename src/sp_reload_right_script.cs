@@ -195,15 +195,14 @@ public class sp_reload_right_script : MonoBehaviour
 	void RepetirFun ()
 	{
 
-		var trigger_go = GameObject.Find ("sp_010_reload_part_right");
-		var anim = trigger_go.GetComponent<Animation> ();
+		var right_go = GameObject.Find ("sp_010_reload_part_right");
+		var anim = right_go.GetComponent<Animation> ();
 
-		var trigger_go2 = GameObject.Find ("sp_010_reload_part_left");
-		var anim2 = trigger_go2.GetComponent<Animation> ();
+		var left_go = GameObject.Find ("sp_010_reload_part_left");
+		var anim2 = left_go.GetComponent<Animation> ();
 
 
-		var go5 = GameObject.Find ("sp_010_reload_part_right");
-		var rightS = go5.GetComponent<AudioSource> ();
+		var rightS = right_go.GetComponent<AudioSource> ();
 
 
 
@@ -334,7 +333,7 @@ public class sp_reload_right_script : MonoBehaviour
 
 
 					GameObject go = GameObject.Find ("spas_gui_bullets");
-					spas_bullets tc = (spas_bullets)go.GetComponent (typeof(spas_bullets));
+					spas_bullets tc = go.GetComponent<spas_bullets> ();
 					tc.dec_bulets_spas ();
 					sp_trigger.sp_clicked = false;
 
@@ -525,9 +524,9 @@ public class sp_reload_right_script : MonoBehaviour
 	{
 		yield return new WaitForSeconds (1.1f);
 
-		var spas_go2 = GameObject.Find ("sp_010_trigger");
-		var sp22 = spas_go2.GetComponent<AudioSource> ();
-		sp22.PlayOneShot (Shells_falls);
+		var trigger_go = GameObject.Find ("sp_010_trigger");
+		var triggerSound = trigger_go.GetComponent<AudioSource> ();
+		triggerSound.PlayOneShot (Shells_falls);
 
 
 	}
@@ -539,9 +538,9 @@ public class sp_reload_right_script : MonoBehaviour
 	{
 		yield return new WaitForSeconds (0.75f);
 
-		var spas_go2 = GameObject.Find ("sp_010_trigger");
-		var sp22 = spas_go2.GetComponent<AudioSource> ();
-		sp22.PlayOneShot (Bullets_Falls);
+		var trigger_go = GameObject.Find ("sp_010_trigger");
+		var triggerSound = trigger_go.GetComponent<AudioSource> ();
+		triggerSound.PlayOneShot (Bullets_Falls);
 
 	}
 
