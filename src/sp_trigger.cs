@@ -26,10 +26,9 @@ public class sp_trigger : MonoBehaviour {
 	}
 
 	void OnMouseOver() {
-		GameObject sp_011_bullet 	= GameObject.Find("sp_010_trigger");
-		AudioSource go_zvuk 		= sp_011_bullet.GetComponent<AudioSource>();
-		GameObject gameObject 		= GameObject.Find ("sp_010_trigger");
-		Animation gameObjectAnimation = gameObject.GetComponent<Animation>();
+		GameObject trigger_go 		= GameObject.Find("sp_010_trigger");
+		AudioSource go_zvuk 		= trigger_go.GetComponent<AudioSource>();
+		Animation gameObjectAnimation = trigger_go.GetComponent<Animation>();
 
 		if (Input.GetButton ("Fire1") && Time.time > nextFire) {
 			nextFire = Time.time + fireRate;
@@ -82,10 +81,9 @@ public class sp_trigger : MonoBehaviour {
 		}
 		opalio_cekaj = true;
 
-		GameObject sp_011_bullet 	= GameObject.Find("sp_010_trigger");
-		AudioSource go_zvuk 		= sp_011_bullet.GetComponent<AudioSource>();
-		GameObject gameObject 		= GameObject.Find ("sp_010_trigger");
-		Animation gameObjectAnimation = gameObject.GetComponent<Animation>();
+		GameObject trigger_go 		= GameObject.Find("sp_010_trigger");
+		AudioSource go_zvuk 		= trigger_go.GetComponent<AudioSource>();
+		Animation gameObjectAnimation = trigger_go.GetComponent<Animation>();
 
 		if (!sp_reload_right_script.reload_part_back_sp 						// ako se ne reloaduje...
 			&& !sp_clicked 														// ako nismo ovo ponovili...
@@ -96,8 +94,8 @@ public class sp_trigger : MonoBehaviour {
 		)
 		{
 			gameObjectAnimation.Play ("sp_trigger_pull_up");
-			Component GO_eff_pucaj = ((Transform)transform.parent).transform.Find("eff_pucaj");
-			((ParticleSystem)GO_eff_pucaj.GetComponent<ParticleSystem>()).Play();
+			Transform GO_eff_pucaj = transform.parent.Find("eff_pucaj");
+			GO_eff_pucaj.GetComponent<ParticleSystem>().Play();
 			try {
 				_initScript_globalVar.a_PucajnEfekti();				
 			} catch (System.Exception) {}
@@ -108,7 +106,7 @@ public class sp_trigger : MonoBehaviour {
 
 			if (spas_bullets.Bullets_SP == 1) {
 				GameObject BulleSpritObj = GameObject.Find("BulletSprite");
-				SpriteRenderer BulleSprit = (SpriteRenderer) BulleSpritObj.GetComponent<SpriteRenderer>();
+				SpriteRenderer BulleSprit = BulleSpritObj.GetComponent<SpriteRenderer>();
 				BulleSprit.enabled = false;
 			}
 
@@ -118,7 +116,7 @@ public class sp_trigger : MonoBehaviour {
 
 
 			GameObject gameObject_sp_bullets = GameObject.Find ("spas_gui_bullets");
-			spas_bullets obj_sp_bullets = (spas_bullets) gameObject_sp_bullets.GetComponent (typeof(spas_bullets)); 
+			spas_bullets obj_sp_bullets = gameObject_sp_bullets.GetComponent<spas_bullets>(); 
 			obj_sp_bullets.dec_bulets_spas();
 		} 
 
@@ -143,8 +141,8 @@ public class sp_trigger : MonoBehaviour {
 	// ***
 	void OnMouseUp() {
 		pressed = false;                                                                                //Tarka nazad kada se prsti makne sa nje
-		GameObject gameObject = GameObject.Find ("sp_010_trigger");
-		Animation gameObjectAnimation = gameObject.GetComponent<Animation>();
+		GameObject trigger_go = GameObject.Find ("sp_010_trigger");
+		Animation gameObjectAnimation = trigger_go.GetComponent<Animation>();
 		gameObjectAnimation.Play ("sp_trigger_pull_off");
 
 		if (sp_reload_right_script.sp_OnceReloaded && !sp_lock.sp_locked) {
@@ -185,8 +183,8 @@ public class sp_trigger : MonoBehaviour {
 	IEnumerator Search() {
 		yield return new WaitForSeconds(0.9f);
 
-		GameObject player_go = GameObject.Find("sp_010_bullet(Clone)");
-		if (player_go == null) { //jesmo li nasli referencu na player-a?
+		GameObject bullet_go = GameObject.Find("sp_010_bullet(Clone)");
+		if (bullet_go == null) { //jesmo li nasli metak?
 			Vector3 MPDp = GameObject.Find ("MasterParent_drag").transform.position;
 
 			if (Camera.main.aspect < 1.5) {
