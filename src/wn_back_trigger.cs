@@ -7,8 +7,7 @@ public class wn_back_trigger : MonoBehaviour {
     void OnMouseDown() {
         GameObject back_tr_go = GameObject.Find("wn_015_back_trigger");
         Animation back = back_tr_go.GetComponent<Animation>();
-        GameObject g_gcock = GameObject.Find("wn_015_back_trigger");
-        AudioSource au = g_gcock.GetComponent<AudioSource>();
+        AudioSource au = back_tr_go.GetComponent<AudioSource>();
 
         if (wn_b_trigger == false) {
             wn_b_trigger = true;

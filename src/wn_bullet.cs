@@ -12,15 +12,15 @@ public class wn_bullet : MonoBehaviour {
     }
 
     void OnMouseUp() {
-        GameObject back_tr_go = GameObject.Find("wn_015_bullet(Clone)");
-        Animation back = back_tr_go.GetComponent<Animation>();
+        GameObject bullet_go = GameObject.Find("wn_015_bullet(Clone)");
+        Animation anim = bullet_go.GetComponent<Animation>();
 
         if (winchester_bullets.full_wn == false && wn_shell_anim_run == false) {
-            back.Play("wn_bullet_anim");
+            anim.Play("wn_bullet_anim");
             wn_shell_anim_run = true;
 
         GameObject go_bul = GameObject.Find("winch_gui_bullets");
-        winchester_bullets bb = (winchester_bullets)go_bul.GetComponent(typeof(winchester_bullets));
+        winchester_bullets bb = go_bul.GetComponent<winchester_bullets>();
         winchester_bullets.inc_bulets_win();
 
             StartCoroutine(Shake());

@@ -99,8 +99,8 @@ public class wn_reload_part : MonoBehaviour
             {
                 if (wn_trigger.wn_clicked == false)
                 {
-                    GameObject gt = GameObject.Find("winch_gui_bullets");
-                    winchester_bullets winchester = (winchester_bullets)gt.GetComponent(typeof(winchester_bullets));
+                    GameObject gui_go = GameObject.Find("winch_gui_bullets");
+                    winchester_bullets winchester = gui_go.GetComponent<winchester_bullets>();
                     winchester.dec_bulets_win();
                 }
 
@@ -201,8 +201,8 @@ public class wn_reload_part : MonoBehaviour
     void ShellsAnim()
     {
         CauraEff.GetComponent<ParticleSystem>().Emit(1);
-        GameObject ziv = transform.parent.transform.Find("SniperC").gameObject;
-        ParticleSystem pr = ziv.GetComponent<ParticleSystem>();
+        GameObject sniperC_go = transform.parent.Find("SniperC").gameObject;
+        ParticleSystem pr = sniperC_go.GetComponent<ParticleSystem>();
         pr.Play();
 
     }

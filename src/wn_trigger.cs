@@ -35,16 +35,16 @@ public class wn_trigger : MonoBehaviour
     {
 
         P = 0;
-        Vector3 go = GameObject.Find("MasterParent_drag").transform.position;
+        Vector3 dragPos = GameObject.Find("MasterParent_drag").transform.position;
         if (Camera.main.aspect < 1.5)
         {
-            GameObject o = (GameObject)Instantiate(wn_015_bullet, new Vector3(-0.94f + go.x, -0.6f + go.y, 0), Quaternion.identity);
+            GameObject o = (GameObject)Instantiate(wn_015_bullet, new Vector3(-0.94f + dragPos.x, -0.6f + dragPos.y, 0), Quaternion.identity);
             o.transform.parent = GameObject.Find("Winchester").transform;
             o.transform.localScale = new Vector3(1, 1, 1);
         }
         else
         {
-            GameObject o = (GameObject)Instantiate(wn_015_bullet, new Vector3(-1.68f + go.x, -1.07f + go.y, 0), Quaternion.identity);
+            GameObject o = (GameObject)Instantiate(wn_015_bullet, new Vector3(-1.68f + dragPos.x, -1.07f + dragPos.y, 0), Quaternion.identity);
             o.transform.parent = GameObject.Find("Winchester").transform;
             o.transform.localScale = new Vector3(1, 1, 1);
         }
@@ -53,10 +53,9 @@ public class wn_trigger : MonoBehaviour
     void OnMouseOver()
     {
 
-        GameObject bullet_m = GameObject.Find("wn_015_trigger");
-        Animation anim = bullet_m.GetComponent<Animation>();
-        GameObject bullet_sound = GameObject.Find("wn_015_trigger");
-        AudioSource audiosource = bullet_sound.GetComponent<AudioSource>();
+        GameObject trigger_go = GameObject.Find("wn_015_trigger");
+        Animation anim = trigger_go.GetComponent<Animation>();
+        AudioSource audiosource = trigger_go.GetComponent<AudioSource>();
 
         if (Input.GetButton("Fire1") && Time.time > nextFire)
         {
@@ -90,17 +89,16 @@ public class wn_trigger : MonoBehaviour
         if (opalio_cekaj)
             return;
         opalio_cekaj = true;
-        GameObject bullet_m = GameObject.Find("wn_015_trigger");
-        Animation anim = bullet_m.GetComponent<Animation>();
-        GameObject bullet_sound = GameObject.Find("wn_015_trigger");
-        AudioSource audiosource = bullet_sound.GetComponent<AudioSource>();
+        GameObject trigger_go = GameObject.Find("wn_015_trigger");
+        Animation anim = trigger_go.GetComponent<Animation>();
+        AudioSource audiosource = trigger_go.GetComponent<AudioSource>();
 
         GameObject bt_go = GameObject.Find("wn_015_back_trigger");
         Animation bt_an = bt_go.GetComponent<Animation>();
 
         if ((!wn_reload_part.reload_part_back) && (!wn_clicked) && (wn_reload_part.wn_OnceReloaded) && winchester_bullets.Bullets_Win >= 1)
         {
-            ParticleSystem pr = transform.parent.transform.Find("eff_pucaj").GetComponent<ParticleSystem>();
+            ParticleSystem pr = transform.parent.Find("eff_pucaj").GetComponent<ParticleSystem>();
             pr.Play(); try { _initScript_globalVar.a_PucajnEfekti(); } catch (System.Exception e) { }
 
 
@@ -119,8 +117,8 @@ public class wn_trigger : MonoBehaviour
             audiosource.PlayOneShot(GunShot);
             StartCoroutine(WaitAnim());
 
-            GameObject gt = GameObject.Find("winch_gui_bullets");
-            winchester_bullets winchester = (winchester_bullets)gt.GetComponent(typeof(winchester_bullets));
+            GameObject gui_go = GameObject.Find("winch_gui_bullets");
+            winchester_bullets winchester = gui_go.GetComponent<winchester_bullets>();
             winchester.dec_bulets_win();
 
 
@@ -132,8 +130,8 @@ public class wn_trigger : MonoBehaviour
     void OnMouseUp()
     {
         pressed = false;
-        GameObject bullet_m = GameObject.Find("wn_015_trigger");
-        Animation anim = bullet_m.GetComponent<Animation>();
+        GameObject trigger_go = GameObject.Find("wn_015_trigger");
+        Animation anim = trigger_go.GetComponent<Animation>();
         anim.Play("wn_trigger_pull_off");
 
         if (wn_reload_part.wn_OnceReloaded)
@@ -166,19 +164,19 @@ public class wn_trigger : MonoBehaviour
     IEnumerator Search()
     {
         yield return new WaitForSeconds(1.4f);
-        GameObject player_go1 = GameObject.Find("wn_015_bullet(Clone)");
-        if (player_go1 == null)
+        GameObject bullet_go = GameObject.Find("wn_015_bullet(Clone)");
+        if (bullet_go == null)
         {
-            Vector3 go = GameObject.Find("MasterParent_drag").transform.position;
+            Vector3 dragPos = GameObject.Find("MasterParent_drag").transform.position;
             if (Camera.main.aspect < 1.5)
             {
-                GameObject o = (GameObject)Instantiate(wn_015_bullet, new Vector3(-0.94f + go.x, -0.6f + go.y, 0), Quaternion.identity);
+                GameObject o = (GameObject)Instantiate(wn_015_bullet, new Vector3(-0.94f + dragPos.x, -0.6f + dragPos.y, 0), Quaternion.identity);
                 o.transform.parent = GameObject.Find("Winchester").transform;
                 o.transform.localScale = new Vector3(1, 1, 1);
             }
             else
             {
-                GameObject o = (GameObject)Instantiate(wn_015_bullet, new Vector3(-1.68f + go.x, -1.07f + go.y, 0), Quaternion.identity);
+                GameObject o = (GameObject)Instantiate(wn_015_bullet, new Vector3(-1.68f + dragPos.x, -1.07f + dragPos.y, 0), Quaternion.identity);
                 o.transform.parent = GameObject.Find("Winchester").transform;
                 o.transform.localScale = new Vector3(1, 1, 1);
             }
