@@ -129,7 +129,7 @@ frame
         Assert.Contains("PlayOneShot Locked", log.Substring(log.LastIndexOf("GunShot")));
     }
 
-    [Fact] // D5: the silencer dragged on is the one the rifle fires with
+    [Fact] // the silencer dragged on is the one the rifle fires with
     public void AssaultSilencerDraggedOnMakesASilencedShot()
     {
         var log = Session.Play(Assault + AsReady + "tap as_006_lock\nobj Silencer dragGO\nobj cev2 tag=cev\nenter Silencer cev2\ndrag Silencer 1 1\nwait 3\nhold as_006_trigger 0.2");

@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 using static Session;
 
-// Winchester (W1–W4) and Spas (SP1–SP6), each with its ad after its number of shots.
+// Winchester and Spas, each with its ad after its number of shots.
 public class ShotgunRifleTests
 {
     const string Scene = @"
