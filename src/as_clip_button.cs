@@ -37,11 +37,11 @@ public class as_clip_button : MonoBehaviour
             // other count is left as it is.
             if (assault_bullets.Bullets_AR == 0)
             {
-                Script2.set_bulets_ar(30);
+                Script2.set_bulets_ar(assault_bullets.max_bullets);
             }
             if (assault_bullets.Bullets_AR == 1)
             {
-                Script2.set_bulets_ar(31);
+                Script2.set_bulets_ar(assault_bullets.max_bullets + 1);
             }
         }
         else if (as_clip)

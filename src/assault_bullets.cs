@@ -70,7 +70,7 @@ public class assault_bullets : MonoBehaviour
         Bullets_AR = i;
 
         // Setting exactly 30 also clears the reloaded flag.
-        if (Bullets_AR == 30)
+        if (Bullets_AR == max_bullets)
         {
             as_reload_script.as_OnceReloaded = false;
         }

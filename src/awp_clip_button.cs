@@ -47,11 +47,11 @@ public class awp_clip_button : MonoBehaviour {
             GameObject go_bul = GameObject.Find("awp_bullets");
             awp_bullets bulets = go_bul.GetComponent<awp_bullets>();
             if(awp_bullets.Bullets_Awp==0) {
-                bulets.set_bulets_awp(5);
+                bulets.set_bulets_awp(awp_bullets.max_bullets);
             }
 
             if(awp_bullets.Bullets_Awp==1) {
-                bulets.set_bulets_awp(6);
+                bulets.set_bulets_awp(awp_bullets.max_bullets + 1);
             }
         }
     }

@@ -49,7 +49,7 @@ public class m16_bullets : MonoBehaviour
     public void set_bulets_m(int i)
     {
         Bullets_M16 = i;
-        if (Bullets_M16 == 30)
+        if (Bullets_M16 == max_bullets)
         {
             m16_reload_script.m16_OnceReloaded = false;
         }

@@ -30,10 +30,10 @@ public class m16_clip_script : MonoBehaviour
             GameObject gui_go = GameObject.Find("m16_gui_bullets");
             m16_bullets m16 = gui_go.GetComponent<m16_bullets>();
             if (m16_bullets.Bullets_M16 == 0)
-                m16.set_bulets_m(30);
+                m16.set_bulets_m(m16_bullets.max_bullets);
 
             if (m16_bullets.Bullets_M16 == 1)
-                m16.set_bulets_m(31);
+                m16.set_bulets_m(m16_bullets.max_bullets + 1);
         }
         else if (m16_clip == true)
         {

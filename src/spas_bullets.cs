@@ -32,14 +32,14 @@ public class spas_bullets : MonoBehaviour {
 			sp_reload_right_script.sp_OnceReloaded = false;
 		}
 
-		if (Bullets_SP == 8) {
+		if (Bullets_SP == max_bullets) {
 			full_sp = true;
 
 			if (sp_reload_right_script.sp_OnceReloaded && !sp_trigger.sp_shooted) {
 				full_sp = false;
 			}
 		}
-		if (Bullets_SP == 9) {
+		if (Bullets_SP == max_bullets + 1) {
 			full_sp = true;
 
 		}

@@ -32,7 +32,7 @@ public class winchester_bullets : MonoBehaviour {
             full_wn = false;
         }
 
-        if(Bullets_Win == 5) {
+        if(Bullets_Win == max_bullets) {
           full_wn = true;
           
           if(wn_reload_part.wn_OnceReloaded == true && wn_trigger.shooted == false) {
@@ -40,7 +40,7 @@ public class winchester_bullets : MonoBehaviour {
            }
         }
 
-        if (Bullets_Win == 6) {
+        if (Bullets_Win == max_bullets + 1) {
             full_wn = true;
         }
 
