@@ -62,16 +62,16 @@ public class m16_grenade_script : MonoBehaviour
         else
         {
             GameObject gr_go1 = GameObject.Find("m16_016_grenade");
-            AudioSource gr_an1 = gr_go1.GetComponent<AudioSource>();
-            gr_an1.PlayOneShot(Locked);
+            AudioSource gr_sound = gr_go1.GetComponent<AudioSource>();
+            gr_sound.PlayOneShot(Locked);
             Debug.Log("m16_grenade_trigger_script.fired");
         }
 
         if (granade_loaded)
         {
             GameObject gr_go1 = GameObject.Find("m16_016_grenade");
-            AudioSource gr_an1 = gr_go1.GetComponent<AudioSource>();
-            gr_an1.PlayOneShot(Locked);
+            AudioSource gr_sound = gr_go1.GetComponent<AudioSource>();
+            gr_sound.PlayOneShot(Locked);
             Debug.Log("m16_grenade_script.granade_loaded");
         }
 
@@ -141,8 +141,8 @@ public class m16_grenade_script : MonoBehaviour
     void zvukPatrona()
     {
         GameObject gr_go1 = GameObject.Find("m16_016_grenade(Clone)");
-        AudioSource gr_an1 = gr_go1.GetComponent<AudioSource>();
-        gr_an1.PlayOneShot(Grenade_In);
+        AudioSource gr_sound = gr_go1.GetComponent<AudioSource>();
+        gr_sound.PlayOneShot(Grenade_In);
         granade_loaded = true;
         Debug.Log("PATRONA USLA");
     }
@@ -174,8 +174,8 @@ public class m16_grenade_script : MonoBehaviour
     void NeIdeAnim()
     {
         GameObject gr_go1 = GameObject.Find("m16_016_grenade(Clone)");
-        AudioSource gr_an1 = gr_go1.GetComponent<AudioSource>();
-        gr_an1.PlayOneShot(Locked);
+        AudioSource gr_sound = gr_go1.GetComponent<AudioSource>();
+        gr_sound.PlayOneShot(Locked);
         MousePress = false;
         Animation gr_an = gr_go1.GetComponent<Animation>();
         gr_an.Play("GranSpawn");

@@ -134,7 +134,7 @@ public class sp_bullet : MonoBehaviour {
 
 	}
 
-	private Transform player;
+	private Transform masterParent;
 
 	IEnumerator InstShakeAnim ()
 	{
@@ -142,11 +142,11 @@ public class sp_bullet : MonoBehaviour {
 
 		// At most one ShakeShotgun clone exists; if one is already present, nothing is spawned.
 		if (GameObject.Find ("ShakeShotgun(Clone)") == null) {
-			player = GameObject.Find ("MasterParent").transform;
+			masterParent = GameObject.Find ("MasterParent").transform;
 
 
-			GameObject GO = (GameObject)Instantiate (Resources.Load ("Prefab/ShakeShotgun"), player.transform.position, Quaternion.identity);
-			GO.transform.parent = player;
+			GameObject GO = (GameObject)Instantiate (Resources.Load ("Prefab/ShakeShotgun"), masterParent.position, Quaternion.identity);
+			GO.transform.parent = masterParent;
 		} else {
 			StopCoroutine (InstShakeAnim ());
 			Debug.Log ("\t\t\tSTOP COR");

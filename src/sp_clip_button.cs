@@ -27,7 +27,7 @@ public class sp_clip_button : MonoBehaviour
 	public AudioClip cant;
 
 	private GameObject clip_go;
-	private Animation sr;
+	private Animation gateAnim;
 	private Animation anim2;
 	private AudioSource sr2;
 
@@ -39,7 +39,7 @@ public class sp_clip_button : MonoBehaviour
 
 
 		clip_go = GameObject.Find ("clip");
-		sr = clip_go.GetComponent<Animation> ();
+		gateAnim = clip_go.GetComponent<Animation> ();
 		sr2 = clip_go.GetComponent<AudioSource> ();
 
 		if (clipButton) {
@@ -55,18 +55,18 @@ public class sp_clip_button : MonoBehaviour
     private void GateOpen()
     {
 
-        sr["gateDown"].normalizedTime = 0; //reset animation
-        sr["gateDown"].speed = 1;
-        sr.Play("gateDown");
+        gateAnim["gateDown"].normalizedTime = 0; //reset animation
+        gateAnim["gateDown"].speed = 1;
+        gateAnim.Play("gateDown");
 
     }
 
     private void GateClosed()
     {
 
-        sr["gateDown"].normalizedTime = 1; //reset animation
-        sr["gateDown"].speed = -1;
-        sr.Play("gateDown");
+        gateAnim["gateDown"].normalizedTime = 1; //reset animation
+        gateAnim["gateDown"].speed = -1;
+        gateAnim.Play("gateDown");
 
     }
 

@@ -13,7 +13,7 @@ public class wn_reload_part : MonoBehaviour
     public AudioClip Bullet_falls;
 
     GameObject wn_go4;
-    AudioSource wn_an4;
+    AudioSource reloadSound;
 
     GameObject CauraEff;
     GameObject MetakEff;
@@ -22,7 +22,7 @@ public class wn_reload_part : MonoBehaviour
     {
 
         wn_go4 = GameObject.Find("wn_015_reload_part_main");
-        wn_an4 = wn_go4.GetComponent<AudioSource>();
+        reloadSound = wn_go4.GetComponent<AudioSource>();
 
         wn_reloaded = false;
         wn_OnceReloaded = false;
@@ -53,7 +53,7 @@ public class wn_reload_part : MonoBehaviour
             reloadpart.Play("wn_reload_part_main_back");
             ann.Play("wn_reload_part_1_back");
             ann2.Play("wn_reload_part_2_down");
-            wn_an4.PlayOneShot(Gun_Reload_Back);
+            reloadSound.PlayOneShot(Gun_Reload_Back);
             wn_reloaded = true;
             reload_part_back = true;
 
@@ -120,7 +120,7 @@ public class wn_reload_part : MonoBehaviour
                 reloadpart.Play("wn_reload_part_main_back");
                 ann.Play("wn_reload_part_1_back");
                 ann2.Play("wn_reload_part_2_down");
-                wn_an4.PlayOneShot(Gun_Reload_Back);
+                reloadSound.PlayOneShot(Gun_Reload_Back);
 
             }
 
@@ -148,14 +148,14 @@ public class wn_reload_part : MonoBehaviour
             reloadpart.Play("wn_reload_part_main_fwd");
             ann.Play("wn_reload_part_1_fwd");
             ann2.Play("wn_reload_part_2_up");
-            wn_an4.PlayOneShot(Gun_Reload_Fwd);
+            reloadSound.PlayOneShot(Gun_Reload_Fwd);
 
             if ((wn_reloaded == true) && (winchester_bullets.Bullets_Win >= 1))
             {
                 wn_trigger.wn_clicked = false;
                 reload_part_back = false;
                 reloadpart.Play("wn_reload_part_main_fwd");
-                wn_an4.PlayOneShot(Gun_Reload_Fwd);
+                reloadSound.PlayOneShot(Gun_Reload_Fwd);
                 ann.Play("wn_reload_part_1_fwd");
                 ann2.Play("wn_reload_part_2_up");
 
@@ -167,7 +167,7 @@ public class wn_reload_part : MonoBehaviour
                 reload_part_back = false;
                 wn_OnceReloaded = true;
                 reloadpart.Play("wn_reload_part_main_fwd");
-                wn_an4.PlayOneShot(Gun_Reload_Fwd);
+                reloadSound.PlayOneShot(Gun_Reload_Fwd);
                 ann.Play("wn_reload_part_1_fwd");
                 ann2.Play("wn_reload_part_2_up");
 
@@ -221,14 +221,14 @@ public class wn_reload_part : MonoBehaviour
     IEnumerator Shells()
     {
         yield return new WaitForSeconds(1.1f);
-        wn_an4.PlayOneShot(Shells_falls);
+        reloadSound.PlayOneShot(Shells_falls);
 
     }
 
     IEnumerator Bullets()
     {
         yield return new WaitForSeconds(0.8f);
-        wn_an4.PlayOneShot(Bullet_falls);
+        reloadSound.PlayOneShot(Bullet_falls);
 
     }
 }
