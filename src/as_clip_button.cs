@@ -31,17 +31,17 @@ public class as_clip_button : MonoBehaviour
             StartCoroutine(Shake());
 
             GameObject go2 = GameObject.Find("assault_gui_bullets");
-            assault_bullets Script2;
-            Script2 = go2.GetComponent<assault_bullets>();
+            assault_bullets bullets;
+            bullets = go2.GetComponent<assault_bullets>();
             // An empty counter gets 30. A count of 1 (a round already chambered) gets 31. Any
             // other count is left as it is.
             if (assault_bullets.Bullets_AR == 0)
             {
-                Script2.set_bulets_ar(assault_bullets.max_bullets);
+                bullets.set_bulets_ar(assault_bullets.max_bullets);
             }
             if (assault_bullets.Bullets_AR == 1)
             {
-                Script2.set_bulets_ar(assault_bullets.max_bullets + 1);
+                bullets.set_bulets_ar(assault_bullets.max_bullets + 1);
             }
         }
         else if (as_clip)
@@ -62,14 +62,14 @@ public class as_clip_button : MonoBehaviour
             }
 
             GameObject go2 = GameObject.Find("assault_gui_bullets");
-            assault_bullets Script2;
-            Script2 = go2.GetComponent<assault_bullets>();
-            Script2.set_bulets_ar(0);
+            assault_bullets bullets;
+            bullets = go2.GetComponent<assault_bullets>();
+            bullets.set_bulets_ar(0);
             // After removal the counter is 0, or 1 once the handle has been worked, so the
             // chambered round stays counted.
             if (as_reload_script.as_OnceReloaded)
             {
-                Script2.set_bulets_ar(1);
+                bullets.set_bulets_ar(1);
             }
         }
     }

@@ -60,9 +60,9 @@ public class as_reload_script : MonoBehaviour
             StartCoroutine(Bullets_Fall());
 
             GameObject go2 = GameObject.Find("assault_gui_bullets");
-            assault_bullets Script2;
-            Script2 = go2.GetComponent<assault_bullets>();
-            Script2.dec_bulets_ar();
+            assault_bullets bullets;
+            bullets = go2.GetComponent<assault_bullets>();
+            bullets.dec_bulets_ar();
         }
 
 

@@ -39,9 +39,9 @@ public class wn_bullet : MonoBehaviour {
 
     IEnumerator Shell_Load() {
         yield return new WaitForSeconds(0.05f);
-        GameObject wn_go4 = GameObject.Find("wn_015_bullet(Clone)");
-        AudioSource wn_an4 = wn_go4.GetComponent<AudioSource>();
-        wn_an4.PlayOneShot(Shells_In);
+        GameObject bullet_go = GameObject.Find("wn_015_bullet(Clone)");
+        AudioSource sound = bullet_go.GetComponent<AudioSource>();
+        sound.PlayOneShot(Shells_In);
         StartCoroutine(Wait_Anim());
     }
 
