@@ -32,7 +32,7 @@ set trigger.gatlingtrigger.fireRate 0.01
 frame
 ";
 
-    [Fact] // MG1
+    [Fact]
     public void CoverSwipesOpenAndShut()
     {
         var log = Session.Play(Scene + @"
@@ -44,7 +44,7 @@ swipe cover 0 -100");
         Assert.DoesNotContain("ShowInterstitial", log);
     }
 
-    [Fact] // MG2
+    [Fact]
     public void HandleReadiesTheGunOnlyWithABeltIn()
     {
         var log = Session.Play(Scene + @"
@@ -71,7 +71,7 @@ wait 1");
         Assert.Contains("Animator Gauge: Play gaugeOff", log);
     }
 
-    [Fact] // MG3
+    [Fact]
     public void StockFoldsAndUnfolds()
     {
         var log = Session.Play(Scene + @"
@@ -83,7 +83,7 @@ swipe stock 100 0");
         Assert.Equal(3, Count(log, "Sound stock: Play"));
     }
 
-    [Fact] // MG4
+    [Fact]
     public void SelectorMovesThroughItsModes()
     {
         var log = Session.Play(Scene + @"
@@ -117,7 +117,7 @@ show swipeHoriz_MG.fAutob");
         Assert.Contains("swipeHoriz_MG.fAutob = true", log);
     }
 
-    [Fact] // MG5
+    [Fact]
     public void BeltFillsTheCounterAndComesOut()
     {
         var log = Session.Play(Scene + @"
@@ -135,7 +135,7 @@ show txt_bullets_num");
         Assert.Contains("text \"1/100\"", log); // the readied gun keeps its round when the belt comes out
     }
 
-    [Fact] // MG6 (and MG5's counter falling): unreadied, locked and empty clicks; semi one shot a press; auto empties the belt
+    [Fact] // unreadied, locked and empty clicks; semi one shot a press; auto empties the belt and the counter falls
     public void TriggerFiresAsTheSelectorSays()
     {
         var log = Session.Play(Scene + @"
@@ -160,7 +160,7 @@ hold trigger 0.1");
         Assert.Equal(100, Count(log, "rel_button: PlayOneShot Bull_Fall"));
     }
 
-    [Fact] // S2 for the machine gun: opening the cover after four belts' worth of shots asks for the ad
+    [Fact] // opening the cover after four belts' worth of shots asks for the ad
     public void AdAskedAfterFourBeltsOfShots()
     {
         var belt = @"
