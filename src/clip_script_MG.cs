@@ -17,8 +17,7 @@ public class clip_script_MG : MonoBehaviour {
 		Animation anim = GetComponent<Animation>();
 		AudioSource sounds = GetComponent<AudioSource>();
 
-		GameObject point_MG = GameObject.Find ("txt_bullets_num");
-		bulletsNo_MG bullets_MG = point_MG.GetComponent<bulletsNo_MG>();
+		bulletsNo_MG bullets_MG = GameObject.Find ("txt_bullets_num").GetComponent<bulletsNo_MG>();
 
 		if(clip){
 			clip = false;
