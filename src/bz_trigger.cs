@@ -27,11 +27,7 @@ public class bz_trigger : MonoBehaviour {
 	private Animation build1Anim, build2Anim;
 	private GameObject gauge1, gauge2;
 	private Animator gauge1anim, gauge2anim;
-	private AudioSource sr2;
-	private GameObject wn_go;
-	private Animation wn_an;
-	private GameObject wn_go2;
-	private AudioSource wn_an2;
+	private AudioSource aud;
 	public AudioClip buildGO1Snd,buildGO2Snd,buildGORevSnd;
 	private bool prviUlaz = true;
 
@@ -75,25 +71,17 @@ public class bz_trigger : MonoBehaviour {
 	private IEnumerator CheckPitch()
 	{
 		yield return new WaitForSeconds (0.05f);
-		wn_go2 = GameObject.Find("trigger"); 
-		wn_an2 = wn_go2.GetComponent<AudioSource>();
-		wn_an2.pitch = Time.timeScale;
-
-		sr2 = wn_go2.GetComponent <AudioSource>();
-		sr2.pitch = Time.timeScale;
+		aud = GameObject.Find("trigger").GetComponent<AudioSource>();
+		aud.pitch = Time.timeScale;
 		if (Time.timeScale < 0.5f) {
-			wn_an2.pitch = 0.5f;
-			sr2.pitch = 0.5f;
+			aud.pitch = 0.5f;
 		}
 	}
 
 	private void Start () {
 		StartCoroutine (StartGauges ());
 
-		wn_go = GameObject.Find("trigger");
-		wn_an = wn_go.GetComponent<Animation>();
-		wn_go2 = GameObject.Find("trigger"); 
-		wn_an2 = wn_go2.GetComponent<AudioSource>();
+		aud = GameObject.Find("trigger").GetComponent<AudioSource>();
 
 		P = 0;
 		fired = false;
@@ -146,14 +134,14 @@ public class bz_trigger : MonoBehaviour {
 		build1Anim.Play("BuldGO1_intro");
 		build2Anim.Play("BuldGO2_intro");
 		yield return new WaitForSeconds (0.7f);
-		wn_an2.PlayOneShot(buildGO1Snd);
+		aud.PlayOneShot(buildGO1Snd);
 		yield return new WaitForSeconds (0.5f);
-		wn_an2.PlayOneShot(buildGO1Snd);
+		aud.PlayOneShot(buildGO1Snd);
 		// The two waits above already took 1.2 s, so this one ends the build sequence at
 		// animRun1Last after the intro started.
 		yield return new WaitForSeconds (animRun1Last-1.2f);
 		main_init.animRun = false;
-		wn_an2.PlayOneShot(buildGO2Snd);
+		aud.PlayOneShot(buildGO2Snd);
 
 		yield return new WaitForSeconds (0.3f);
 
@@ -170,7 +158,7 @@ public class bz_trigger : MonoBehaviour {
 		// start.
 		if (!prviUlaz) {
 			yield return new WaitForEndOfFrame();
-			wn_an2.PlayOneShot(buildGORevSnd);
+			aud.PlayOneShot(buildGORevSnd);
 		}
 		yield return new WaitForEndOfFrame();
 		buildGO2.GetComponent<Animation> ().Play ("BuldGO2_intro_rev");
@@ -202,7 +190,7 @@ public class bz_trigger : MonoBehaviour {
 					// Any missing condition (no grenade, saw not running, not ready) plays the
 					// locked sound instead of firing.
 					if (!bz_bullet.granade_loaded || !_rotateSaw.animacijaOn || !startAnim.readyToFire) {
-						wn_an2.PlayOneShot(Locked);
+						aud.PlayOneShot(Locked);
 
 						Debug.Log("Locked snd 1");
 				
@@ -266,7 +254,7 @@ public class bz_trigger : MonoBehaviour {
 		P++;
 		fired = true;
 		gauge2Off();
-		wn_an2.PlayOneShot(GunShot);
+		aud.PlayOneShot(GunShot);
 		StartCoroutine(Search());
 		StartCoroutine(Explosion_Sound());
 	}
