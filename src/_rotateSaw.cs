@@ -86,7 +86,7 @@ public class _rotateSaw : MonoBehaviour {
 	IEnumerator _ZaustaviTocak(){
 		yield return new WaitForSeconds (0.3f);
 		animacijaOn = false;
-		GameObject.Find("trigger").gameObject.SendMessage("gauge1Off");
+		GameObject.Find("trigger").SendMessage("gauge1Off");
 		yield return new WaitForSeconds (1.1f);
 		animacijaOn = false;
 		animRun = false;

@@ -377,7 +377,7 @@ public class bombPin : MonoBehaviour {
         cameraExpl.enabled = true;
 
         yield return new WaitForSeconds(0.05f);
-        cameraExpl.transform.GetChild(0).transform.gameObject.SetActive(true);
+        cameraExpl.transform.GetChild(0).gameObject.SetActive(true);
         aud.PlayOneShot(explosionSnd);
         Debug.Log("\t EXPLOSION");
         GameObject.Find("txt_bullets_num").GetComponent<Text>().text = "0/1";
@@ -407,7 +407,7 @@ public class bombPin : MonoBehaviour {
         pucao = false;
         cameraExpl = GameObject.Find("CameraExpl").GetComponent<Camera>();
         cameraExpl.enabled = false;
-        cameraExpl.transform.GetChild(0).transform.gameObject.SetActive(false);
+        cameraExpl.transform.GetChild(0).gameObject.SetActive(false);
         time1 = 6;
         time2 = 0;
         Debug.Log("  RESET BOMB  ");

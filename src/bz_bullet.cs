@@ -202,7 +202,7 @@ public class bz_bullet : MonoBehaviour {
 		BoxCollider gr_coll = gr_go1.GetComponent<BoxCollider>();
 		gr_coll.enabled = false;
 
-		GameObject.Find("trigger").gameObject.SendMessage("gauge2On");
+		GameObject.Find("trigger").SendMessage("gauge2On");
 	}
 
 	void UnistiME() {

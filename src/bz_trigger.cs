@@ -91,13 +91,13 @@ public class bz_trigger : MonoBehaviour {
 		Vector3 MPDp = GameObject.Find("MasterParent_drag").transform.position;
 		//nova zrna
 		if (Camera.main.aspect < 1.5) {
-			GameObject go = Instantiate(bz_011_bulletB, new Vector3(-0.1f+MPDp.x, -1.67f+MPDp.y, 0), Quaternion.identity) as GameObject;
-			go.transform.parent = Bazooka.transform;
+			GameObject go = Instantiate(bz_011_bulletB, new Vector3(-0.1f+MPDp.x, -1.67f+MPDp.y, 0), Quaternion.identity);
+			go.transform.parent = Bazooka;
 			go.transform.localScale = new Vector3(1, 1, 1);
 			go.GetComponent<Animation>().Play("GranSpawn");
 		} else {
-			GameObject go = Instantiate(bz_011_bulletB, new Vector3(0+MPDp.x, -3.5f+MPDp.y, 0), Quaternion.identity) as GameObject;
-			go.transform.parent = Bazooka.transform;
+			GameObject go = Instantiate(bz_011_bulletB, new Vector3(0+MPDp.x, -3.5f+MPDp.y, 0), Quaternion.identity);
+			go.transform.parent = Bazooka;
 			go.transform.localScale = new Vector3(1, 1, 1);
 			go.GetComponent<Animation>().Play("GranSpawn");
 		}
@@ -260,7 +260,7 @@ public class bz_trigger : MonoBehaviour {
 	}
 
 	private void Eff(){
-		transform.parent.transform.Find ("eff_pucaj").GetComponent<ParticleSystem> ().Play ();
+		transform.parent.Find ("eff_pucaj").GetComponent<ParticleSystem> ().Play ();
 		// Failures in the shared shot effects are swallowed so the launch still runs.
 		try { 
 			_initScript_globalVar.a_PucajnEfekti ();
@@ -293,13 +293,13 @@ public class bz_trigger : MonoBehaviour {
 			Vector3 MPDp = GameObject.Find("MasterParent_drag").transform.position;
 			//nova zrna
 			if (Camera.main.aspect < 1.5) {
-				GameObject go = Instantiate(bz_011_bulletB, new Vector3(-0.1f+MPDp.x, -1.67f+MPDp.y, 0), Quaternion.identity) as GameObject;
-				go.transform.parent = Bazooka.transform;
+				GameObject go = Instantiate(bz_011_bulletB, new Vector3(-0.1f+MPDp.x, -1.67f+MPDp.y, 0), Quaternion.identity);
+				go.transform.parent = Bazooka;
 				go.transform.localScale = new Vector3(1, 1, 1);
 				go.GetComponent<Animation>().Play("GranSpawn");
 			} else {
-				GameObject go = Instantiate(bz_011_bulletB, new Vector3(0+MPDp.x, -3.5f+MPDp.y, 0), Quaternion.identity) as GameObject;
-				go.transform.parent = Bazooka.transform;
+				GameObject go = Instantiate(bz_011_bulletB, new Vector3(0+MPDp.x, -3.5f+MPDp.y, 0), Quaternion.identity);
+				go.transform.parent = Bazooka;
 				go.transform.localScale = new Vector3(1, 1, 1);
 				go.GetComponent<Animation>().Play("GranSpawn");
 			}
@@ -308,7 +308,7 @@ public class bz_trigger : MonoBehaviour {
 
 	private IEnumerator Explosion_Sound() { //Runs in paralel
 		GameObject bz_go2 = GameObject.Find("trigger"); 
-		bz_go2.transform.parent.Find("Camera").GetChild(0).transform.gameObject.SetActive(true);
+		bz_go2.transform.parent.Find("Camera").GetChild(0).gameObject.SetActive(true);
 		AudioSource sr2 = bz_go2.GetComponent <AudioSource>();
 
 		// Pitch follows the time scale but never drops below 0.5; a scale of 0.3 gives pitch 0.5,
@@ -318,15 +318,15 @@ public class bz_trigger : MonoBehaviour {
 			sr2.pitch = 0.5f;
 		}
 		yield return new WaitForSeconds (0.08f);
-		GameObject.Find("bz_011_bulletB(Clone)").transform.GetChild(0).transform.gameObject.SetActive(true);
-		GameObject.Find("dugme").gameObject.SendMessage("tocakSteamOff");
+		GameObject.Find("bz_011_bulletB(Clone)").transform.GetChild(0).gameObject.SetActive(true);
+		GameObject.Find("dugme").SendMessage("tocakSteamOff");
 		// The explosion sound and camera effect come 2.08 s after this coroutine starts, and the
 		// camera is switched off again 2.5 s later.
 		yield return new WaitForSeconds (2f);
 		sr2.PlayOneShot(Explosion);
 		//OVDE ANIMACIJA EKSPLOZIJE GRANATE
 		bz_go2.transform.parent.Find("Camera").GetComponent<Camera>().enabled = true;
-		bz_go2.transform.parent.Find("Camera").GetChild(0).transform.gameObject.SetActive(true);
+		bz_go2.transform.parent.Find("Camera").GetChild(0).gameObject.SetActive(true);
 		bz_go2.transform.parent.Find("Camera").GetChild(0).GetComponent<ParticleSystem>().Play();
 		_rotateSaw.animRun = false;
 		// P counts launches; from the fourth one the ad shows 1.1 s after the explosion and the

@@ -60,8 +60,8 @@ public class gizmo_MG : MonoBehaviour {  //relolad & shuffle ALTERNATIVE VERSION
     private GameObject Parent;
     bool ruckaDesno = true;
     void Start () {
-        Parent = this.gameObject.transform.parent.parent.parent.parent.parent.gameObject;
-        Skala = Parent.GetComponent<Transform>().localScale.x;
+        Parent = transform.parent.parent.parent.parent.parent.gameObject;
+        Skala = Parent.transform.localScale.x;
 
 		L1 = true;
 		L2 = false;

@@ -79,7 +79,7 @@ public class startAnim : MonoBehaviour {
         if (rhinno || rucniBacac)
         {
 
-            NozAnim = transform.parent.parent.gameObject.GetComponent<Animation>();
+            NozAnim = transform.parent.parent.GetComponent<Animation>();
             aud = GameObject.Find("noz").GetComponent<AudioSource>();
             aud.pitch = 1f;
         }
@@ -349,7 +349,7 @@ if (!_rotateSaw.animRun)
             SvetloAnim.Play("paliSvetla");
 
             yield return new WaitForSeconds(0.5f);
-            GameObject.Find("trigger").gameObject.SendMessage("gauge1On");
+            GameObject.Find("trigger").SendMessage("gauge1On");
 
 
             yield return new WaitForSeconds(0.55f);
@@ -385,7 +385,7 @@ if (!_rotateSaw.animRun)
 
 
             //odmah
-            GameObject.Find("tocak").gameObject.SendMessage("ZaustaviTocak");
+            GameObject.Find("tocak").SendMessage("ZaustaviTocak");
 
 
             anim.Play("turnOff");

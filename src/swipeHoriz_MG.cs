@@ -64,13 +64,13 @@ public class swipeHoriz_MG : MonoBehaviour {
 		yield return new WaitForSeconds(0.15f);
 		
 		if(Camera.main.aspect >= 1.55){
-			GameObject.Find("MasterParent_drag").GetComponent<Transform>().position = movePosOnZoom;			
+			GameObject.Find("MasterParent_drag").transform.position = movePosOnZoom;			
 			
 		}else{
-			GameObject.Find("MasterParent_drag").GetComponent<Transform>().position = movePosOnZoom43;			
+			GameObject.Find("MasterParent_drag").transform.position = movePosOnZoom43;			
 			
 		}
-		GameObject.Find("menu_Zoom").gameObject.SendMessage("zoomLock");
+		GameObject.Find("menu_Zoom").SendMessage("zoomLock");
 	}
 
 	
