@@ -86,20 +86,19 @@ public class bz_bullet : MonoBehaviour {
 	//------------------
 	void UbaciMetak() {	
 		// ------------
-		GameObject gameObject = GameObject.Find("bz_011_bulletB(Clone)");
-		Animation gameObjectAnimation = gameObject.GetComponent<Animation>();
+		GameObject granata = GameObject.Find("bz_011_bulletB(Clone)");
+		Animation granataAnim = granata.GetComponent<Animation>();
 
-		GameObject bz_go = GameObject.Find("bz_011_bulletB(Clone)");   
-		bzs = bz_go.GetComponent<AudioSource>();
+		bzs = granata.GetComponent<AudioSource>();
 
 		// ------------- 		    
 		if (animRun == false) {
 			if (!granade_loaded) {			
 				if(MousePress) {
-					gameObjectAnimation.Play("GranUlazi");			
+					granataAnim.Play("GranUlazi");			
 					StartCoroutine (ZvukOdmah ());            			
 				} else {
-					gameObjectAnimation.Play("GranUlazi2");
+					granataAnim.Play("GranUlazi2");
 					StartCoroutine (ZvukKasni ());					
 				}
 				animRun = true;
@@ -180,15 +179,13 @@ public class bz_bullet : MonoBehaviour {
 	}
 
 	void NeIdeAnim() {
-		GameObject bz_go2 = GameObject.Find("bz_011_bulletB(Clone)");
-		bzs = bz_go2.GetComponent<AudioSource>();                           
+		GameObject granata = GameObject.Find("bz_011_bulletB(Clone)");
+		bzs = granata.GetComponent<AudioSource>();                           
 		bzs.PlayOneShot(Locked);                                            
 
 		MousePress = false;
 
-		GameObject gameObject = GameObject.Find("bz_011_bulletB(Clone)");
-		Animation gameObjectAnimation = gameObject.GetComponent<Animation>();                
-		gameObjectAnimation.Play("GranSpawn");	
+		granata.GetComponent<Animation>().Play("GranSpawn");	
 	}	
 
 

@@ -247,9 +247,9 @@ public class bz_trigger : MonoBehaviour {
 		bz_bullet.granade_loaded = false;
 		// The grenade is found by the name Unity gives an instantiated copy of bz_011_bulletB, so
 		// renaming the prefab or its clone breaks this lookup and the one in Search.
-		GameObject bz_go0g = GameObject.Find("bz_011_bulletB(Clone)");
-		Animation bz_an = bz_go0g.GetComponent <Animation> ();
-		bz_an.Play("bz_bullet_launch");
+		GameObject granata = GameObject.Find("bz_011_bulletB(Clone)");
+		Animation granataAnim = granata.GetComponent <Animation> ();
+		granataAnim.Play("bz_bullet_launch");
 		Eff ();
 		P++;
 		fired = true;
@@ -287,9 +287,9 @@ public class bz_trigger : MonoBehaviour {
 		yield return new WaitForSeconds (2.1f);
 		// The spawn check runs 1 + 2.1 = 3.1 s after the coroutine starts, and spawns only when no
 		// grenade copy exists, so a grenade is never doubled.
-		GameObject player_go = GameObject.Find("bz_011_bulletB(Clone)");
+		GameObject granata = GameObject.Find("bz_011_bulletB(Clone)");
 		//nova zrna
-		if (player_go == null) {
+		if (granata == null) {
 			Vector3 MPDp = GameObject.Find("MasterParent_drag").transform.position;
 			//nova zrna
 			if (Camera.main.aspect < 1.5) {

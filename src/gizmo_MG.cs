@@ -75,8 +75,7 @@ public class gizmo_MG : MonoBehaviour {  //relolad & shuffle ALTERNATIVE VERSION
         metakCev.GetComponent<SpriteRenderer>().enabled = false;
 		GameObject Rep = GameObject.Find ("rel_button");
 		repetA = Rep.GetComponent<Animator> ();
-        GameObject Auds = GameObject.Find("rel_button");
-        aud = Auds.GetComponent<AudioSource>();
+        aud = Rep.GetComponent<AudioSource>();
         aud.pitch = 1.1f;
 		reloaded = false;
         OnceReloaded = false;

@@ -50,11 +50,9 @@ public class swipeHoriz_MG : MonoBehaviour {
     }
 
 	void OnEnable(){
-		GameObject objekat = GameObject.Find("Kocnica");
-		anim = objekat.GetComponent<Animation>();
+		anim = GameObject.Find("Kocnica").GetComponent<Animation>();
 		
-		GameObject audio = GameObject.Find("lock");
-		aud = audio.GetComponent<AudioSource>();
+		aud = GameObject.Find("lock").GetComponent<AudioSource>();
 	}
 	
 	
