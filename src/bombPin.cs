@@ -58,8 +58,8 @@ public class bombPin : MonoBehaviour {
     /// <summary>
     /// odbrojavanje pre eksplozije
     /// </summary>
-    private int time2; 
-    private int time1 = 6;
+    private int otkucaj; 
+    private int brojOtkucaja = 6;
     /// <summary>
     /// bool za promenu build-a u LW - u, koji ce dobiti specijan vremenski period za blow/unblew izmedju.
     /// </summary>
@@ -355,16 +355,16 @@ public class bombPin : MonoBehaviour {
 
     IEnumerator ticking() { 
 
-        while (time2 < time1)
+        while (otkucaj < brojOtkucaja)
         {
-            time2 ++;
+            otkucaj ++;
             if(main_init.buildPressed)
             {
                 build1Anim.Play("paliSvetlo");
             }
             strujaAnim.Play("paliStruju");
             yield return new WaitForSeconds(0.99f);
-            if(time2 != 6)
+            if(otkucaj != brojOtkucaja)
             {
                 aud.PlayOneShot(tickSnd);
             }
@@ -408,8 +408,8 @@ public class bombPin : MonoBehaviour {
         cameraExpl = GameObject.Find("CameraExpl").GetComponent<Camera>();
         cameraExpl.enabled = false;
         cameraExpl.transform.GetChild(0).gameObject.SetActive(false);
-        time1 = 6;
-        time2 = 0;
+        brojOtkucaja = 6;
+        otkucaj = 0;
         Debug.Log("  RESET BOMB  ");
 
     }
