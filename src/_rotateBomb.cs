@@ -51,8 +51,7 @@ public class _rotateBomb : MonoBehaviour {
 
 
 	IEnumerator _SpeedUp(float value){
-		float val = value;
-		while (mnozilac < val && called) {
+		while (mnozilac < value && called) {
 			mnozilac = Mathf.MoveTowards (mnozilac, value, 2f * Time.deltaTime);
 			audsrc.pitch = Mathf.MoveTowards (mnozilac * Time.timeScale, value, 2f * Time.deltaTime);
 			pitchState = audsrc.pitch;
@@ -69,8 +68,7 @@ public class _rotateBomb : MonoBehaviour {
 	}
 
 	IEnumerator _SpeedDown(float value){
-		float val = value;
-		while (mnozilac > val && !called) {
+		while (mnozilac > value && !called) {
 			mnozilac = Mathf.MoveTowards (mnozilac, value, 1f * Time.deltaTime);
 			audsrc.pitch = Mathf.MoveTowards (mnozilac * Time.timeScale, value, 1f * Time.deltaTime);
 			pitchState = audsrc.pitch;

@@ -98,8 +98,7 @@ public class _rotateSaw : MonoBehaviour {
 	}
 
 	IEnumerator _SpeedUp(float value){
-		float val = value;
-		while (mnozilac < val && called) {
+		while (mnozilac < value && called) {
 			mnozilac = Mathf.MoveTowards (mnozilac, value, 0.67f * Time.deltaTime);
 			audsrc.pitch = Mathf.MoveTowards (mnozilac * Time.timeScale, value, 1f * Time.deltaTime);
 			audsrc.volume = Mathf.MoveTowards (mnozilac * Time.timeScale * 0.22f, value, 1f * Time.deltaTime);
@@ -121,8 +120,7 @@ public class _rotateSaw : MonoBehaviour {
 		animRun = false;
 	}
 	IEnumerator _SpeedDown(float value){
-		float val = value;
-		while (mnozilac > val && !called) {
+		while (mnozilac > value && !called) {
 			mnozilac = Mathf.MoveTowards (mnozilac, value, 0.67f * Time.deltaTime);
 			audsrc.pitch = Mathf.MoveTowards (mnozilac * Time.timeScale, value, 1f * Time.deltaTime);
 			audsrc.volume = Mathf.MoveTowards (mnozilac * Time.timeScale * 0.45f, value, 1f * Time.deltaTime);
