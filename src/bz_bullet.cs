@@ -14,7 +14,7 @@ public class bz_bullet : MonoBehaviour {
 
 	private AudioSource bzs;
 
-	private GameObject bz_go3;
+	private GameObject granata;
 	private MonoBehaviour scripta;
 	public float cekajZvuk;
 	public float cekajZvuk2;
@@ -29,8 +29,8 @@ public class bz_bullet : MonoBehaviour {
 		yield return new WaitForSeconds (0.05f);
 
 		scripta = GameObject.Find("MasterParent").GetComponent<shakeRotate>();
-		bz_go3 = GameObject.Find("bz_011_bulletB(Clone)");                 
-		bzs = bz_go3.GetComponent<AudioSource>();
+		granata = GameObject.Find("bz_011_bulletB(Clone)");                 
+		bzs = granata.GetComponent<AudioSource>();
 		bzs.pitch = Time.timeScale;
 
 		if (Time.timeScale < 0.5f)
@@ -45,7 +45,7 @@ public class bz_bullet : MonoBehaviour {
 		entered = false;
 		granade_loaded = false;
 
-		bz_go3 = GameObject.Find("bz_011_bulletB(Clone)");
+		granata = GameObject.Find("bz_011_bulletB(Clone)");
 
 		StartCoroutine(CheckPitch());
 	}
@@ -76,9 +76,9 @@ public class bz_bullet : MonoBehaviour {
 			UbaciMetak();
 
 		} else {	
-			GameObject bz_go3 = GameObject.Find("bz_011_bulletB(Clone)");                          
-			if (bz_go3 != null) {                                                                                                                           
-				bzs = bz_go3.GetComponent<AudioSource>();                           
+			GameObject granata = GameObject.Find("bz_011_bulletB(Clone)");                          
+			if (granata != null) {                                                                                                                           
+				bzs = granata.GetComponent<AudioSource>();                           
 				bzs.PlayOneShot(Locked);                                            
 			}                                             
 		}
@@ -152,9 +152,9 @@ public class bz_bullet : MonoBehaviour {
 	//----------
 	void zvukPatrona() {
 
-		GameObject bz_go3 = GameObject.Find("bz_011_bulletB(Clone)");                          
-		if (bz_go3 != null) {                                                                                                                           
-			bzs = bz_go3.GetComponent<AudioSource>();                           
+		GameObject granata = GameObject.Find("bz_011_bulletB(Clone)");                          
+		if (granata != null) {                                                                                                                           
+			bzs = granata.GetComponent<AudioSource>();                           
 			bzs.Play();                                             
 		}
 		granade_loaded = true;
@@ -195,8 +195,8 @@ public class bz_bullet : MonoBehaviour {
 		granade_loaded = true;
 		animRun = false;
 
-		GameObject gr_go1 = GameObject.Find("bz_011_bulletB(Clone)");
-		BoxCollider gr_coll = gr_go1.GetComponent<BoxCollider>();
+		GameObject granata = GameObject.Find("bz_011_bulletB(Clone)");
+		BoxCollider gr_coll = granata.GetComponent<BoxCollider>();
 		gr_coll.enabled = false;
 
 		GameObject.Find("trigger").SendMessage("gauge2On");
