@@ -19,7 +19,6 @@ public class bz_trigger : MonoBehaviour {
 	private bool pressed;
 
 	public static bool fired, bz_clicked;
-	private GameObject hg_go;
 	private Animation bta;
 	private int P;
 
@@ -85,8 +84,7 @@ public class bz_trigger : MonoBehaviour {
 
 		P = 0;
 		fired = false;
-		hg_go = GameObject.Find("MasterParent");
-		bta = hg_go.GetComponent <Animation> ();
+		bta = GameObject.Find("MasterParent").GetComponent <Animation> ();
 
 		Vector3 MPDp = GameObject.Find("MasterParent_drag").transform.position;
 		//nova zrna
