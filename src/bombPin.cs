@@ -58,8 +58,8 @@ public class bombPin : MonoBehaviour {
     /// <summary>
     /// odbrojavanje pre eksplozije
     /// </summary>
-    private int time2; 
-    private int time1 = 6;
+    private int otkucaj; 
+    private int brojOtkucaja = 6;
     /// <summary>
     /// bool za promenu build-a u LW - u, koji ce dobiti specijan vremenski period za blow/unblew izmedju.
     /// </summary>
@@ -355,16 +355,16 @@ public class bombPin : MonoBehaviour {
 
     IEnumerator ticking() { 
 
-        while (time2 < time1)
+        while (otkucaj < brojOtkucaja)
         {
-            time2 ++;
+            otkucaj ++;
             if(main_init.buildPressed)
             {
                 build1Anim.Play("paliSvetlo");
             }
             strujaAnim.Play("paliStruju");
             yield return new WaitForSeconds(0.99f);
-            if(time2 != 6)
+            if(otkucaj != brojOtkucaja)
             {
                 aud.PlayOneShot(tickSnd);
             }
@@ -377,7 +377,7 @@ public class bombPin : MonoBehaviour {
         cameraExpl.enabled = true;
 
         yield return new WaitForSeconds(0.05f);
-        cameraExpl.transform.GetChild(0).transform.gameObject.SetActive(true);
+        cameraExpl.transform.GetChild(0).gameObject.SetActive(true);
         aud.PlayOneShot(explosionSnd);
         Debug.Log("\t EXPLOSION");
         GameObject.Find("txt_bullets_num").GetComponent<Text>().text = "0/1";
@@ -407,9 +407,9 @@ public class bombPin : MonoBehaviour {
         pucao = false;
         cameraExpl = GameObject.Find("CameraExpl").GetComponent<Camera>();
         cameraExpl.enabled = false;
-        cameraExpl.transform.GetChild(0).transform.gameObject.SetActive(false);
-        time1 = 6;
-        time2 = 0;
+        cameraExpl.transform.GetChild(0).gameObject.SetActive(false);
+        brojOtkucaja = 6;
+        otkucaj = 0;
         Debug.Log("  RESET BOMB  ");
 
     }

@@ -19,7 +19,6 @@ public class bz_trigger : MonoBehaviour {
 	private bool pressed;
 
 	public static bool fired, bz_clicked;
-	private GameObject hg_go;
 	private Animation bta;
 	private int P;
 
@@ -27,11 +26,7 @@ public class bz_trigger : MonoBehaviour {
 	private Animation build1Anim, build2Anim;
 	private GameObject gauge1, gauge2;
 	private Animator gauge1anim, gauge2anim;
-	private AudioSource sr2;
-	private GameObject wn_go;
-	private Animation wn_an;
-	private GameObject wn_go2;
-	private AudioSource wn_an2;
+	private AudioSource aud;
 	public AudioClip buildGO1Snd,buildGO2Snd,buildGORevSnd;
 	private bool prviUlaz = true;
 
@@ -75,41 +70,32 @@ public class bz_trigger : MonoBehaviour {
 	private IEnumerator CheckPitch()
 	{
 		yield return new WaitForSeconds (0.05f);
-		wn_go2 = GameObject.Find("trigger"); 
-		wn_an2 = wn_go2.GetComponent<AudioSource>();
-		wn_an2.pitch = Time.timeScale;
-
-		sr2 = wn_go2.GetComponent <AudioSource>();
-		sr2.pitch = Time.timeScale;
+		aud = GameObject.Find("trigger").GetComponent<AudioSource>();
+		aud.pitch = Time.timeScale;
 		if (Time.timeScale < 0.5f) {
-			wn_an2.pitch = 0.5f;
-			sr2.pitch = 0.5f;
+			aud.pitch = 0.5f;
 		}
 	}
 
 	private void Start () {
 		StartCoroutine (StartGauges ());
 
-		wn_go = GameObject.Find("trigger");
-		wn_an = wn_go.GetComponent<Animation>();
-		wn_go2 = GameObject.Find("trigger"); 
-		wn_an2 = wn_go2.GetComponent<AudioSource>();
+		aud = GameObject.Find("trigger").GetComponent<AudioSource>();
 
 		P = 0;
 		fired = false;
-		hg_go = GameObject.Find("MasterParent");
-		bta = hg_go.GetComponent <Animation> ();
+		bta = GameObject.Find("MasterParent").GetComponent <Animation> ();
 
 		Vector3 MPDp = GameObject.Find("MasterParent_drag").transform.position;
 		//nova zrna
 		if (Camera.main.aspect < 1.5) {
-			GameObject go = Instantiate(bz_011_bulletB, new Vector3(-0.1f+MPDp.x, -1.67f+MPDp.y, 0), Quaternion.identity) as GameObject;
-			go.transform.parent = Bazooka.transform;
+			GameObject go = Instantiate(bz_011_bulletB, new Vector3(-0.1f+MPDp.x, -1.67f+MPDp.y, 0), Quaternion.identity);
+			go.transform.parent = Bazooka;
 			go.transform.localScale = new Vector3(1, 1, 1);
 			go.GetComponent<Animation>().Play("GranSpawn");
 		} else {
-			GameObject go = Instantiate(bz_011_bulletB, new Vector3(0+MPDp.x, -3.5f+MPDp.y, 0), Quaternion.identity) as GameObject;
-			go.transform.parent = Bazooka.transform;
+			GameObject go = Instantiate(bz_011_bulletB, new Vector3(0+MPDp.x, -3.5f+MPDp.y, 0), Quaternion.identity);
+			go.transform.parent = Bazooka;
 			go.transform.localScale = new Vector3(1, 1, 1);
 			go.GetComponent<Animation>().Play("GranSpawn");
 		}
@@ -146,14 +132,14 @@ public class bz_trigger : MonoBehaviour {
 		build1Anim.Play("BuldGO1_intro");
 		build2Anim.Play("BuldGO2_intro");
 		yield return new WaitForSeconds (0.7f);
-		wn_an2.PlayOneShot(buildGO1Snd);
+		aud.PlayOneShot(buildGO1Snd);
 		yield return new WaitForSeconds (0.5f);
-		wn_an2.PlayOneShot(buildGO1Snd);
+		aud.PlayOneShot(buildGO1Snd);
 		// The two waits above already took 1.2 s, so this one ends the build sequence at
 		// animRun1Last after the intro started.
 		yield return new WaitForSeconds (animRun1Last-1.2f);
 		main_init.animRun = false;
-		wn_an2.PlayOneShot(buildGO2Snd);
+		aud.PlayOneShot(buildGO2Snd);
 
 		yield return new WaitForSeconds (0.3f);
 
@@ -170,7 +156,7 @@ public class bz_trigger : MonoBehaviour {
 		// start.
 		if (!prviUlaz) {
 			yield return new WaitForEndOfFrame();
-			wn_an2.PlayOneShot(buildGORevSnd);
+			aud.PlayOneShot(buildGORevSnd);
 		}
 		yield return new WaitForEndOfFrame();
 		buildGO2.GetComponent<Animation> ().Play ("BuldGO2_intro_rev");
@@ -202,7 +188,7 @@ public class bz_trigger : MonoBehaviour {
 					// Any missing condition (no grenade, saw not running, not ready) plays the
 					// locked sound instead of firing.
 					if (!bz_bullet.granade_loaded || !_rotateSaw.animacijaOn || !startAnim.readyToFire) {
-						wn_an2.PlayOneShot(Locked);
+						aud.PlayOneShot(Locked);
 
 						Debug.Log("Locked snd 1");
 				
@@ -259,20 +245,20 @@ public class bz_trigger : MonoBehaviour {
 		bz_bullet.granade_loaded = false;
 		// The grenade is found by the name Unity gives an instantiated copy of bz_011_bulletB, so
 		// renaming the prefab or its clone breaks this lookup and the one in Search.
-		GameObject bz_go0g = GameObject.Find("bz_011_bulletB(Clone)");
-		Animation bz_an = bz_go0g.GetComponent <Animation> ();
-		bz_an.Play("bz_bullet_launch");
+		GameObject granata = GameObject.Find("bz_011_bulletB(Clone)");
+		Animation granataAnim = granata.GetComponent <Animation> ();
+		granataAnim.Play("bz_bullet_launch");
 		Eff ();
 		P++;
 		fired = true;
 		gauge2Off();
-		wn_an2.PlayOneShot(GunShot);
+		aud.PlayOneShot(GunShot);
 		StartCoroutine(Search());
 		StartCoroutine(Explosion_Sound());
 	}
 
 	private void Eff(){
-		transform.parent.transform.Find ("eff_pucaj").GetComponent<ParticleSystem> ().Play ();
+		transform.parent.Find ("eff_pucaj").GetComponent<ParticleSystem> ().Play ();
 		// Failures in the shared shot effects are swallowed so the launch still runs.
 		try { 
 			_initScript_globalVar.a_PucajnEfekti ();
@@ -299,19 +285,19 @@ public class bz_trigger : MonoBehaviour {
 		yield return new WaitForSeconds (2.1f);
 		// The spawn check runs 1 + 2.1 = 3.1 s after the coroutine starts, and spawns only when no
 		// grenade copy exists, so a grenade is never doubled.
-		GameObject player_go = GameObject.Find("bz_011_bulletB(Clone)");
+		GameObject granata = GameObject.Find("bz_011_bulletB(Clone)");
 		//nova zrna
-		if (player_go == null) {
+		if (granata == null) {
 			Vector3 MPDp = GameObject.Find("MasterParent_drag").transform.position;
 			//nova zrna
 			if (Camera.main.aspect < 1.5) {
-				GameObject go = Instantiate(bz_011_bulletB, new Vector3(-0.1f+MPDp.x, -1.67f+MPDp.y, 0), Quaternion.identity) as GameObject;
-				go.transform.parent = Bazooka.transform;
+				GameObject go = Instantiate(bz_011_bulletB, new Vector3(-0.1f+MPDp.x, -1.67f+MPDp.y, 0), Quaternion.identity);
+				go.transform.parent = Bazooka;
 				go.transform.localScale = new Vector3(1, 1, 1);
 				go.GetComponent<Animation>().Play("GranSpawn");
 			} else {
-				GameObject go = Instantiate(bz_011_bulletB, new Vector3(0+MPDp.x, -3.5f+MPDp.y, 0), Quaternion.identity) as GameObject;
-				go.transform.parent = Bazooka.transform;
+				GameObject go = Instantiate(bz_011_bulletB, new Vector3(0+MPDp.x, -3.5f+MPDp.y, 0), Quaternion.identity);
+				go.transform.parent = Bazooka;
 				go.transform.localScale = new Vector3(1, 1, 1);
 				go.GetComponent<Animation>().Play("GranSpawn");
 			}
@@ -320,7 +306,7 @@ public class bz_trigger : MonoBehaviour {
 
 	private IEnumerator Explosion_Sound() { //Runs in paralel
 		GameObject bz_go2 = GameObject.Find("trigger"); 
-		bz_go2.transform.parent.Find("Camera").GetChild(0).transform.gameObject.SetActive(true);
+		bz_go2.transform.parent.Find("Camera").GetChild(0).gameObject.SetActive(true);
 		AudioSource sr2 = bz_go2.GetComponent <AudioSource>();
 
 		// Pitch follows the time scale but never drops below 0.5; a scale of 0.3 gives pitch 0.5,
@@ -330,15 +316,15 @@ public class bz_trigger : MonoBehaviour {
 			sr2.pitch = 0.5f;
 		}
 		yield return new WaitForSeconds (0.08f);
-		GameObject.Find("bz_011_bulletB(Clone)").transform.GetChild(0).transform.gameObject.SetActive(true);
-		GameObject.Find("dugme").gameObject.SendMessage("tocakSteamOff");
+		GameObject.Find("bz_011_bulletB(Clone)").transform.GetChild(0).gameObject.SetActive(true);
+		GameObject.Find("dugme").SendMessage("tocakSteamOff");
 		// The explosion sound and camera effect come 2.08 s after this coroutine starts, and the
 		// camera is switched off again 2.5 s later.
 		yield return new WaitForSeconds (2f);
 		sr2.PlayOneShot(Explosion);
 		//OVDE ANIMACIJA EKSPLOZIJE GRANATE
 		bz_go2.transform.parent.Find("Camera").GetComponent<Camera>().enabled = true;
-		bz_go2.transform.parent.Find("Camera").GetChild(0).transform.gameObject.SetActive(true);
+		bz_go2.transform.parent.Find("Camera").GetChild(0).gameObject.SetActive(true);
 		bz_go2.transform.parent.Find("Camera").GetChild(0).GetComponent<ParticleSystem>().Play();
 		_rotateSaw.animRun = false;
 		// P counts launches; from the fourth one the ad shows 1.1 s after the explosion and the

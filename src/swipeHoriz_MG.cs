@@ -50,11 +50,9 @@ public class swipeHoriz_MG : MonoBehaviour {
     }
 
 	void OnEnable(){
-		GameObject objekat = GameObject.Find("Kocnica");
-		anim = objekat.GetComponent<Animation>();
+		anim = GameObject.Find("Kocnica").GetComponent<Animation>();
 		
-		GameObject audio = GameObject.Find("lock");
-		aud = audio.GetComponent<AudioSource>();
+		aud = GameObject.Find("lock").GetComponent<AudioSource>();
 	}
 	
 	
@@ -64,13 +62,13 @@ public class swipeHoriz_MG : MonoBehaviour {
 		yield return new WaitForSeconds(0.15f);
 		
 		if(Camera.main.aspect >= 1.55){
-			GameObject.Find("MasterParent_drag").GetComponent<Transform>().position = movePosOnZoom;			
+			GameObject.Find("MasterParent_drag").transform.position = movePosOnZoom;			
 			
 		}else{
-			GameObject.Find("MasterParent_drag").GetComponent<Transform>().position = movePosOnZoom43;			
+			GameObject.Find("MasterParent_drag").transform.position = movePosOnZoom43;			
 			
 		}
-		GameObject.Find("menu_Zoom").gameObject.SendMessage("zoomLock");
+		GameObject.Find("menu_Zoom").SendMessage("zoomLock");
 	}
 
 	
