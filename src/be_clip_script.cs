@@ -17,24 +17,23 @@ public class be_clip_script : MonoBehaviour {
 	
 	void OnMouseUp () {
 
-    GameObject wn_go = GameObject.Find("be_004_clip_full");
-	Animation wn_an = wn_go.GetComponent<Animation>();
-    GameObject wn_go2 = GameObject.Find("be_004_clip_full");
-	AudioSource wn_an2 = wn_go2.GetComponent<AudioSource>();
+    GameObject clip_go = GameObject.Find("be_004_clip_full");
+	Animation anim = clip_go.GetComponent<Animation>();
+	AudioSource sounds = clip_go.GetComponent<AudioSource>();
      
 		
 		
 		if(!be_click){
             be_clip_script.be_click = true;
                         
-                wn_an.Play("be_clip_up");
-                wn_an2.PlayOneShot(clip_in);
+                anim.Play("be_clip_up");
+                sounds.PlayOneShot(clip_in);
 
                 
                 StartCoroutine(Shake());
 
                 GameObject itemGO = GameObject.Find("bereta_gui_bullets");
-                bereta_bullets kkk = (bereta_bullets) itemGO.GetComponent(typeof(bereta_bullets));
+                bereta_bullets bullets_be = itemGO.GetComponent<bereta_bullets>();
 
                 bool moze = false;
             if (bereta_bullets.Bullets_Be == 0)
@@ -46,11 +45,11 @@ public class be_clip_script : MonoBehaviour {
 
             if (moze)
             {
-                kkk.set_bulets_be(9);
+                bullets_be.set_bulets_be(9);
             }  else  {
                 if (bereta_bullets.Bullets_Be == 1)
                 {
-                    kkk.set_bulets_be(10);
+                    bullets_be.set_bulets_be(10);
                 }
                 
             }
@@ -61,8 +60,8 @@ public class be_clip_script : MonoBehaviour {
                 be_clip_script.be_click = false;
 
                     
-                    wn_an.Play("be_clip_down");
-                    wn_an2.PlayOneShot(clip_out);
+                    anim.Play("be_clip_down");
+                    sounds.PlayOneShot(clip_out);
             
             
             shakeRotate.rotateFloat = 0.14f;
@@ -71,13 +70,13 @@ public class be_clip_script : MonoBehaviour {
             if( be_trigger.P >= bereta_bullets.max_bullets*4 ) {  GameObject.Find("_init").SendMessage("SarzerReklama");  be_trigger.P=0;  }
 
             GameObject itemGO = GameObject.Find("bereta_gui_bullets");
-                bereta_bullets kkk = (bereta_bullets) itemGO.GetComponent(typeof(bereta_bullets));
+                bereta_bullets bullets_be = itemGO.GetComponent<bereta_bullets>();
 
-			kkk.set_bulets_be(0);
+			bullets_be.set_bulets_be(0);
 
             if(be_reload_script.be_OnceReloaded)
             {
-                kkk.set_bulets_be(1);
+                bullets_be.set_bulets_be(1);
             }
 			
 

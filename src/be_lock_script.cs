@@ -20,18 +20,17 @@ public class be_lock_script : MonoBehaviour
     void OnMouseUp()
     {
 
-        GameObject wn_go = GameObject.Find("be_004_lock");
-        Animation wn_an = wn_go.GetComponent<Animation>();
-        GameObject wn_go2 = GameObject.Find("be_004_lock");
-        AudioSource wn_an2 = wn_go2.GetComponent<AudioSource>();
+        GameObject lock_go = GameObject.Find("be_004_lock");
+        Animation anim = lock_go.GetComponent<Animation>();
+        AudioSource sounds = lock_go.GetComponent<AudioSource>();
       
                 if (be_lock_script.be_locked)
                 {
                     be_lock_script.be_locked = false;
                     be_fire = true;
 
-                    wn_an.Play("be_lock_up");
-                    wn_an2.PlayOneShot(Lock);
+                    anim.Play("be_lock_up");
+                    sounds.PlayOneShot(Lock);
            
                 }
                 else if (be_fire)
@@ -39,8 +38,8 @@ public class be_lock_script : MonoBehaviour
            
                     be_fire = false;
                     be_lock_script.be_locked = true;
-                    wn_an.Play("be_lock_down");
-                    wn_an2.PlayOneShot(Lock);
+                    anim.Play("be_lock_down");
+                    sounds.PlayOneShot(Lock);
                 }
     }
 
