@@ -26,11 +26,10 @@ public class be_reload_script : MonoBehaviour {
 		GameObject be_go = GameObject.FindGameObjectWithTag("be_reload_part");
 		Animation be = be_go.GetComponent<Animation>();
 
-		GameObject be_go2 = GameObject.FindGameObjectWithTag("be_reload_part");
-		AudioSource sr = be_go2.GetComponent<AudioSource>();
+		AudioSource sr = be_go.GetComponent<AudioSource>();
 
-        GameObject wn_go = GameObject.Find("be_004_back_trigger");
-        Animation wn_an = wn_go.GetComponent<Animation>();
+        GameObject back_trigger_go = GameObject.Find("be_004_back_trigger");
+        Animation back_trigger_an = back_trigger_go.GetComponent<Animation>();
 		
 		if (!be_reloaded)
                 {
@@ -58,8 +57,8 @@ public class be_reload_script : MonoBehaviour {
            
 
             GameObject itemGO = GameObject.Find("bereta_gui_bullets");
-            bereta_bullets kkk = (bereta_bullets)itemGO.GetComponent(typeof(bereta_bullets));
-            kkk.dec_bulets_be();
+            bereta_bullets bullets_be = itemGO.GetComponent<bereta_bullets>();
+            bullets_be.dec_bulets_be();
 
 			
 			
@@ -144,8 +143,7 @@ public class be_reload_script : MonoBehaviour {
         GameObject be_go = GameObject.FindGameObjectWithTag("be_reload_part");
 		Animation be = be_go.GetComponent<Animation>();
 
-		GameObject be_go2 = GameObject.FindGameObjectWithTag("be_reload_part");
-		AudioSource sr = be_go2.GetComponent<AudioSource>();
+		AudioSource sr = be_go.GetComponent<AudioSource>();
 		if(be_reloaded)
 		{
 		be.Play("be_reload_part_fwd");
@@ -189,12 +187,12 @@ public class be_reload_script : MonoBehaviour {
 
 	void BulletOn(){
 
-		((SpriteRenderer)GameObject.Find("BulletSprite").GetComponent<SpriteRenderer>()).enabled = true;
+		GameObject.Find("BulletSprite").GetComponent<SpriteRenderer>().enabled = true;
 	}
 	
 	void BulletOff(){
 
-		((SpriteRenderer)GameObject.Find("BulletSprite").GetComponent<SpriteRenderer>()).enabled = false;
+		GameObject.Find("BulletSprite").GetComponent<SpriteRenderer>().enabled = false;
 	}
 	
 	

@@ -28,7 +28,7 @@ public class be_trigger : MonoBehaviour {
 		
 		CauraEff = GameObject.Find("Caure");
         DummyShell = GameObject.Find("CauraCev");
-                ((SpriteRenderer)DummyShell.GetComponent<SpriteRenderer>()).enabled = false;
+                DummyShell.GetComponent<SpriteRenderer>().enabled = false;
       
     }
 	
@@ -46,10 +46,9 @@ public class be_trigger : MonoBehaviour {
 
 
 
-            GameObject wn_go = GameObject.Find("be_004_trigger");
-            AudioSource wn_an = wn_go.GetComponent<AudioSource>();
-            GameObject wn_go2 = GameObject.Find("be_004_trigger");
-            Animation wn_an2 = wn_go2.GetComponent<Animation>();
+            GameObject trigger_go = GameObject.Find("be_004_trigger");
+            AudioSource sounds = trigger_go.GetComponent<AudioSource>();
+            Animation anim = trigger_go.GetComponent<Animation>();
 
             if (Input.GetButton("Fire1") && Time.time > nextFire)
             {
@@ -58,7 +57,7 @@ public class be_trigger : MonoBehaviour {
                 if (!pressed)
                 {
                     pressed = true;
-                    wn_an2.Play("be_trigger_pull_off");
+                    anim.Play("be_trigger_pull_off");
                     if (be_back_trigger.be_trigger && !be_reload_script.be_reloaded)
                     {
                         GameObject.Find("be_004_back_trigger").SendMessage("b_trig_fwdX4");
@@ -67,19 +66,19 @@ public class be_trigger : MonoBehaviour {
 
                     if (!be_reload_script.be_OnceReloaded)
                     {
-                        wn_an.PlayOneShot(Locked);
+                        sounds.PlayOneShot(Locked);
                     }
                     else if (be_lock_script.be_locked)
                     {
-                        wn_an.PlayOneShot(Locked);
+                        sounds.PlayOneShot(Locked);
                     }
                     else if (!be_clip_script.be_click)
                     {
-                        wn_an.PlayOneShot(Locked);
+                        sounds.PlayOneShot(Locked);
                     }
                     else if (bereta_bullets.Bullets_Be == 0)
                     {
-                        wn_an.PlayOneShot(Locked);
+                        sounds.PlayOneShot(Locked);
                     }
                 }
 
@@ -99,20 +98,19 @@ public class be_trigger : MonoBehaviour {
         opalio_cekaj = true;
 
 
-        GameObject wn_go = GameObject.Find("be_004_trigger");
-        AudioSource wn_an = wn_go.GetComponent<AudioSource>();
-        GameObject wn_go2 = GameObject.Find("be_004_trigger");
-        Animation wn_an2 = wn_go2.GetComponent<Animation>();
+        GameObject trigger_go = GameObject.Find("be_004_trigger");
+        AudioSource sounds = trigger_go.GetComponent<AudioSource>();
+        Animation anim = trigger_go.GetComponent<Animation>();
         GameObject be_go = GameObject.Find("be_004_reload_part");
         Animation be = be_go.GetComponent<Animation>();
 
-        wn_an2.Play("be_trigger_pull_off");
+        anim.Play("be_trigger_pull_off");
 
         if (!be_trigger.be_click && !be_lock_script.be_locked && be_reload_script.be_OnceReloaded && bereta_bullets.Bullets_Be >= 1)
         {
 
 
-            ((ParticleSystem)transform.parent.transform.Find("eff_pucaj").GetComponent<ParticleSystem>()).Play();
+            transform.parent.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
             try
             {
                 _initScript_globalVar.a_PucajnEfekti();
@@ -120,8 +118,8 @@ public class be_trigger : MonoBehaviour {
             catch (System.Exception e) { }
 
 
-            wn_an2.Play("be_trigger_pull_off");
-            wn_an.PlayOneShot(GUN_FIRE);
+            anim.Play("be_trigger_pull_off");
+            sounds.PlayOneShot(GUN_FIRE);
             be_trigger.be_click = true;
 
            
@@ -134,8 +132,8 @@ public class be_trigger : MonoBehaviour {
             be.Play("be_reload_part_back");
 
            
-            ((SpriteRenderer)GameObject.Find("BulletSprite").GetComponent<SpriteRenderer>()).enabled = false;
-            ((SpriteRenderer)DummyShell.GetComponent<SpriteRenderer>()).enabled = true;
+            GameObject.Find("BulletSprite").GetComponent<SpriteRenderer>().enabled = false;
+            DummyShell.GetComponent<SpriteRenderer>().enabled = true;
            
             if (bereta_bullets.Bullets_Be == 1)
             {
@@ -152,8 +150,8 @@ public class be_trigger : MonoBehaviour {
             StartCoroutine(WaitAnim());
 
             GameObject itemGO = GameObject.Find("bereta_gui_bullets");
-            bereta_bullets kkk = (bereta_bullets)itemGO.GetComponent(typeof(bereta_bullets));
-            kkk.dec_bulets_be();
+            bereta_bullets bullets_be = itemGO.GetComponent<bereta_bullets>();
+            bullets_be.dec_bulets_be();
 
         }
         opalio_cekaj = false;
@@ -178,15 +176,15 @@ public class be_trigger : MonoBehaviour {
           pressed = false;
             if (bereta_bullets.Bullets_Be > 0 && be_reload_script.be_OnceReloaded)
             {
-                        ((SpriteRenderer)GameObject.Find("BulletSprite").GetComponent<SpriteRenderer>()).enabled = true;
+                        GameObject.Find("BulletSprite").GetComponent<SpriteRenderer>().enabled = true;
             }
-        GameObject wn_go = GameObject.Find("be_004_trigger");
-        Animation wn_an = wn_go.GetComponent<Animation>();
-             wn_an.Play("be_trigger_pull_up");
+        GameObject trigger_go = GameObject.Find("be_004_trigger");
+        Animation anim = trigger_go.GetComponent<Animation>();
+             anim.Play("be_trigger_pull_up");
         if (be_trigger.be_click)
             {
                  be_trigger.be_click = false;
-                 wn_an.Play("be_trigger_pull_up");
+                 anim.Play("be_trigger_pull_up");
             }
 
 	}
@@ -194,9 +192,9 @@ public class be_trigger : MonoBehaviour {
     IEnumerator Shells()
     {
         yield return new WaitForSeconds(1.1f);
-        GameObject wn_go2 = GameObject.Find("be_004_trigger");
-        AudioSource wn_an2 = wn_go2.GetComponent<AudioSource>();
-        wn_an2.PlayOneShot(Shells_falls);
+        GameObject trigger_go = GameObject.Find("be_004_trigger");
+        AudioSource sounds = trigger_go.GetComponent<AudioSource>();
+        sounds.PlayOneShot(Shells_falls);
     }
 
     private GameObject CauraEff;
@@ -212,7 +210,7 @@ public class be_trigger : MonoBehaviour {
     {
         yield return new WaitForSeconds(0.05f);
 
-        ((SpriteRenderer)DummyShell.GetComponent<SpriteRenderer>()).enabled = false;
+        DummyShell.GetComponent<SpriteRenderer>().enabled = false;
 
         ShellsAnim();
 
@@ -227,9 +225,9 @@ public class be_trigger : MonoBehaviour {
 
         if (bereta_bullets.Bullets_Be > 0)
         {
-            GameObject spas_go2 = GameObject.Find("be_004_trigger");
-            AudioSource sp22 = spas_go2.GetComponent<AudioSource>();
-            sp22.PlayOneShot(rel_fwd);
+            GameObject trigger_go = GameObject.Find("be_004_trigger");
+            AudioSource sounds = trigger_go.GetComponent<AudioSource>();
+            sounds.PlayOneShot(rel_fwd);
         }
         
       
