@@ -51,8 +51,8 @@ public class gl_reload_script : MonoBehaviour {
                 StartCoroutine("WaitCaure");
 
             GameObject itemGO = GameObject.Find("glock_gui_bullets");
-            glock_bullets kkk = (glock_bullets)itemGO.GetComponent(typeof(glock_bullets));
-            kkk.dec_bulets_gl();
+            glock_bullets bullets_gl = itemGO.GetComponent<glock_bullets>();
+            bullets_gl.dec_bulets_gl();
 
 			StartCoroutine(Bullets());
         }
@@ -89,12 +89,12 @@ public class gl_reload_script : MonoBehaviour {
 
 	void BulletOn(){
 
-		((SpriteRenderer)GameObject.Find("BulletSprite").GetComponent<SpriteRenderer>()).enabled = true;
+		GameObject.Find("BulletSprite").GetComponent<SpriteRenderer>().enabled = true;
 	}
 	
 	void BulletOff(){
 
-		((SpriteRenderer)GameObject.Find("BulletSprite").GetComponent<SpriteRenderer>()).enabled = false;
+		GameObject.Find("BulletSprite").GetComponent<SpriteRenderer>().enabled = false;
 	}
 	
 		void MetakAnim(){

@@ -49,10 +49,9 @@ public class gl_triggerscript : MonoBehaviour
  
         
         
-        GameObject wn_go = GameObject.Find("gl_003_trigger");
-        AudioSource wn_an = wn_go.GetComponent<AudioSource>();
-        GameObject wn_go22 = GameObject.Find("gl_003_trigger");
-        Animation wn_an33 = wn_go22.GetComponent<Animation>();
+        GameObject trigger_go = GameObject.Find("gl_003_trigger");
+        AudioSource sounds = trigger_go.GetComponent<AudioSource>();
+        Animation anim = trigger_go.GetComponent<Animation>();
 
         if (Input.GetButton("Fire1") && Time.time > nextFire)
         {
@@ -62,18 +61,18 @@ public class gl_triggerscript : MonoBehaviour
             {
                
                 pressed = true;
-                wn_an33.Play("gl_trigger_back");
+                anim.Play("gl_trigger_back");
                 if (!(gl_reload_script.gl_OnceReloaded))
                 {
-                    wn_an.PlayOneShot(Locked);
+                    sounds.PlayOneShot(Locked);
                 }
                 else if (!(gl_clip_button_script.ClickGl))
                 {
-                    wn_an.PlayOneShot(Locked);
+                    sounds.PlayOneShot(Locked);
                 }
                 else if (glock_bullets.Bullets_Gl == 0)
                 {
-                    wn_an.PlayOneShot(Locked);
+                    sounds.PlayOneShot(Locked);
                 }
             }
 
@@ -93,20 +92,19 @@ public class gl_triggerscript : MonoBehaviour
         opalio_cekaj = true;
 
 
-        GameObject wn_go = GameObject.Find("gl_003_trigger");
-        AudioSource wn_an = wn_go.GetComponent<AudioSource>();
-        GameObject wn_go22 = GameObject.Find("gl_003_trigger");
-        Animation wn_an33 = wn_go22.GetComponent<Animation>();
+        GameObject trigger_go = GameObject.Find("gl_003_trigger");
+        AudioSource sounds = trigger_go.GetComponent<AudioSource>();
+        Animation anim = trigger_go.GetComponent<Animation>();
         GameObject reload_go = GameObject.FindGameObjectWithTag("reload_part_gl");
         Animation reload = reload_go.GetComponent<Animation>();
 
         
-        wn_an33.Play("gl_trigger_back");
+        anim.Play("gl_trigger_back");
         
         if (!(gl_triggerscript.gl_click) && gl_reload_script.gl_OnceReloaded && glock_bullets.Bullets_Gl>=1)
         {
             
-            ((ParticleSystem)transform.parent.transform.Find("eff_pucaj").GetComponent<ParticleSystem>()).Play();
+            transform.parent.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
             try
             {
                 _initScript_globalVar.a_PucajnEfekti();
@@ -114,13 +112,13 @@ public class gl_triggerscript : MonoBehaviour
             catch (System.Exception e) { }
             
             gl_click = true;
-            wn_an33.Play("gl_trigger_back");
-            wn_an.PlayOneShot(GUN_FIRE);
+            anim.Play("gl_trigger_back");
+            sounds.PlayOneShot(GUN_FIRE);
             StartCoroutine(Shells());
            
             P++;
            
-            ((SpriteRenderer)GameObject.Find("BulletSprite").GetComponent<SpriteRenderer>()).enabled = false;
+            GameObject.Find("BulletSprite").GetComponent<SpriteRenderer>().enabled = false;
             StartCoroutine("WaitCaure");
 
             
@@ -138,8 +136,8 @@ public class gl_triggerscript : MonoBehaviour
             }
           
             GameObject itemGO = GameObject.Find("glock_gui_bullets");
-            glock_bullets kkk = (glock_bullets) itemGO.GetComponent(typeof(glock_bullets));
-            kkk.dec_bulets_gl();
+            glock_bullets bullets_gl = itemGO.GetComponent<glock_bullets>();
+            bullets_gl.dec_bulets_gl();
             StartCoroutine(WaitAnim());
         }
         opalio_cekaj = false;
@@ -178,28 +176,26 @@ public class gl_triggerscript : MonoBehaviour
         if (glock_bullets.Bullets_Gl>0) {
 
 
-            GameObject spas_go2 = GameObject.Find("gl_003_trigger");
-        AudioSource sp22 = spas_go2.GetComponent<AudioSource>();
-        sp22.PlayOneShot(rel_fwd);
+            GameObject trigger_go = GameObject.Find("gl_003_trigger");
+        AudioSource sounds = trigger_go.GetComponent<AudioSource>();
+        sounds.PlayOneShot(rel_fwd);
         }
     }
 
 	    void OnMouseUp()
         {
-            if (glock_bullets.Bullets_Gl > 0 && gl_reload_script.gl_OnceReloaded) { ((SpriteRenderer)GameObject.Find("BulletSprite").GetComponent<SpriteRenderer>()).enabled = true; }
+            if (glock_bullets.Bullets_Gl > 0 && gl_reload_script.gl_OnceReloaded) { GameObject.Find("BulletSprite").GetComponent<SpriteRenderer>().enabled = true; }
             pressed = false;
-            GameObject wn_go = GameObject.Find("gl_003_trigger");
-            Animation wn_an3 = wn_go.GetComponent<Animation>();
-            GameObject wn_go2 = GameObject.Find("gl_003_trigger");
-            AudioSource wn_an = wn_go2.GetComponent<AudioSource>();
+            GameObject trigger_go = GameObject.Find("gl_003_trigger");
+            Animation anim = trigger_go.GetComponent<Animation>();
      
-            wn_an3.Play("gl_trigger_fwd");
+            anim.Play("gl_trigger_fwd");
             
             if (gl_click)
             {
                 
                 gl_click = false;
-                wn_an3.Play("gl_trigger_fwd");
+                anim.Play("gl_trigger_fwd");
             }
           
 
@@ -208,9 +204,9 @@ public class gl_triggerscript : MonoBehaviour
     IEnumerator Shells()
     {
         yield return new WaitForSeconds(0.9f);
-        GameObject reload_go4 = GameObject.Find("gl_003_trigger");
-        AudioSource sr4 = reload_go4.GetComponent<AudioSource>();
-        sr4.PlayOneShot(Shells_falls);
+        GameObject trigger_go = GameObject.Find("gl_003_trigger");
+        AudioSource sounds = trigger_go.GetComponent<AudioSource>();
+        sounds.PlayOneShot(Shells_falls);
     }
 	
 
