@@ -19,29 +19,27 @@ public class uz_clip_button : MonoBehaviour {
 	void OnMouseDown () {
 
 
-        GameObject wn_go = GameObject.Find("uz_005_clip_button");
-		Animation wn_an = wn_go.GetComponent<Animation>();
-		GameObject wn_go3 = GameObject.Find("uz_005_clip_full");
-		Animation wn_an3 = wn_go3.GetComponent<Animation>();
+        GameObject button_go = GameObject.Find("uz_005_clip_button");
+		Animation button_anim = button_go.GetComponent<Animation>();
+		GameObject clip_go = GameObject.Find("uz_005_clip_full");
+		Animation clip_anim = clip_go.GetComponent<Animation>();
 		
 		
-		GameObject wn_go2 = GameObject.Find("uz_005_clip_button");
-		AudioSource wn_an2 = wn_go2.GetComponent<AudioSource>();
-		GameObject wn_go4 = GameObject.Find("uz_005_clip_full");
-		AudioSource wn_an4 = wn_go4.GetComponent<AudioSource>();
+		AudioSource button_snd = button_go.GetComponent<AudioSource>();
+		AudioSource clip_snd = clip_go.GetComponent<AudioSource>();
 		
 		
 		
 		if(!uz_clip){
                uz_clip_button.uz_clip = true;
-                 wn_an3.Play("uz_clip_up");
-                wn_an2.PlayOneShot(clip_in);
-                wn_an4.PlayOneShot(clip_in);
+                 clip_anim.Play("uz_clip_up");
+                button_snd.PlayOneShot(clip_in);
+                clip_snd.PlayOneShot(clip_in);
                 
                 StartCoroutine(Shake());
 
                 GameObject itemGO = GameObject.Find("uzi_gui_bullets");
-                uzi_bullets kkk = (uzi_bullets) itemGO.GetComponent(typeof(uzi_bullets));
+                uzi_bullets bullets_uzi = itemGO.GetComponent<uzi_bullets>();
 
                 bool moze = false;
             if (uzi_bullets.Bullets_uzi == 0) {
@@ -50,13 +48,13 @@ public class uz_clip_button : MonoBehaviour {
                        
                 if (moze)
                 {
-                    kkk.set_bulets_uzi(32);
+                    bullets_uzi.set_bulets_uzi(32);
                 }
                 else
                 {
                     if (uzi_bullets.Bullets_uzi == 1)
                     {
-                        kkk.set_bulets_uzi(33);
+                        bullets_uzi.set_bulets_uzi(33);
                     }
                 }
 
@@ -64,21 +62,21 @@ public class uz_clip_button : MonoBehaviour {
 
 			}else if(uz_clip){
                 uz_clip_button.uz_clip = false;
-                     wn_an3.Play("uz_clip_down");
-                    wn_an2.PlayOneShot(clip_out);
-				    wn_an4.PlayOneShot(clip_out);
+                     clip_anim.Play("uz_clip_down");
+                    button_snd.PlayOneShot(clip_out);
+				    clip_snd.PlayOneShot(clip_out);
             if( uz_trigger.P >= uzi_bullets.max_bullets*4 ) {  GameObject.Find("_init").SendMessage("SarzerReklama");  uz_trigger.P=0;  }
             shakeRotate.rotateFloat = 0.12f;
             shakeRotate.rotate = -0.4f;
 
             GameObject itemGO = GameObject.Find("uzi_gui_bullets");
-            uzi_bullets kkk = (uzi_bullets) itemGO.GetComponent(typeof(uzi_bullets));
+            uzi_bullets bullets_uzi = itemGO.GetComponent<uzi_bullets>();
 
-            kkk.set_bulets_uzi(0);
+            bullets_uzi.set_bulets_uzi(0);
 
             if (uz_reload_script.uz_OnceReloaded)
             {
-                kkk.set_bulets_uzi(1);
+                bullets_uzi.set_bulets_uzi(1);
             }
 
 			
@@ -90,10 +88,10 @@ public class uz_clip_button : MonoBehaviour {
 	}
 	
 	void OnMouseUp () {
-		GameObject wn_go3 = GameObject.Find("uz_005_clip_full");
-		Animation wn_an3 = wn_go3.GetComponent<Animation>();
-		GameObject wn_go = GameObject.Find("uz_005_clip_button");
-		Animation wn_an = wn_go.GetComponent<Animation>();
+		GameObject clip_go = GameObject.Find("uz_005_clip_full");
+		Animation clip_anim = clip_go.GetComponent<Animation>();
+		GameObject button_go = GameObject.Find("uz_005_clip_button");
+		Animation button_anim = button_go.GetComponent<Animation>();
 		
 		
 		if(!uz_clip){

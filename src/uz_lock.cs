@@ -19,8 +19,7 @@ public class uz_lock : MonoBehaviour
     {
         GameObject sq_go = GameObject.Find("uz_005_lock");
         Animation sq3 = sq_go.GetComponent<Animation>();
-        GameObject sa_go = GameObject.Find("uz_005_lock");
-        AudioSource sa3 = sa_go.GetComponent<AudioSource>();
+        AudioSource sa3 = sq_go.GetComponent<AudioSource>();
 
         if (uz_locked)
         {

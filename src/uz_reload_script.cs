@@ -30,8 +30,7 @@ public class uz_reload_script : MonoBehaviour
 
         GameObject sq_go = GameObject.Find("uz_005_reloading_button");
         Animation sq4 = sq_go.GetComponent<Animation>();
-        GameObject sa_go = GameObject.Find("uz_005_reloading_button");
-        AudioSource sa4 = sa_go.GetComponent<AudioSource>();
+        AudioSource sa4 = sq_go.GetComponent<AudioSource>();
         // Only one press counts until OnMouseUp clears uz_reloaded.
         if (!uz_reloaded)
         {
@@ -57,7 +56,7 @@ public class uz_reload_script : MonoBehaviour
 
                 GameObject go2 = GameObject.Find("uzi_gui_bullets");
                 uzi_bullets Script2;
-                Script2 = (uzi_bullets)go2.GetComponent(typeof(uzi_bullets));
+                Script2 = go2.GetComponent<uzi_bullets>();
                 Script2.dec_bulets_uzi();
 
 
@@ -100,8 +99,7 @@ public class uz_reload_script : MonoBehaviour
 
         GameObject sq_go = GameObject.Find("uz_005_reloading_button");
         AudioSource sa4 = sq_go.GetComponent<AudioSource>();
-        GameObject sq_go2 = GameObject.Find("uz_005_reloading_button");
-        Animation sq4 = sq_go2.GetComponent<Animation>();
+        Animation sq4 = sq_go.GetComponent<Animation>();
 
 
         if (uz_reloaded)

@@ -57,8 +57,7 @@ public class uz_trigger : MonoBehaviour
 
         GameObject trigger_go = GameObject.Find("uz_005_trigger");
         Animation tr1 = trigger_go.GetComponent<Animation>();
-        GameObject sa_go2 = GameObject.Find("uz_005_trigger");
-        AudioSource sa2 = sa_go2.GetComponent<AudioSource>();
+        AudioSource sa2 = trigger_go.GetComponent<AudioSource>();
 
         // fireRate is the gap in seconds between shots. At 0.1, holding the button fires ten times
         // a second.
@@ -108,14 +107,13 @@ public class uz_trigger : MonoBehaviour
 
         GameObject trigger_go = GameObject.Find("uz_005_trigger");
         Animation tr1 = trigger_go.GetComponent<Animation>();
-        GameObject sa_go2 = GameObject.Find("uz_005_trigger");
-        AudioSource sa2 = sa_go2.GetComponent<AudioSource>();
+        AudioSource sa2 = trigger_go.GetComponent<AudioSource>();
         sa2.volume = 0.6f;
 
         // A shot needs the safety off, a chambered round and at least one round in the counter.
         if (!uz_lock.uz_locked && uz_reload_script.uz_OnceReloaded && uzi_bullets.Bullets_uzi >= 1)
         {
-            transform.parent.transform.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
+            transform.parent.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
             try
             {
                 _initScript_globalVar.a_PucajnEfekti();
@@ -142,7 +140,7 @@ public class uz_trigger : MonoBehaviour
 
             GameObject go2 = GameObject.Find("uzi_gui_bullets");
             uzi_bullets Script2;
-            Script2 = (uzi_bullets)go2.GetComponent(typeof(uzi_bullets));
+            Script2 = go2.GetComponent<uzi_bullets>();
             Script2.dec_bulets_uzi();
         }
         opalio_cekaj = false;
@@ -165,9 +163,9 @@ public class uz_trigger : MonoBehaviour
         yield return new WaitForSeconds(0.01f);
         ShellsAnim();
         yield return new WaitForSeconds(0.01f);
-        GameObject m16_go2 = GameObject.Find("uz_005_trigger");
-        AudioSource sr2 = m16_go2.GetComponent<AudioSource>();
-        sr2.PlayOneShot(rel_fwd);
+        GameObject trigger_go = GameObject.Find("uz_005_trigger");
+        AudioSource sounds = trigger_go.GetComponent<AudioSource>();
+        sounds.PlayOneShot(rel_fwd);
     }
 
     void OnMouseUp()
