@@ -17,8 +17,7 @@ public class mp_clip_script : MonoBehaviour {
 		
 		GameObject this_mesh = GameObject.Find ("mp_012_clip_full");
 		Animation anim = this_mesh.GetComponent<Animation>();
-		GameObject mp_sound = GameObject.Find ("mp_012_clip_full");
-		AudioSource sounds = mp_sound.GetComponent<AudioSource>();
+		AudioSource sounds = this_mesh.GetComponent<AudioSource>();
 
 		if(mp_clip){
 			mp_clip = false;
@@ -35,7 +34,7 @@ public class mp_clip_script : MonoBehaviour {
 
 			/// set bullets to 0
 			GameObject point_mp7 = GameObject.Find("mp7_gui_bullets"); // we looking for object named 'mp7_gui_bullets'
-			mp7_bullets bullets_mp7 = point_mp7.GetComponent(typeof(mp7_bullets)) as mp7_bullets;
+			mp7_bullets bullets_mp7 = point_mp7.GetComponent<mp7_bullets>();
 			bullets_mp7.set_bulets_mp7(0);
 
 			if(mp_reload.mp_OnceReloaded){
@@ -50,7 +49,7 @@ public class mp_clip_script : MonoBehaviour {
 
 
 			GameObject point_mp7 = GameObject.Find("mp7_gui_bullets"); // we looking for object named 'mp7_gui_bullets'
-			mp7_bullets bullets_mp7 = point_mp7.GetComponent(typeof(mp7_bullets)) as mp7_bullets;
+			mp7_bullets bullets_mp7 = point_mp7.GetComponent<mp7_bullets>();
 			
 			if(mp7_bullets.Bullets_MP7 ==0 ){
 				bullets_mp7.set_bulets_mp7(30);

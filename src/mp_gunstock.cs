@@ -16,8 +16,7 @@ public class mp_gunstock : MonoBehaviour {
 	void OnMouseUp(){
 		GameObject this_mesh = GameObject.Find ("mp_012_gunstock");
 		Animation anim = this_mesh.GetComponent<Animation>();
-		GameObject mp_sound = GameObject.Find ("mp_012_gunstock");
-		AudioSource sounds = mp_sound.GetComponent<AudioSource>();
+		AudioSource sounds = this_mesh.GetComponent<AudioSource>();
 		if(gunstock==true) {
 			gunstock=false;
 			anim.Play("mp_gunstock_open");

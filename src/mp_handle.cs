@@ -8,8 +8,7 @@ public class mp_handle : MonoBehaviour {
 	void OnMouseUp(){
 		GameObject this_mesh = GameObject.Find ("mp_012_handle");
 		Animation anim = this_mesh.GetComponent<Animation>();
-		GameObject mp_sound = GameObject.Find ("mp_012_handle");
-		AudioSource sounds = mp_sound.GetComponent<AudioSource>();
+		AudioSource sounds = this_mesh.GetComponent<AudioSource>();
 		if(handle_up==true) {
 			handle_up=false;
 			anim.Play("mp_handle_open");

@@ -16,8 +16,7 @@ public class mp_lock : MonoBehaviour {
 	void OnMouseUp(){
 		GameObject this_mesh = GameObject.Find ("mp_012_lock");
 		Animation anim = this_mesh.GetComponent<Animation>();
-		GameObject mp_sound = GameObject.Find ("mp_012_lock");
-		AudioSource sounds = mp_sound.GetComponent<AudioSource>();
+		AudioSource sounds = this_mesh.GetComponent<AudioSource>();
 		if(mp_locked==true) {
 			mp_locked=false;
 			mp_semi=true;

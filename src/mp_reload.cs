@@ -41,8 +41,7 @@ public class mp_reload : MonoBehaviour {
 
 		GameObject this_mesh = GameObject.Find ("mp_012_reload_part");
 		Animation anim = this_mesh.GetComponent<Animation>();
-		GameObject mp_sound = GameObject.Find ("mp_012_reload_part");
-		AudioSource sounds = mp_sound.GetComponent<AudioSource>();
+		AudioSource sounds = this_mesh.GetComponent<AudioSource>();
 
 		anim["mp_reload_part_back"].normalizedTime = 0;
 		anim["mp_reload_part_back"].speed = 0.9f;
@@ -60,7 +59,7 @@ public class mp_reload : MonoBehaviour {
 			StartCoroutine(Bullets_Fall());
 
 			GameObject point_mp7 = GameObject.Find("mp7_gui_bullets"); // we looking for object named 'mp7_gui_bullets'
-			mp7_bullets bullets_mp7 = point_mp7.GetComponent(typeof(mp7_bullets)) as mp7_bullets;
+			mp7_bullets bullets_mp7 = point_mp7.GetComponent<mp7_bullets>();
 			bullets_mp7.dec_bulets_mp7();
 		}
 		
@@ -80,8 +79,7 @@ public class mp_reload : MonoBehaviour {
 		Animation anim = this_mesh.GetComponent<Animation>();
 		GameObject reload_panel = GameObject.Find ("mp_012_reload_part_panel");
 		Animation anim_Re_Panel = reload_panel.GetComponent<Animation>();
-		GameObject mp_sound = GameObject.Find ("mp_012_reload_part");
-		AudioSource sounds = mp_sound.GetComponent<AudioSource>();
+		AudioSource sounds = this_mesh.GetComponent<AudioSource>();
 		
 		anim.Play("mp_reload_part_fwd");
 		sounds.PlayOneShot(Gun_Reload_Fwd);

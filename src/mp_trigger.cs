@@ -23,11 +23,11 @@ public class mp_trigger : MonoBehaviour {
     private GameObject teloObj;
     private AudioSource teloSnd;
     private GameObject mp_go3;
-    private Animation he3;
+    private Animation reload_anim;
 
     void OnEnable() {
      mp_go3 = GameObject.Find("mp_012_reload_part");
-     he3 = mp_go3.GetComponent<Animation>();
+     reload_anim = mp_go3.GetComponent<Animation>();
      teloObj = GameObject.Find("mp_012_empty");
      teloSnd = teloObj.GetComponent<AudioSource>();
      mp_clicked = false;
@@ -47,8 +47,7 @@ public class mp_trigger : MonoBehaviour {
     void OnMouseOver() {
         GameObject TriggerGO = GameObject.Find("mp_012_trigger");
         Animation tr = TriggerGO.GetComponent<Animation>();
-        GameObject TriggerSnd = GameObject.Find("mp_012_trigger");
-        AudioSource hs = TriggerSnd.GetComponent<AudioSource>();
+        AudioSource hs = TriggerGO.GetComponent<AudioSource>();
 
         if (Input.GetButton("Fire1") && Time.time>nextFire) {
             nextFire = Time.time + fireRate;
@@ -97,15 +96,14 @@ public class mp_trigger : MonoBehaviour {
 
         GameObject TriggerGO = GameObject.Find("mp_012_trigger");
         Animation tr = TriggerGO.GetComponent<Animation>();
-        GameObject TriggerSnd = GameObject.Find("mp_012_trigger");
-        AudioSource hs = TriggerSnd.GetComponent<AudioSource>();
+        AudioSource hs = TriggerGO.GetComponent<AudioSource>();
         GameObject ReloadGO = GameObject.Find("mp_012_reload_part_panel");
         Animation rl = ReloadGO.GetComponent<Animation>();
 
         if(!mp_lock.mp_locked && mp_reload.mp_OnceReloaded && mp7_bullets.Bullets_MP7>=1) {
 
         //-- Prikaz eff_pucaj
-       transform.parent.transform.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
+       transform.parent.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
             try {
             _initScript_globalVar.a_PucajnEfekti();
             } catch(System.Exception) {
@@ -116,9 +114,9 @@ public class mp_trigger : MonoBehaviour {
         tr.Play("mp_trigger_pull_up");
         teloSnd.Play();
         StartCoroutine(Shells());
-        he3["mp_reload_part_back"].normalizedTime = 0.0f;
-        he3["mp_reload_part_back"].speed = 0.5f;
-        he3.Play("mp_reload_part_back");
+        reload_anim["mp_reload_part_back"].normalizedTime = 0.0f;
+        reload_anim["mp_reload_part_back"].speed = 0.5f;
+        reload_anim.Play("mp_reload_part_back");
         GameObject bullet_rd_get = GameObject.Find("BulletSprite");
         SpriteRenderer reload_blt = bullet_rd_get.GetComponent<SpriteRenderer>();
         reload_blt.enabled = false;
@@ -127,7 +125,7 @@ public class mp_trigger : MonoBehaviour {
         DummyShell.GetComponent<SpriteRenderer>().enabled = true;
         StartCoroutine("WaitCaure");
         GameObject go_bul = GameObject.Find("mp7_gui_bullets");
-        mp7_bullets mp7bb = (mp7_bullets)go_bul.GetComponent(typeof(mp7_bullets));
+        mp7_bullets mp7bb = go_bul.GetComponent<mp7_bullets>();
         mp7bb.dec_bulets_mp7();
         }
         opalio_cekaj = false;
@@ -138,9 +136,9 @@ public class mp_trigger : MonoBehaviour {
      bta.Play("mp7_recoil_back");
      yield return new WaitForSeconds(0.05f);
      bta.Play("mp7_recoil_fwd");
-     he3["mp_reload_part_back"].normalizedTime = 1.0f;
-     he3["mp_reload_part_back"].speed = -0.52f;
-     he3.Play("mp_reload_part_back");
+     reload_anim["mp_reload_part_back"].normalizedTime = 1.0f;
+     reload_anim["mp_reload_part_back"].speed = -0.52f;
+     reload_anim.Play("mp_reload_part_back");
     }
     void OnMouseUp() {
         if (mp7_bullets.Bullets_MP7>0) {
