@@ -19,7 +19,7 @@ public class t21_clip_button : MonoBehaviour {
 		AudioSource sounds = this_mesh.GetComponent<AudioSource>();
 
 		GameObject point_t21 = GameObject.Find("t21_gui_bullets");
-		t21_bullets bullets_t21 = point_t21.GetComponent(typeof(t21_bullets)) as t21_bullets;
+		t21_bullets bullets_t21 = point_t21.GetComponent<t21_bullets>();
 
 		if(t21_clip){
 			t21_clip = false;

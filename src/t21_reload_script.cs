@@ -53,7 +53,7 @@ public class t21_reload_script : MonoBehaviour {
 			StartCoroutine(Bullets_Fall());
 
 			GameObject point_t21 = GameObject.Find("t21_gui_bullets");
-			t21_bullets bullets_t21 = point_t21.GetComponent(typeof(t21_bullets)) as t21_bullets;
+			t21_bullets bullets_t21 = point_t21.GetComponent<t21_bullets>();
 			bullets_t21.dec_bulets_t21();
 		}
 		

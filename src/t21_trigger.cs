@@ -88,8 +88,7 @@ public class t21_trigger : MonoBehaviour {
 	void OnMouseOver ()
 	{
 		var trigger_go = GameObject.Find ("t21_009_trigger");
-		var triggerSpr = GameObject.Find ("t21_009_trigger");
-		var sr3 = triggerSpr.GetComponent<AudioSource> ();
+		var sr3 = trigger_go.GetComponent<AudioSource> ();
 
 		var anim = trigger_go.GetComponent<Animation> ();
 
@@ -212,8 +211,6 @@ public class t21_trigger : MonoBehaviour {
 		var trigger_go3 = GameObject.Find ("t21_009_trigger");
 		var anim3 = trigger_go3.GetComponent<Animation> ();
 
-		var triggerSpr2 = GameObject.Find ("t21_009_trigger");
-		var sr2 = triggerSpr2.GetComponent<AudioSource> ();
 
 
 
@@ -221,7 +218,7 @@ public class t21_trigger : MonoBehaviour {
 			if (t21_reload_script.t21_OnceReloaded) {
 
 				if (t21_bullets.Bullets_T21 >= 1) {
-					transform.parent.transform.Find ("eff_pucaj").GetComponent<ParticleSystem> ().Play ();
+					transform.parent.Find ("eff_pucaj").GetComponent<ParticleSystem> ().Play ();
 
 					// Failures in the shot effects are swallowed, so the shot is still counted
 					// when an effect throws.
@@ -262,7 +259,7 @@ public class t21_trigger : MonoBehaviour {
 					// Smoke plays only when the last round goes out after more than 24 shots since
 					// the previous smoke.
 					if (t21_bullets.Bullets_T21 == 1 && bFired > 24) {
-						transform.parent.transform.Find ("SmokeF").GetComponent<ParticleSystem> ().Play ();
+						transform.parent.Find ("SmokeF").GetComponent<ParticleSystem> ().Play ();
 						bFired = 0;
 					}
 
@@ -276,7 +273,7 @@ public class t21_trigger : MonoBehaviour {
 					anim.Play ("t21_reload_part_fwd");
 
 					GameObject go = GameObject.Find ("t21_gui_bullets");
-					t21_bullets tc = (t21_bullets)go.GetComponent (typeof(t21_bullets));
+					t21_bullets tc = go.GetComponent<t21_bullets> ();
 					// The count drops last, so the Bullets_T21 == 1 test above sees the value
 					// before this shot.
 					tc.dec_bulets_t21 ();
@@ -356,8 +353,8 @@ public class t21_trigger : MonoBehaviour {
 
 		ShellsAnim ();
 		yield return new WaitForSeconds (0.06f);
-		var m16_go2 = GameObject.Find ("t21_009_trigger");
-		var sr2 = m16_go2.GetComponent<AudioSource> ();
+		var trigger_go = GameObject.Find ("t21_009_trigger");
+		var sr2 = trigger_go.GetComponent<AudioSource> ();
 		sr2.PlayOneShot (rel_fwd);
 
 
