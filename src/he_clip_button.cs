@@ -27,11 +27,9 @@ public class he_clip_button : MonoBehaviour {
         GameObject changeInfoObj2 = GameObject.Find("he_008_clip_button");
         Animation Anim_he_clip_button = changeInfoObj2.GetComponent<Animation>();
 
-        GameObject changeInfoObj3 = GameObject.Find("he_008_clip_full");
-        AudioSource AudSrc_he_clip = changeInfoObj3.GetComponent<AudioSource>();
+        AudioSource AudSrc_he_clip = changeInfoObj.GetComponent<AudioSource>();
 
-        GameObject changeInfoObj4 = GameObject.Find("he_008_clip_button");
-        AudioSource AudSrc_he_clip_button = changeInfoObj4.GetComponent<AudioSource>();
+        AudioSource AudSrc_he_clip_button = changeInfoObj2.GetComponent<AudioSource>();
 
 
         if (he_clip)
@@ -59,7 +57,7 @@ public class he_clip_button : MonoBehaviour {
 
             //Label update
             GameObject findBullets = GameObject.Find("hekler_gui_bullets");
-            hekler_bullets hekler_script = (hekler_bullets)findBullets.GetComponent(typeof(hekler_bullets));
+            hekler_bullets hekler_script = findBullets.GetComponent<hekler_bullets>();
             hekler_script.set_bulets_he(0);
 
             // Removing the magazine keeps one round when he_OnceReloaded is set.
@@ -79,7 +77,7 @@ public class he_clip_button : MonoBehaviour {
 
             //Label update
            GameObject findBullets = GameObject.Find("hekler_gui_bullets");
-           hekler_bullets hekler_script = (hekler_bullets)findBullets.GetComponent(typeof(hekler_bullets));
+           hekler_bullets hekler_script = findBullets.GetComponent<hekler_bullets>();
 
             // Inserting gives 0 -> 30 and 1 -> 31, which is a full magazine plus the kept round.
             // Any other count is left unchanged.

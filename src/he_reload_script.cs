@@ -19,7 +19,7 @@ public class he_reload_script : MonoBehaviour {
 		// a round is chambered: the pull throws it out
 		if(he_OnceReloaded){
 			GameObject.Find ("Meci").GetComponent<ParticleSystem>().Emit(1);
-			hekler_bullets bullets_he = GameObject.Find("hekler_gui_bullets").GetComponent(typeof(hekler_bullets)) as hekler_bullets;
+			hekler_bullets bullets_he = GameObject.Find("hekler_gui_bullets").GetComponent<hekler_bullets>();
 			bullets_he.dec_bulets_he();
 		}
 		// rounds in the magazine: the pull chambers one

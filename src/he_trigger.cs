@@ -27,12 +27,12 @@ public class he_trigger : MonoBehaviour {
 			trigger_go.GetComponent<Animation> ().Play ("he_trigger_pull_up");
 
 			if (he_reload_script.he_OnceReloaded) {
-				transform.parent.transform.Find ("eff_pucaj").GetComponent<ParticleSystem> ().Play ();
+				transform.parent.Find ("eff_pucaj").GetComponent<ParticleSystem> ().Play ();
 				_initScript_globalVar.a_PucajnEfekti ();
 				hs.PlayOneShot (GunShot);
 				StartCoroutine (WaitAnim ());
 				P++;
-				hekler_bullets he_bb = (hekler_bullets)GameObject.Find ("hekler_gui_bullets").GetComponent (typeof(hekler_bullets));
+				hekler_bullets he_bb = GameObject.Find ("hekler_gui_bullets").GetComponent<hekler_bullets> ();
 				he_bb.dec_bulets_he ();
 			} else
 				hs.PlayOneShot (Locked);
