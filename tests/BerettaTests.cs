@@ -54,7 +54,7 @@ public class BerettaTests
         Assert.Contains("PlayOneShot Locked", log.Substring(log.LastIndexOf("GUN_FIRE")));
     }
 
-    [Fact] // S2
+    [Fact]
     public void AdAfterFourMagazinesWhenTheMagazineIsRemoved()
     {
         string mag = "tap be_004_clip_full\ntap be_004_reload_part\n" + Times(9, Shot) + "tap be_004_clip_full\n";

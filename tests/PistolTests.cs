@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 using static Session;
 
-// Glock (G1, G2), Heckler (H1, H2, H3), T21 (T1).
+// Glock, Heckler and T21.
 public class PistolTests
 {
     static readonly string Scene = Gun();

@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 using static Session;
 
-// MP7 (MP1–MP5) and Uzi (U1–U4), each with its ad after four magazines of shots.
+// MP7 and Uzi, each with its ad after four magazines of shots.
 public class SmgTests
 {
     static readonly string Scene = Gun();
