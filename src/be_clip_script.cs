@@ -45,7 +45,7 @@ public class be_clip_script : MonoBehaviour {
 
             if (moze)
             {
-                bullets_be.set_bulets_be(9);
+                bullets_be.set_bulets_be(bereta_bullets.max_bullets);
             }  else  {
                 if (bereta_bullets.Bullets_Be == 1)
                 {

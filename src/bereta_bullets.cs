@@ -51,7 +51,7 @@ public class bereta_bullets : MonoBehaviour
     public void set_bulets_be(int i)
     {
         Bullets_Be = i;
-           if (Bullets_Be == 9)
+           if (Bullets_Be == max_bullets)
            {
             be_reload_script.be_OnceReloaded = false;
            }

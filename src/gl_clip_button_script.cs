@@ -33,7 +33,7 @@ public class gl_clip_button_script : MonoBehaviour {
 
             if (glock_bullets.Bullets_Gl == 0)
             {
-                bullets_gl.set_bulets_gl(9);
+                bullets_gl.set_bulets_gl(glock_bullets.max_bullets);
             }
             else if (glock_bullets.Bullets_Gl == 1)
             {

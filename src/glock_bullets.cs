@@ -55,7 +55,7 @@ public class glock_bullets : MonoBehaviour
     {
         Bullets_Gl = i;
 
-        if (Bullets_Gl == 9)
+        if (Bullets_Gl == max_bullets)
         {
             gl_reload_script.gl_OnceReloaded = false;
         }

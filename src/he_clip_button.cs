@@ -82,7 +82,7 @@ public class he_clip_button : MonoBehaviour {
             // Inserting gives 0 -> 30 and 1 -> 31, which is a full magazine plus the kept round.
             // Any other count is left unchanged.
             if (hekler_bullets.Bullets_HE == 0)
-                hekler_script.set_bulets_he(30);
+                hekler_script.set_bulets_he(hekler_bullets.max_bullets);
 
             if (hekler_bullets.Bullets_HE == 1)
                 hekler_script.set_bulets_he(31);

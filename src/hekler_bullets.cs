@@ -29,7 +29,7 @@ public class hekler_bullets : MonoBehaviour
     public void set_bulets_he(int i)
     {
         Bullets_HE = i;
-           if (Bullets_HE == 30)
+           if (Bullets_HE == max_bullets)
            {
             he_reload_script.he_OnceReloaded = false;
            }

@@ -40,7 +40,7 @@ public class mp7_bullets : MonoBehaviour {
 
 	public void set_bulets_mp7 (int i){
 		Bullets_MP7=i;
-		if(Bullets_MP7==30){mp_reload.mp_OnceReloaded=false;}
+		if(Bullets_MP7==max_bullets){mp_reload.mp_OnceReloaded=false;}
 	}
 
 }

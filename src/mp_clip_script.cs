@@ -52,7 +52,7 @@ public class mp_clip_script : MonoBehaviour {
 			mp7_bullets bullets_mp7 = point_mp7.GetComponent<mp7_bullets>();
 			
 			if(mp7_bullets.Bullets_MP7 ==0 ){
-				bullets_mp7.set_bulets_mp7(30);
+				bullets_mp7.set_bulets_mp7(mp7_bullets.max_bullets);
 			}
 
 			if(mp7_bullets.Bullets_MP7 ==1 ){

@@ -26,7 +26,7 @@ public class t21_bullets : MonoBehaviour {
 
 	public void set_bulets_t21 (int i){
 		Bullets_T21=i;
-		if(Bullets_T21==30){t21_reload_script.t21_OnceReloaded=false;}
+		if(Bullets_T21==max_bullets){t21_reload_script.t21_OnceReloaded=false;}
 	}
 
 }

@@ -46,7 +46,7 @@ public class t21_clip_button : MonoBehaviour {
 			StartCoroutine(Shake());
 
 			if(t21_bullets.Bullets_T21 ==0 ){
-				bullets_t21.set_bulets_t21(30);
+				bullets_t21.set_bulets_t21(t21_bullets.max_bullets);
 			}
 			else if(t21_bullets.Bullets_T21 ==1 ){
 				bullets_t21.set_bulets_t21(31);

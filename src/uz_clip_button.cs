@@ -48,7 +48,7 @@ public class uz_clip_button : MonoBehaviour {
                        
                 if (moze)
                 {
-                    bullets_uzi.set_bulets_uzi(32);
+                    bullets_uzi.set_bulets_uzi(uzi_bullets.max_bullets);
                 }
                 else
                 {

@@ -58,7 +58,7 @@ public class uzi_bullets : MonoBehaviour
     {
         Bullets_uzi = i;
         // Setting exactly 32 clears uz_OnceReloaded, so a full load needs the handle worked.
-        if (Bullets_uzi == 32)
+        if (Bullets_uzi == max_bullets)
         {
             uz_reload_script.uz_OnceReloaded = false;
         }
