@@ -19,7 +19,7 @@ public class t21_clip_button : MonoBehaviour {
 		AudioSource sounds = this_mesh.GetComponent<AudioSource>();
 
 		GameObject point_t21 = GameObject.Find("t21_gui_bullets");
-		t21_bullets bullets_t21 = point_t21.GetComponent(typeof(t21_bullets)) as t21_bullets;
+		t21_bullets bullets_t21 = point_t21.GetComponent<t21_bullets>();
 
 		if(t21_clip){
 			t21_clip = false;
@@ -46,7 +46,7 @@ public class t21_clip_button : MonoBehaviour {
 			StartCoroutine(Shake());
 
 			if(t21_bullets.Bullets_T21 ==0 ){
-				bullets_t21.set_bulets_t21(30);
+				bullets_t21.set_bulets_t21(t21_bullets.max_bullets);
 			}
 			else if(t21_bullets.Bullets_T21 ==1 ){
 				bullets_t21.set_bulets_t21(31);
