@@ -33,7 +33,7 @@ public class DragBullet : MonoBehaviour {
         if (main_init._unlimitAmmo && bulletsNo.Bullets == 0)
         {
             GameObject myBull = GameObject.Find("gui_bullets");
-            bulletsNo mb = (bulletsNo)myBull.GetComponent(typeof(bulletsNo));
+            bulletsNo mb = myBull.GetComponent<bulletsNo>();
             mb.set_bulets(1);
             Debug.Log("ubacen metak start");
         }
@@ -59,7 +59,7 @@ public class DragBullet : MonoBehaviour {
         if (main_init._unlimitAmmo && bulletsNo.Bullets == 0)
         {
             GameObject myBull = GameObject.Find("gui_bullets");
-            bulletsNo mb = (bulletsNo)myBull.GetComponent(typeof(bulletsNo));
+            bulletsNo mb = myBull.GetComponent<bulletsNo>();
             mb.set_bulets(1);
         }
         StartCoroutine(CheckPitch());

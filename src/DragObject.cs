@@ -38,7 +38,7 @@ public class DragObject : MonoBehaviour
 	if (main_init._unlimitAmmo && bulletsNo.Bullets==0)
 	{
 	GameObject BULCONT = GameObject.Find("gui_bullets");
-	bulletsNo scriptME = BULCONT.GetComponent(typeof(bulletsNo)) as bulletsNo;
+	bulletsNo scriptME = BULCONT.GetComponent<bulletsNo>();
 	scriptME.set_bulets(1);
 	}
 	
@@ -66,7 +66,7 @@ public class DragObject : MonoBehaviour
 		if (main_init._unlimitAmmo && bulletsNo.Bullets==0)
 	{
 	GameObject BULCONT = GameObject.Find("gui_bullets");
-	bulletsNo scriptME = BULCONT.GetComponent(typeof(bulletsNo)) as bulletsNo;
+	bulletsNo scriptME = BULCONT.GetComponent<bulletsNo>();
 	scriptME.set_bulets(1);
 	}
 	

@@ -1694,7 +1694,7 @@ public class guncontrol : MonoBehaviour {
 		
 	public void eff ()
 	{
-		transform.parent.transform.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
+		transform.parent.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
 		
 		try {
 			_initScript_globalVar.a_PucajnEfekti();

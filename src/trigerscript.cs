@@ -346,7 +346,7 @@ public class trigerscript : MonoBehaviour
 
     public void eff()
     {
-        transform.parent.transform.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
+        transform.parent.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
         aud.PlayOneShot(steamRelease);
         if(main_init.buildPressed)
         {

@@ -146,7 +146,7 @@ public class triggerFlint : MonoBehaviour {
                                             StartCoroutine(lskjuciKapislu());
                                             grs.PlayOneShot(Capfire);
                                             DragCap.capOn = false;
-                                            transform.parent.transform.Find("eff_pucaj2").GetComponent<ParticleSystem>().Play();
+                                            transform.parent.Find("eff_pucaj2").GetComponent<ParticleSystem>().Play();
                                         }
                                         StartCoroutine(changeBool());
                                         
@@ -391,7 +391,7 @@ public class triggerFlint : MonoBehaviour {
 
     void Eff() {
 
-        transform.parent.transform.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
+        transform.parent.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
 	try{
 		_initScript_globalVar.a_PucajnEfekti();
 	}catch{
