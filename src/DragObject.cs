@@ -324,7 +324,7 @@ public class DragObject : MonoBehaviour
 		if (!ShakePozvan)
 			{
 			ShakePozvan=true;
-			GameObject.Find("rel_button").gameObject.SendMessage("InstShake");
+			GameObject.Find("rel_button").SendMessage("InstShake");
 			}
 			
 			

@@ -204,7 +204,7 @@ public class guncontrol : MonoBehaviour {
     IEnumerator NeedHelp()
     
     {
-        GameObject.Find("barel3d").gameObject.SendMessage("ProveriMesto");
+        GameObject.Find("barel3d").SendMessage("ProveriMesto");
         if (tipsOn == true && helpAnimRun == false)
         {
             yield return new WaitForSeconds(0.045f);
@@ -924,7 +924,7 @@ public class guncontrol : MonoBehaviour {
                         else if (bullet2State != 0)
                         {
                             Debug.Log("UBACEN METAK  2");
-                            GameObject.Find("metakdummy").gameObject.SendMessage("IdleAnimMetak");
+                            GameObject.Find("metakdummy").SendMessage("IdleAnimMetak");
                             DragObjRev.Popunjeno = true;
                         }
                     }
@@ -1012,7 +1012,7 @@ public class guncontrol : MonoBehaviour {
                         }
                         else
                         {
-                            GameObject.Find("metakdummy").gameObject.SendMessage("IdleAnimMetak");
+                            GameObject.Find("metakdummy").SendMessage("IdleAnimMetak");
                             Debug.Log("UBACEN METAK  3");
                             Debug.Log("2 metak ++");
                         }
@@ -1099,7 +1099,7 @@ public class guncontrol : MonoBehaviour {
                         }
                         else
                         {
-                            GameObject.Find("metakdummy").gameObject.SendMessage("IdleAnimMetak");
+                            GameObject.Find("metakdummy").SendMessage("IdleAnimMetak");
                             Debug.Log("UBACEN METAK  4");
                         }
                     }
@@ -1189,7 +1189,7 @@ public class guncontrol : MonoBehaviour {
                         }
                         else
                         {
-                            GameObject.Find("metakdummy").gameObject.SendMessage("IdleAnimMetak");
+                            GameObject.Find("metakdummy").SendMessage("IdleAnimMetak");
                             Debug.Log("5 metak ++");
                             Debug.Log("UBACEN METAK  5");
                         }
@@ -1281,7 +1281,7 @@ public class guncontrol : MonoBehaviour {
                         }
                         else
                         {
-                            GameObject.Find("metakdummy").gameObject.SendMessage("IdleAnimMetak");
+                            GameObject.Find("metakdummy").SendMessage("IdleAnimMetak");
                             Debug.Log("6 metak ++");
                             Debug.Log("UBACEN METAK  6");
                         }
@@ -1376,7 +1376,7 @@ public class guncontrol : MonoBehaviour {
                             }
                             else
                             {
-                                GameObject.Find("metakdummy").gameObject.SendMessage("IdleAnimMetak");
+                                GameObject.Find("metakdummy").SendMessage("IdleAnimMetak");
                                 Debug.Log("6 metak +reset+");
                                 Debug.Log("UBACEN METAK  1");
                             }

@@ -109,7 +109,7 @@ else
 	 else
 	   {
 	    NijeSpusten.Play();
-        GameObject.Find("skripta").gameObject.SendMessage("PozHelp");
+        GameObject.Find("skripta").SendMessage("PozHelp");
 	   }
 	}
 }

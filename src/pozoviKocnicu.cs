@@ -47,7 +47,7 @@ public class pozoviKocnicu : MonoBehaviour {
           {
             if(swipeLockShotgun.done){
               animRun = true;
-              GameObject.Find("lock").gameObject.SendMessage("LockOn");
+              GameObject.Find("lock").SendMessage("LockOn");
               swipeLockShotgun.locked = true;
               swipeLockShotgun.auto = false;
               StartCoroutine(DoneFalse());
@@ -59,7 +59,7 @@ public class pozoviKocnicu : MonoBehaviour {
           {
             if(!swipeLockShotgun.done){
               animRun = true;
-              GameObject.Find("lock").gameObject.SendMessage("LockOff");
+              GameObject.Find("lock").SendMessage("LockOff");
               swipeLockShotgun.locked = false;
               swipeLockShotgun.auto = true;
               StartCoroutine(DoneTrue());
@@ -72,7 +72,7 @@ public class pozoviKocnicu : MonoBehaviour {
           {
             if(!swipeLockShotgun.done){
               animRun = true;
-              GameObject.Find("lock").gameObject.SendMessage("LockOff");
+              GameObject.Find("lock").SendMessage("LockOff");
               swipeLockShotgun.locked = false;
               swipeLockShotgun.auto = true;
               StartCoroutine(DoneTrue());
@@ -85,7 +85,7 @@ public class pozoviKocnicu : MonoBehaviour {
           {
             if(swipeLockShotgun.done){
               animRun = true;
-              GameObject.Find("lock").gameObject.SendMessage("LockOn");
+              GameObject.Find("lock").SendMessage("LockOn");
               swipeLockShotgun.locked = true;
               swipeLockShotgun.auto = false;
               StartCoroutine(DoneFalse());

@@ -108,12 +108,12 @@ public class sipkaFlint : MonoBehaviour {
                     // AKO NIJE AKTIVIRAN PRVI RELOADING STEP 
                     if (!DragBarut.powdered)
                     {
-                        GameObject.Find("Zrno").gameObject.SendMessage("PozHelp");
+                        GameObject.Find("Zrno").SendMessage("PozHelp");
                     }
                     else
                     //AKO JE AKTIVIRAN PRVI RELOADING STEP 
                     {
-                        GameObject.Find("Barut").gameObject.SendMessage("PozHelp");
+                        GameObject.Find("Barut").SendMessage("PozHelp");
                     }
 
 
@@ -144,7 +144,7 @@ public class sipkaFlint : MonoBehaviour {
                     rodAudio.PlayOneShot(cekaj);
                     GetComponent<Animator>().Play("sipkaIdle");
 
-                    GameObject.Find("Barut").gameObject.SendMessage("PozHelp");
+                    GameObject.Find("Barut").SendMessage("PozHelp");
                     Debug.Log("sipkaIdle je   111");
                 }
 

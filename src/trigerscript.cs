@@ -49,7 +49,7 @@ public class trigerscript : MonoBehaviour
   IEnumerator CheckPitch()
   {
       yield return new WaitForSeconds(0.05f);
-      GameObject.Find("_init").gameObject.SendMessage("slowdown");
+      GameObject.Find("_init").SendMessage("slowdown");
       if(buildGO1 != null)
       {
           buildGO1.GetComponent<AudioSource>().pitch = Time.timeScale;
@@ -264,7 +264,7 @@ public class trigerscript : MonoBehaviour
 			   }
 			   else{
 			   }
-			 GameObject.Find("skripta").gameObject.SendMessage("PozHelp");
+			 GameObject.Find("skripta").SendMessage("PozHelp");
 			}
 	}
 

@@ -157,7 +157,7 @@ public class triggerFlint : MonoBehaviour {
                         }
 						else{
 						Debug.Log("setTrigger isset je " + setTrigger.isSet);
-						GameObject.Find("Barut").gameObject.SendMessage("SetTrigerHelp");
+						GameObject.Find("Barut").SendMessage("SetTrigerHelp");
 						}
                     }
                 }
@@ -173,7 +173,7 @@ public class triggerFlint : MonoBehaviour {
       main_init.ShowTipsOnStart = true;
         showTips.tipsOn = false;
         if(GameObject.Find("ShowTips") != null){            	
-        GameObject.Find("ShowTips").gameObject.SendMessage("ProveriTips");
+        GameObject.Find("ShowTips").SendMessage("ProveriTips");
         GameObject.Find("ShowTips").GetComponent <Toggle>().isOn = false;}
         P = 0;
         isActive = true;
@@ -204,7 +204,7 @@ public class triggerFlint : MonoBehaviour {
 		yield return new WaitForEndOfFrame();     
         showTips.tipsOn = false;
         if(GameObject.Find("ShowTips") != null){
-        GameObject.Find("ShowTips").gameObject.SendMessage("ProveriTips");
+        GameObject.Find("ShowTips").SendMessage("ProveriTips");
         showTips.tipsOn = false;
         GameObject.Find("ShowTips").GetComponent <Toggle>().isOn = false;}
         
