@@ -40,7 +40,7 @@ public class DragBall : MonoBehaviour {
 	public static bool animRun;
 
     public AudioClip PatronOff;
-    Vector2 nekiVector2;
+    Vector2 scaledPos2D;
 
 	// Use this for initialization
 	void Start () {
@@ -52,8 +52,8 @@ public class DragBall : MonoBehaviour {
 		animRun = false;
 		prstDole = false;
 		grA = GetComponent<AudioSource> ();
-		nekiVector2 = initialPosition * toScalePos;
-		scaledPos = new Vector3 (nekiVector2.x, nekiVector2.y, distance - 21.5f);
+		scaledPos2D = initialPosition * toScalePos;
+		scaledPos = new Vector3 (scaledPos2D.x, scaledPos2D.y, distance - 21.5f);
 		scaledPos43 = initialPosition43 * toScalePos;
 	}
 

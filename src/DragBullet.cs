@@ -25,7 +25,7 @@ public class DragBullet : MonoBehaviour {
     private AudioSource grA;
     public static bool animRun;
     public AudioClip PatronOff;
-    private Vector2 nekiVector2;
+    private Vector2 scaledPos2D;
 
 
     void Start () {
@@ -47,8 +47,8 @@ public class DragBullet : MonoBehaviour {
         grIn = false;
         grA = GetComponent<AudioSource>();
 
-        nekiVector2 = initialPosition * toScalePos;
-        scaledPos = new Vector3(nekiVector2.x, nekiVector2.y, distance - 21.5f);
+        scaledPos2D = initialPosition * toScalePos;
+        scaledPos = new Vector3(scaledPos2D.x, scaledPos2D.y, distance - 21.5f);
         scaledPos43 = initialPosition43 * toScalePos;
     }
 

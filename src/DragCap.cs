@@ -34,7 +34,7 @@ public class DragCap : MonoBehaviour {
 	AudioSource grA;
 	public static bool animRun;
 	public AudioClip PatronOff;	
-	Vector2 nekiVector2;
+	Vector2 scaledPos2D;
 
     void Start()
     {
@@ -48,8 +48,8 @@ public class DragCap : MonoBehaviour {
 	    grIn = false;
 	    grA = GetComponent<AudioSource>(); 
 
-        nekiVector2 = initialPosition * toScalePos;
-        scaledPos = new Vector3(nekiVector2.x, nekiVector2.y, distance - 21.5f);
+        scaledPos2D = initialPosition * toScalePos;
+        scaledPos = new Vector3(scaledPos2D.x, scaledPos2D.y, distance - 21.5f);
         scaledPos43 = initialPosition43*toScalePos;
 	}
 

@@ -71,8 +71,8 @@ public class dragGO : MonoBehaviour {
 		if (!silencer_on) {
 			MousePress = true;
 			
-			Vector3 nekaV = new Vector3 (Input.mousePosition.x, Input.mousePosition.y, distance - 1.5f);
-			Vector3 objPos = Camera.main.ScreenToWorldPoint (nekaV);
+			Vector3 mousePos = new Vector3 (Input.mousePosition.x, Input.mousePosition.y, distance - 1.5f);
+			Vector3 objPos = Camera.main.ScreenToWorldPoint (mousePos);
 			
 			transform.position = objPos;
 			
