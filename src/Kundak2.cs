@@ -11,8 +11,8 @@ public class kundak2: MonoBehaviour {
 	bool handleOut;
 	bool OnClick;
 
-	AudioSource buttAud;
-	Animation buttAnim;
+	AudioSource handleAud;
+	Animation handleAnim;
 
 	void Start() {
 
@@ -20,8 +20,8 @@ public class kundak2: MonoBehaviour {
 		// The handle starts in, so the first toggle plays handleAnimIn backward from its end.
 		handleOut = false;
 
-		buttAud = GetComponent<AudioSource>();
-		buttAnim = GetComponent<Animation>();
+		handleAud = GetComponent<AudioSource>();
+		handleAnim = GetComponent<Animation>();
 	}
 
 	/// <summary>
@@ -31,23 +31,23 @@ public class kundak2: MonoBehaviour {
 	{
 		if (handleOut)
 		{
-			buttAnim["handleAnimIn"].normalizedTime = 0f;
-			buttAnim ["handleAnimIn"].speed = 1f;
-			buttAnim.CrossFade ("handleAnimIn");
-			buttAud.pitch = 0.96f;
+			handleAnim["handleAnimIn"].normalizedTime = 0f;
+			handleAnim ["handleAnimIn"].speed = 1f;
+			handleAnim.CrossFade ("handleAnimIn");
+			handleAud.pitch = 0.96f;
 			handleOut = false;
 		}
 
 		else
 		{
-		buttAnim["handleAnimIn"].normalizedTime = 1;
-			buttAnim ["handleAnimIn"].speed = -1f;
-			buttAnim.CrossFade ("handleAnimIn");
-			buttAud.pitch = 1.1f;
+		handleAnim["handleAnimIn"].normalizedTime = 1;
+			handleAnim ["handleAnimIn"].speed = -1f;
+			handleAnim.CrossFade ("handleAnimIn");
+			handleAud.pitch = 1.1f;
 			handleOut = true;
 		}
 
-		buttAud.Play();
+		handleAud.Play();
 	}
 
 	//OnMouseUp PRAVOCRTANJE
@@ -85,10 +85,10 @@ public class kundak2: MonoBehaviour {
 			// in, only a 1.8-pitch click plays.
 			if (handleOut == true) {
 
-				buttAnim["handleAnimIn"].normalizedTime = 0;
-				buttAnim ["handleAnimIn"].speed = 1;
-				buttAnim.CrossFade ("handleAnimIn");
-				buttAud.pitch = 0.96f;
+				handleAnim["handleAnimIn"].normalizedTime = 0;
+				handleAnim ["handleAnimIn"].speed = 1;
+				handleAnim.CrossFade ("handleAnimIn");
+				handleAud.pitch = 0.96f;
 				handleOut = false;
 
 			}
@@ -96,7 +96,7 @@ public class kundak2: MonoBehaviour {
 			else
 			{
 
-				buttAud.pitch = 1.8f;
+				handleAud.pitch = 1.8f;
 			}
 		}
 		/*LEVOCRTANJE*/
@@ -105,10 +105,10 @@ public class kundak2: MonoBehaviour {
 			// A left swipe pulls the handle out, or just clicks if it is already out.
 			if (handleOut == false) {
 
-				buttAnim["handleAnimIn"].normalizedTime = 1;
-				buttAnim ["handleAnimIn"].speed = -1f;
-				buttAnim.CrossFade ("handleAnimIn");
-				buttAud.pitch = 1.1f;
+				handleAnim["handleAnimIn"].normalizedTime = 1;
+				handleAnim ["handleAnimIn"].speed = -1f;
+				handleAnim.CrossFade ("handleAnimIn");
+				handleAud.pitch = 1.1f;
 				handleOut = true;
 
 			}
@@ -116,7 +116,7 @@ public class kundak2: MonoBehaviour {
 			else
 			{
 
-				buttAud.pitch = 1.8f;
+				handleAud.pitch = 1.8f;
 			}
 
 		}
@@ -126,25 +126,25 @@ public class kundak2: MonoBehaviour {
 			// handle.
 			if (handleOut == true) {
 
-				buttAnim["handleAnimIn"].normalizedTime = 0;
-				buttAnim ["handleAnimIn"].speed = 1;
-				buttAnim.CrossFade ("handleAnimIn");
-				buttAud.pitch = 0.96f;
+				handleAnim["handleAnimIn"].normalizedTime = 0;
+				handleAnim ["handleAnimIn"].speed = 1;
+				handleAnim.CrossFade ("handleAnimIn");
+				handleAud.pitch = 0.96f;
 				handleOut = false;
 			}
 			else 
 			{
 				if (handleOut == false) {
 
-					buttAnim["handleAnimIn"].normalizedTime = 1;
-					buttAnim ["handleAnimIn"].speed = -1f;
-					buttAnim.CrossFade ("handleAnimIn");
-					buttAud.pitch = 1.1f;
+					handleAnim["handleAnimIn"].normalizedTime = 1;
+					handleAnim ["handleAnimIn"].speed = -1f;
+					handleAnim.CrossFade ("handleAnimIn");
+					handleAud.pitch = 1.1f;
 					handleOut = true;
 				}
 			}
 		}
-		buttAud.Play();
+		handleAud.Play();
 	}
     }
 }
