@@ -27,7 +27,7 @@ public class DragCap : MonoBehaviour {
 	public  Vector2 helpTrigPos;
 	bool stopHelp;
 	int P;
-	Transform kapisla;
+	Transform capParent;
 	public static bool grIn;
 	public static bool prstDole;
 	public AudioClip grenadeIn;
@@ -128,8 +128,8 @@ public class DragCap : MonoBehaviour {
             StartCoroutine(ZvukKasni());
         }
 
-        kapisla = GameObject.Find("Telo") .transform;
-        transform.parent = kapisla; 
+        capParent = GameObject.Find("Telo") .transform;
+        transform.parent = capParent; 
         transform.localScale = new Vector3(1,1,1);
         MousePress = false;
         capOn = true;

@@ -21,8 +21,8 @@ public class triggerFlint : MonoBehaviour {
 	float nextFire;
 	bool opalio_cekaj;
 	public  static bool isActive;
-	GameObject hg_go;
-	Animation bta;
+	GameObject masterParent;
+	Animation masterParentAnim;
 	Animator OKA;
 	public float cekajZvuk1Intro=0.7f;
 	public float cekajZvuk2Intro=0.5f;
@@ -40,7 +40,7 @@ public class triggerFlint : MonoBehaviour {
 	public static bool granade_Okidac = false;
 	public static int P;
 	public static bool animRun; 
-	Transform kapisla;
+	Transform capParent;
 	public GameObject GO_To_Transform;
 	Animation build1Anim;
 	Animation build2Anim;
@@ -57,8 +57,8 @@ public class triggerFlint : MonoBehaviour {
     void OnEnable() {
 		OKA = GetComponent<Animator>();
 		grs = GetComponent<AudioSource>();
-        hg_go = GameObject.Find("MasterParent");
-		bta = hg_go.GetComponent<Animation>();
+        masterParent = GameObject.Find("MasterParent");
+		masterParentAnim = masterParent.GetComponent<Animation>();
 	    SmokeEndEff = GameObject.Find("Smoke");
 
         if (main_init._unlimitAmmo) {
@@ -295,8 +295,8 @@ public class triggerFlint : MonoBehaviour {
         Kapisla.GetComponent<SpriteRenderer>().enabled = false;
         Kapisla.GetComponent<Animator>().enabled = true;
         yield return new WaitForSeconds(0.25f);
-        kapisla = GO_To_Transform.transform;
-        Kapisla.transform.parent = kapisla;
+        capParent = GO_To_Transform.transform;
+        Kapisla.transform.parent = capParent;
         Kapisla.GetComponent<BoxCollider>().enabled = true;
         Kapisla.GetComponent<Animator>().enabled = true;
         yield return new WaitForSeconds(0.1f);
