@@ -56,9 +56,9 @@ public class gizmoShotgun : MonoBehaviour {
     {
         if (GameObject.Find("ShakeShotgun(Clone)") == null)
         {
-            Transform player = GameObject.Find("MasterParent").transform;
-            GameObject GO = (GameObject)Instantiate(Resources.Load("Prefab/ShakeShotgun"), player.position, Quaternion.identity);
-            GO.transform.parent = player;
+            Transform masterParent = GameObject.Find("MasterParent").transform;
+            GameObject GO = (GameObject)Instantiate(Resources.Load("Prefab/ShakeShotgun"), masterParent.position, Quaternion.identity);
+            GO.transform.parent = masterParent;
         }
     }
 }

@@ -414,7 +414,7 @@ IEnumerator shellwait ()
 		 
 	   yield return new WaitForSeconds(0.37f);
 	   
-	   for(int jk = 0; jk < brojac; jk++) 
+	   for(int i = 0; i < brojac; i++) 
 	     {
             yield return new WaitForSeconds(0.15f);
             Prazni.Play();
@@ -444,7 +444,7 @@ IEnumerator bulletwait ()
 	   
 	   yield return new WaitForSeconds(0.25f);
 	   
-	   for(int yu = 0; yu < brojac2; yu++) 
+	   for(int i = 0; i < brojac2; i++) 
 	     {
             yield return new WaitForSeconds(0.15f);
             GetComponent<AudioSource>().PlayOneShot(Puni);
