@@ -53,7 +53,7 @@ set otvarac.lockSC.chamberObj chamber
     static string Play(string variant, string lines, string extra = "") =>
         Session.Play(Scene + Variant(variant) + "\n" + extra + "\nwait 0.2\n" + lines);
 
-    [Theory] // R5
+    [Theory]
     [InlineData("Double", "tap otvarac", 1)]
     [InlineData("Single", "tap otvarac\ntap Oroz", 2)]
     public void OneRoundGoesIntoTheNextEmptyChamber(string variant, string open, int chamber)
@@ -64,7 +64,7 @@ set otvarac.lockSC.chamberObj chamber
         Assert.Contains($"guncontrol.bullet{chamber}State = 1", log);
     }
 
-    [Theory] // R5: a round tapped at a full cylinder stays out (a round in during the eject; a 5-chamber gun's speed loader)
+    [Theory] // a round tapped at a full cylinder stays out (a round in during the eject; a 5-chamber gun's speed loader)
     [InlineData("tap ejector\ntap metak_load\nwait 1.5" + Load + Load + Load + Load + Load + Load, "", 6)]
     [InlineData("tap moon_load\nwait 1.2" + Load, "set skripta.guncontrol.bulletnumberInt 5", 0)]
     public void RoundAtAFullCylinderStaysOut(string lines, string extra, int rounds)
@@ -74,7 +74,7 @@ set otvarac.lockSC.chamberObj chamber
         Assert.Contains("guncontrol.metakid = 60", log);
     }
 
-    [Fact] // R6
+    [Fact]
     public void SpeedLoaderFillsTheCylinderOnlyWhenEmpty()
     {
         var log = Play("Double", "tap otvarac\ntap moon_load\nwait 1.2\ntap moon_load\nwait 1.2");
@@ -83,7 +83,7 @@ set otvarac.lockSC.chamberObj chamber
         Assert.Contains("Text txt_bullets_num: \"6/6\"", log);
     }
 
-    [Theory] // R2
+    [Theory]
     [InlineData("Double", 1, "orozCock|orozDecock|BTrigerAudioRel", "360")]
     [InlineData("Colt", 2, "orozCock|orozDecock|triggerOdPola", "300")]
     [InlineData("Single", 3, "orozHalfCock|orozCock|triggerDoKraja|orozDecock|triggerback", "360")]
@@ -94,7 +94,7 @@ set otvarac.lockSC.chamberObj chamber
         Assert.Contains("guncontrol.metakid = " + metakid, log);
     }
 
-    [Theory] // R1, gunflash, gunshake: six shots, then a click on a spent chamber
+    [Theory] // six shots, each with gunflash and gunshake, then a click on a spent chamber
     [InlineData("Double")]
     [InlineData("Colt")]
     [InlineData("Single")]
@@ -117,7 +117,7 @@ set otvarac.lockSC.chamberObj chamber
         Assert.DoesNotContain("ERROR", log);
     }
 
-    [Theory] // R1: a shot, then a dry click on an empty chamber
+    [Theory] // a shot, then a dry click on an empty chamber
     [InlineData("Double", "tap otvarac" + Load + "\ntap otvarac" + Fire + Fire)]
     [InlineData("Colt", "tap otvarac" + Load + "\ntap otvarac\ntap Oroz" + Fire + Fire)]
     [InlineData("Single", "tap otvarac\ntap Oroz" + Load + "\ntap barel3d\ntap barel3d\ntap barel3d\ntap barel3d\ntap otvarac\ntap Oroz" + Fire + "\ntap Oroz\ntap Oroz" + Fire)]
@@ -129,7 +129,7 @@ set otvarac.lockSC.chamberObj chamber
         Assert.Contains("Text txt_bullets_num: \"0/6\"", log);
     }
 
-    [Theory] // R3: open and close (a tap on the open cylinder closes a swing-out one)
+    [Theory] // open and close (a tap on the open cylinder closes a swing-out one)
     [InlineData("Double", "lockrotate", "otvarac", "lockrotatestop")]
     [InlineData("Colt", "lockcolt", "barel3d", "chamberBack")]
     [InlineData("Python", "lockstart", "otvarac", "lockstop")]
@@ -144,7 +144,7 @@ set otvarac.lockSC.chamberObj chamber
         Assert.Contains("lockSC.locktrig = false", log);
     }
 
-    [Fact] // R3: opening and closing after a shot leaves the cylinder where it was
+    [Fact] // opening and closing after a shot leaves the cylinder where it was
     public void OpenAndCloseKeepTheCylinder()
     {
         var log = Play("Double", "tap otvarac\ntap moon_load\nwait 1.2\ntap otvarac" + Fire + "\ntap otvarac\ntap otvarac" + Fire);
@@ -152,7 +152,7 @@ set otvarac.lockSC.chamberObj chamber
         Assert.DoesNotContain("Sound Corak: Play", log);
     }
 
-    [Fact] // R4: a tap spins the closed double-action cylinder; a second tap stops it
+    [Fact] // a tap spins the closed double-action cylinder; a second tap stops it
     public void TapSpinsAndStopsTheCylinder()
     {
         var log = Play("Double", "seed 1\ntap barel3d\nwait 0.3\nshow guncontrol.metakid\ntap barel3d\nwait 0.5\nshow guncontrol.metakid");
@@ -162,7 +162,7 @@ set otvarac.lockSC.chamberObj chamber
         Assert.Equal(ids[0], ids[1]);
     }
 
-    [Fact] // R4: single action at half cock: a tap steps one chamber, a downward swipe spins
+    [Fact] // single action at half cock: a tap steps one chamber, a downward swipe spins
     public void SingleActionStepsAndSpinsAtHalfCock()
     {
         var log = Play("Single", "seed 1\ntap barel3d\ntap Oroz\nswipe barel3d 0 -200\nwait 2\nshow chamber3d.spinTap\nshow guncontrol.metakid\ntap barel3d\nshow guncontrol.metakid");
@@ -173,7 +173,7 @@ set otvarac.lockSC.chamberObj chamber
         Assert.Equal((ids[0] + 300) % 360, ids[1]);
     }
 
-    [Theory] // R7: everything out (single action: the gate chamber only); refused while closed
+    [Theory] // everything out (single action: the gate chamber only); refused while closed
     [InlineData("Double", "tap otvarac\ntap moon_load\nwait 1.2\ntap otvarac" + Fire + "\ntap otvarac", 5, 1)]
     [InlineData("Python", "tap otvarac\ntap moon_load\nwait 1.2\ntap otvarac" + Fire + "\ntap otvarac", 5, 1)]
     [InlineData("Single", "tap otvarac\ntap Oroz" + Load, 0, 0)]
@@ -191,7 +191,7 @@ set otvarac.lockSC.chamberObj chamber
         Assert.DoesNotContain("ERROR", log);
     }
 
-    [Theory] // R8: a prompt 0.5 s after opening with rounds in, none on a quick close, at most three
+    [Theory] // a prompt 0.5 s after opening with rounds in, none on a quick close, at most three
     [InlineData("Double", "HelpMe(Clone)")]
     [InlineData("Single", "HelpMeS(Clone)")]
     public void HelpPromptAfterOpeningWithRoundsIn(string variant, string prompt)
@@ -204,7 +204,7 @@ set otvarac.lockSC.chamberObj chamber
         Assert.Contains("[2.017] Destroy tip", log);
     }
 
-    [Fact] // the slip: a round tapped at an occupied gate chamber idles instead of recursing
+    [Fact] // a round tapped at an occupied gate chamber idles instead of recursing
     public void SingleActionRoundAtAnOccupiedGateIdles()
     {
         var log = Play("Single", "tap otvarac\ntap Oroz" + Load + Load + "\ntap barel3d" + Load + Load + "\nshow DragObjRev.Popunjeno");
