@@ -45,7 +45,7 @@ public class triggerFlint : MonoBehaviour {
 	Animation build1Anim;
 	Animation build2Anim;
 	AudioSource teloSrc;
-    AudioSource grs;
+    AudioSource okidacSrc;
 	GameObject gauge1;
 	GameObject gauge2;
 	Animator gauge1anim;
@@ -56,7 +56,7 @@ public class triggerFlint : MonoBehaviour {
 
     void OnEnable() {
 		OKA = GetComponent<Animator>();
-		grs = GetComponent<AudioSource>();
+		okidacSrc = GetComponent<AudioSource>();
         masterParent = GameObject.Find("MasterParent");
 		masterParentAnim = masterParent.GetComponent<Animation>();
 	    SmokeEndEff = GameObject.Find("Smoke");
@@ -81,13 +81,13 @@ public class triggerFlint : MonoBehaviour {
     IEnumerator CheckPitch()
     {
         yield return new WaitForEndOfFrame();
-        grs = GetComponent<AudioSource>();
-        grs.pitch = Time.timeScale;
+        okidacSrc = GetComponent<AudioSource>();
+        okidacSrc.pitch = Time.timeScale;
         teloSrc = GameObject.Find("Telo").GetComponent<AudioSource>();
         teloSrc.pitch = Time.timeScale;
         if (Time.timeScale < 0.5f)
         {
-            grs.pitch = 0.5f;
+            okidacSrc.pitch = 0.5f;
             teloSrc.pitch = 0.5f;
         }
     }
@@ -135,7 +135,7 @@ public class triggerFlint : MonoBehaviour {
                                     }
                                     Debug.Log("setTrigger isset je " + setTrigger.isSet);
                                     
-                                    grs.PlayOneShot(Locked);
+                                    okidacSrc.PlayOneShot(Locked);
                                     
                                     if (orozFlint.cocked)
                                     {
@@ -144,7 +144,7 @@ public class triggerFlint : MonoBehaviour {
                                         if (DragCap.capOn)
                                         {
                                             StartCoroutine(lskjuciKapislu());
-                                            grs.PlayOneShot(Capfire);
+                                            okidacSrc.PlayOneShot(Capfire);
                                             DragCap.capOn = false;
                                             transform.parent.Find("eff_pucaj2").GetComponent<ParticleSystem>().Play();
                                         }
@@ -241,9 +241,9 @@ public class triggerFlint : MonoBehaviour {
         build1Anim.Play("BuldGO1_intro");
         build2Anim.Play("BuldGO2_intro");
         yield return new WaitForSeconds(cekajZvuk1Intro);
-        grs.PlayOneShot(buildGO1Snd);
+        okidacSrc.PlayOneShot(buildGO1Snd);
         yield return new WaitForSeconds(cekajZvuk2Intro);
-        grs.PlayOneShot(buildGO2Snd);
+        okidacSrc.PlayOneShot(buildGO2Snd);
         yield return new WaitForSeconds(cekajZvuk1Intro+cekajZvuk2Intro+.35f);
         main_init.animRun = false;
         if(GameObject.Find ("build_btn") != null){
@@ -260,13 +260,13 @@ public class triggerFlint : MonoBehaviour {
         if (!prviUlaz || main_init.buildPressed)
         {
         yield return new WaitForSeconds(cekajZvuk1Outro);
-        grs.PlayOneShot(buildGORevSnd);
+        okidacSrc.PlayOneShot(buildGORevSnd);
         }
         yield return new WaitForEndOfFrame();
         buildGO2.GetComponent<Animation>().Play("BuldGO2_intro_rev");
         if (!prviUlaz){
         yield return new WaitForSeconds(cekajZvuk2Outro);
-        grs.PlayOneShot(buildGORevSnd2);
+        okidacSrc.PlayOneShot(buildGORevSnd2);
         }
         yield return new WaitForSeconds(.68f);
         buildGO1.SetActive(false);
@@ -358,7 +358,7 @@ public class triggerFlint : MonoBehaviour {
         }
 
         yield return new WaitForSeconds (0.2f);
-        grs.PlayOneShot (Steam);
+        okidacSrc.PlayOneShot (Steam);
 
         yield return new WaitForSeconds (0.15f);
         fired = true;
@@ -384,9 +384,9 @@ public class triggerFlint : MonoBehaviour {
 
     void ZvukPucnja() {
         RanRange = Random.Range (0.95f, 1.05f);
-		grs.pitch = RanRange * Time.timeScale;
-        grs.volume = 1.0f;
-        grs.PlayOneShot(GunShot);
+		okidacSrc.pitch = RanRange * Time.timeScale;
+        okidacSrc.volume = 1.0f;
+        okidacSrc.PlayOneShot(GunShot);
     }
 
     void Eff() {
@@ -403,7 +403,7 @@ public class triggerFlint : MonoBehaviour {
 
     void OnMouseUp(){
 		OKA.Play ("Okidac_fwd");
-		grs.PlayOneShot (LockedRelease);
+		okidacSrc.PlayOneShot (LockedRelease);
 		pressed = false;
 	}
 
