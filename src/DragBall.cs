@@ -167,7 +167,7 @@ public class DragBall : MonoBehaviour {
 		if (!stopHelp && showTips.tipsOn) {
 			yield return new WaitForSeconds (0.25f);
 			player = GO_To_Transform.transform;
-			GameObject go = (GameObject)Instantiate (Resources.Load ("HelpMe"), player.transform.localPosition, Quaternion.identity); 
+			GameObject go = (GameObject)Instantiate (Resources.Load ("HelpMe"), player.localPosition, Quaternion.identity); 
 			go.transform.parent = player;
 			go.transform.localScale = new Vector3 (2.1f, 2.1f, 2.1f);
 			if (!rifleRotate.musketRot) {

@@ -157,7 +157,7 @@ public class DragBarut : MonoBehaviour {
             player = GO_To_Transform.transform;
             if (GameObject.Find("HelpMe(Clone)") == null)
             {
-                GameObject go = (GameObject)Instantiate(Resources.Load("HelpMe"), player.transform.localPosition, Quaternion.identity);
+                GameObject go = (GameObject)Instantiate(Resources.Load("HelpMe"), player.localPosition, Quaternion.identity);
                 go.transform.parent = player;
                 go.transform.localScale = new Vector3(2.1f, 2.1f, 2.1f);
                 go.transform.localPosition = setTrigPos;
@@ -173,7 +173,7 @@ public class DragBarut : MonoBehaviour {
 		if (!stopHelp && showTips.tipsOn) {
 			yield return new WaitForSeconds (0.5f);
 			player = GO_To_Transform.transform;
-			GameObject go = (GameObject)Instantiate (Resources.Load ("HelpMe"), player.transform.localPosition, Quaternion.identity); 
+			GameObject go = (GameObject)Instantiate (Resources.Load ("HelpMe"), player.localPosition, Quaternion.identity); 
 			go.transform.parent = player;
 			go.transform.localScale = new Vector3 (2.1f, 2.1f, 2.1f);
 			if (!rifleRotate.musketRot) {

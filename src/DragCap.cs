@@ -172,7 +172,7 @@ public class DragCap : MonoBehaviour {
         if (!stopHelp && showTips.tipsOn){
 			yield return new WaitForSeconds(.5f);
 			player = GO_To_Transform.transform;	
-			GameObject go = (GameObject) Instantiate ((GameObject) Resources.Load("HelpMe"), player.transform.localPosition, Quaternion.identity);
+			GameObject go = Instantiate ((GameObject) Resources.Load("HelpMe"), player.localPosition, Quaternion.identity);
 			go.transform.parent = player;
 			go.transform.localScale = new Vector3(2.1f, 2.1f, 2.1f);
 			

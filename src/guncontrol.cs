@@ -210,7 +210,7 @@ public class guncontrol : MonoBehaviour {
             yield return new WaitForSeconds(0.045f);
             player = GO_To_Transform.transform;
             GameObject go;
-            go = GameObject.Instantiate(Resources.Load("HelpMeS"), player.transform.localPosition, Quaternion.identity) as GameObject;
+            go = GameObject.Instantiate(Resources.Load("HelpMeS"), player.localPosition, Quaternion.identity) as GameObject;
             go.transform.parent = player;
             go.transform.localScale = new Vector3(2, 2, 2);
             helpSanim = GameObject.Find("touch_to_empty-chamber").GetComponent<Animator>();

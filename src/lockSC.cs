@@ -296,7 +296,7 @@ public class lockSC : MonoBehaviour {
 		  {
 		    player = GameObject.Find("EmptObj").transform;
         GameObject go = Object.Instantiate(Resources.Load("HelpMe"),
-                                           player.transform.localPosition,
+                                           player.localPosition,
                                            Quaternion.identity)
                                            as GameObject;
 		
@@ -308,7 +308,7 @@ public class lockSC : MonoBehaviour {
 		  {
 		    player = GameObject.Find("EmptObj").transform;
         GameObject go = Object.Instantiate(Resources.Load("HelpMeS"),
-                                           player.transform.localPosition,
+                                           player.localPosition,
                                            Quaternion.identity)
                                            as GameObject;
 		
