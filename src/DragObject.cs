@@ -37,9 +37,9 @@ public class DragObject : MonoBehaviour
 	
 	if (main_init._unlimitAmmo && bulletsNo.Bullets==0)
 	{
-	GameObject BULCONT = GameObject.Find("gui_bullets");
-	bulletsNo scriptME = BULCONT.GetComponent<bulletsNo>();
-	scriptME.set_bulets(1);
+	GameObject guiBullets = GameObject.Find("gui_bullets");
+	bulletsNo bulletCount = guiBullets.GetComponent<bulletsNo>();
+	bulletCount.set_bulets(1);
 	}
 	
 		
@@ -65,9 +65,9 @@ public class DragObject : MonoBehaviour
 		
 		if (main_init._unlimitAmmo && bulletsNo.Bullets==0)
 	{
-	GameObject BULCONT = GameObject.Find("gui_bullets");
-	bulletsNo scriptME = BULCONT.GetComponent<bulletsNo>();
-	scriptME.set_bulets(1);
+	GameObject guiBullets = GameObject.Find("gui_bullets");
+	bulletsNo bulletCount = guiBullets.GetComponent<bulletsNo>();
+	bulletCount.set_bulets(1);
 	}
 	
 	StartCoroutine(CheckPitch());
