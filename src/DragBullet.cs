@@ -25,7 +25,7 @@ public class DragBullet : MonoBehaviour {
     private AudioSource grA;
     public static bool animRun;
     public AudioClip PatronOff;
-    private Vector2 nekiVector2;
+    private Vector2 scaledPos2D;
 
 
     void Start () {
@@ -33,7 +33,7 @@ public class DragBullet : MonoBehaviour {
         if (main_init._unlimitAmmo && bulletsNo.Bullets == 0)
         {
             GameObject myBull = GameObject.Find("gui_bullets");
-            bulletsNo mb = (bulletsNo)myBull.GetComponent(typeof(bulletsNo));
+            bulletsNo mb = myBull.GetComponent<bulletsNo>();
             mb.set_bulets(1);
             Debug.Log("ubacen metak start");
         }
@@ -47,8 +47,8 @@ public class DragBullet : MonoBehaviour {
         grIn = false;
         grA = GetComponent<AudioSource>();
 
-        nekiVector2 = initialPosition * toScalePos;
-        scaledPos = new Vector3(nekiVector2.x, nekiVector2.y, distance - 21.5f);
+        scaledPos2D = initialPosition * toScalePos;
+        scaledPos = new Vector3(scaledPos2D.x, scaledPos2D.y, distance - 21.5f);
         scaledPos43 = initialPosition43 * toScalePos;
     }
 
@@ -59,7 +59,7 @@ public class DragBullet : MonoBehaviour {
         if (main_init._unlimitAmmo && bulletsNo.Bullets == 0)
         {
             GameObject myBull = GameObject.Find("gui_bullets");
-            bulletsNo mb = (bulletsNo)myBull.GetComponent(typeof(bulletsNo));
+            bulletsNo mb = myBull.GetComponent<bulletsNo>();
             mb.set_bulets(1);
         }
         StartCoroutine(CheckPitch());

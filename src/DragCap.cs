@@ -27,14 +27,14 @@ public class DragCap : MonoBehaviour {
 	public  Vector2 helpTrigPos;
 	bool stopHelp;
 	int P;
-	Transform kapisla;
+	Transform capParent;
 	public static bool grIn;
 	public static bool prstDole;
 	public AudioClip grenadeIn;
 	AudioSource grA;
 	public static bool animRun;
 	public AudioClip PatronOff;	
-	Vector2 nekiVector2;
+	Vector2 scaledPos2D;
 
     void Start()
     {
@@ -48,8 +48,8 @@ public class DragCap : MonoBehaviour {
 	    grIn = false;
 	    grA = GetComponent<AudioSource>(); 
 
-        nekiVector2 = initialPosition * toScalePos;
-        scaledPos = new Vector3(nekiVector2.x, nekiVector2.y, distance - 21.5f);
+        scaledPos2D = initialPosition * toScalePos;
+        scaledPos = new Vector3(scaledPos2D.x, scaledPos2D.y, distance - 21.5f);
         scaledPos43 = initialPosition43*toScalePos;
 	}
 
@@ -128,8 +128,8 @@ public class DragCap : MonoBehaviour {
             StartCoroutine(ZvukKasni());
         }
 
-        kapisla = GameObject.Find("Telo") .transform;
-        transform.parent = kapisla; 
+        capParent = GameObject.Find("Telo") .transform;
+        transform.parent = capParent; 
         transform.localScale = new Vector3(1,1,1);
         MousePress = false;
         capOn = true;
@@ -172,7 +172,7 @@ public class DragCap : MonoBehaviour {
         if (!stopHelp && showTips.tipsOn){
 			yield return new WaitForSeconds(.5f);
 			player = GO_To_Transform.transform;	
-			GameObject go = (GameObject) Instantiate ((GameObject) Resources.Load("HelpMe"), player.transform.localPosition, Quaternion.identity);
+			GameObject go = Instantiate ((GameObject) Resources.Load("HelpMe"), player.localPosition, Quaternion.identity);
 			go.transform.parent = player;
 			go.transform.localScale = new Vector3(2.1f, 2.1f, 2.1f);
 			

@@ -25,7 +25,7 @@ public class DragObject : MonoBehaviour
 	public AudioClip PatronOff;
 	public bool leverAction;
 	public bool breakGun;
-	private Vector2 nekiVector2;
+	private Vector2 scaledPos2D;
 	
 	private GameObject MetakCev;
 	
@@ -37,9 +37,9 @@ public class DragObject : MonoBehaviour
 	
 	if (main_init._unlimitAmmo && bulletsNo.Bullets==0)
 	{
-	GameObject BULCONT = GameObject.Find("gui_bullets");
-	bulletsNo scriptME = BULCONT.GetComponent(typeof(bulletsNo)) as bulletsNo;
-	scriptME.set_bulets(1);
+	GameObject guiBullets = GameObject.Find("gui_bullets");
+	bulletsNo bulletCount = guiBullets.GetComponent<bulletsNo>();
+	bulletCount.set_bulets(1);
 	}
 	
 		
@@ -52,8 +52,8 @@ public class DragObject : MonoBehaviour
 		prstDole = false;
 		grIn = false;
 		grA = GetComponent<AudioSource>();
-		nekiVector2 = initialPosition * toScalePos;
-		scaledPos = new Vector3(nekiVector2.x, nekiVector2.y, distance - 21.5f);
+		scaledPos2D = initialPosition * toScalePos;
+		scaledPos = new Vector3(scaledPos2D.x, scaledPos2D.y, distance - 21.5f);
         scaledPos43 = initialPosition43 * toScalePos;
 	}
 		
@@ -65,9 +65,9 @@ public class DragObject : MonoBehaviour
 		
 		if (main_init._unlimitAmmo && bulletsNo.Bullets==0)
 	{
-	GameObject BULCONT = GameObject.Find("gui_bullets");
-	bulletsNo scriptME = BULCONT.GetComponent(typeof(bulletsNo)) as bulletsNo;
-	scriptME.set_bulets(1);
+	GameObject guiBullets = GameObject.Find("gui_bullets");
+	bulletsNo bulletCount = guiBullets.GetComponent<bulletsNo>();
+	bulletCount.set_bulets(1);
 	}
 	
 	StartCoroutine(CheckPitch());
@@ -324,7 +324,7 @@ public class DragObject : MonoBehaviour
 		if (!ShakePozvan)
 			{
 			ShakePozvan=true;
-			GameObject.Find("rel_button").gameObject.SendMessage("InstShake");
+			GameObject.Find("rel_button").SendMessage("InstShake");
 			}
 			
 			

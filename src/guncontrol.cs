@@ -204,13 +204,13 @@ public class guncontrol : MonoBehaviour {
     IEnumerator NeedHelp()
     
     {
-        GameObject.Find("barel3d").gameObject.SendMessage("ProveriMesto");
+        GameObject.Find("barel3d").SendMessage("ProveriMesto");
         if (tipsOn == true && helpAnimRun == false)
         {
             yield return new WaitForSeconds(0.045f);
             player = GO_To_Transform.transform;
             GameObject go;
-            go = GameObject.Instantiate(Resources.Load("HelpMeS"), player.transform.localPosition, Quaternion.identity) as GameObject;
+            go = GameObject.Instantiate(Resources.Load("HelpMeS"), player.localPosition, Quaternion.identity) as GameObject;
             go.transform.parent = player;
             go.transform.localScale = new Vector3(2, 2, 2);
             helpSanim = GameObject.Find("touch_to_empty-chamber").GetComponent<Animator>();
@@ -924,7 +924,7 @@ public class guncontrol : MonoBehaviour {
                         else if (bullet2State != 0)
                         {
                             Debug.Log("UBACEN METAK  2");
-                            GameObject.Find("metakdummy").gameObject.SendMessage("IdleAnimMetak");
+                            GameObject.Find("metakdummy").SendMessage("IdleAnimMetak");
                             DragObjRev.Popunjeno = true;
                         }
                     }
@@ -1012,7 +1012,7 @@ public class guncontrol : MonoBehaviour {
                         }
                         else
                         {
-                            GameObject.Find("metakdummy").gameObject.SendMessage("IdleAnimMetak");
+                            GameObject.Find("metakdummy").SendMessage("IdleAnimMetak");
                             Debug.Log("UBACEN METAK  3");
                             Debug.Log("2 metak ++");
                         }
@@ -1099,7 +1099,7 @@ public class guncontrol : MonoBehaviour {
                         }
                         else
                         {
-                            GameObject.Find("metakdummy").gameObject.SendMessage("IdleAnimMetak");
+                            GameObject.Find("metakdummy").SendMessage("IdleAnimMetak");
                             Debug.Log("UBACEN METAK  4");
                         }
                     }
@@ -1189,7 +1189,7 @@ public class guncontrol : MonoBehaviour {
                         }
                         else
                         {
-                            GameObject.Find("metakdummy").gameObject.SendMessage("IdleAnimMetak");
+                            GameObject.Find("metakdummy").SendMessage("IdleAnimMetak");
                             Debug.Log("5 metak ++");
                             Debug.Log("UBACEN METAK  5");
                         }
@@ -1281,7 +1281,7 @@ public class guncontrol : MonoBehaviour {
                         }
                         else
                         {
-                            GameObject.Find("metakdummy").gameObject.SendMessage("IdleAnimMetak");
+                            GameObject.Find("metakdummy").SendMessage("IdleAnimMetak");
                             Debug.Log("6 metak ++");
                             Debug.Log("UBACEN METAK  6");
                         }
@@ -1376,7 +1376,7 @@ public class guncontrol : MonoBehaviour {
                             }
                             else
                             {
-                                GameObject.Find("metakdummy").gameObject.SendMessage("IdleAnimMetak");
+                                GameObject.Find("metakdummy").SendMessage("IdleAnimMetak");
                                 Debug.Log("6 metak +reset+");
                                 Debug.Log("UBACEN METAK  1");
                             }
@@ -1694,7 +1694,7 @@ public class guncontrol : MonoBehaviour {
 		
 	public void eff ()
 	{
-		transform.parent.transform.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
+		transform.parent.Find("eff_pucaj").GetComponent<ParticleSystem>().Play();
 		
 		try {
 			_initScript_globalVar.a_PucajnEfekti();
